@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace ProjectExplorer.FUC
+{
+    /// <summary>
+    /// Interaktionslogik für UC511.xaml
+    /// </summary>
+    public partial class UC511 : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// Holds only a text box and has no code behind.
+        /// </summary>
+        public UC511()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,975 @@
+using Microsoft.Win32;
+using ProjectExplorer.PELLAREN;
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Resources;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ProjectExplorer.LANRELIA
+{
+	public partial class C513 : ViewModelBase
+	{
+		/// <summary>
+		/// Auto-properties raise no change notification. Replacing a command object after the view
+		/// has bound to it leaves the view holding the old one.
+		/// </summary>
+		public C572 Command_Rollo_Button0 { get; set; }
+
+		public C572 Command_Rollo_Button1 { get; set; }
+
+		public C572 Command_Rollo_Button2 { get; set; }
+
+		public C572 Command_Rollo_Button3 { get; set; }
+
+		public C572 Command_Rollo_Button4 { get; set; }
+
+		public C572 Command_Rollo_Button5 { get; set; }
+
+		public C572 PDC572_FensterNachUnten { get; set; }
+
+		public C572 PDC572_FensterNachOben { get; set; }
+
+		public C572 PDC572_FensterStop { get; set; }
+
+		public C572 PDC572_FensterHoming { get; set; }
+
+		public C572 PDC572_1 { get; set; }
+
+		public C573 PDC573 { get; set; }
+
+		public C573 PDC573_1 { get; set; }
+
+		public C581 PDC581 { get; set; }
+
+		public C582 PDC582 { get; set; }
+
+		public C582 PDC583 { get; set; }
+
+		/// <summary>
+		/// The private setter means these commands can be assigned only from within C513, including
+		/// its other partial parts.
+		/// </summary>
+		public C311 PDC584 { get; private set; }
+
+		public C311 PDC585 { get; private set; }
+
+		public C311 PDC586 { get; private set; }
+
+		/// <summary>
+		/// Setters in this class share one pattern: store the value and notify only if it differs
+		/// from the current one. A repeated assignment therefore never triggers UI work.
+		/// </summary>
+		public int P21
+		{
+			get
+			{
+				return this._p21;
+			}
+			set
+			{
+				int p = this._p21;
+				if (value != p)
+				{
+					this._p21 = value;
+					base.NotifyPropertyChanged("P21");
+				}
+			}
+		}
+
+		/// <summary>
+		/// A short value, so callers assigning from int must cast, and values outside -32768 to
+		/// 32767 will not fit.
+		/// </summary>
+		public short P22
+		{
+			get
+			{
+				return this._p22;
+			}
+			set
+			{
+				short p = this._p22;
+				if (value != p)
+				{
+					this._p22 = value;
+					base.NotifyPropertyChanged("P22");
+				}
+			}
+		}
+
+		public int P23
+		{
+			get
+			{
+				return this._p23;
+			}
+			set
+			{
+				int p = this._p23;
+				if (value != p)
+				{
+					this._p23 = value;
+					base.NotifyPropertyChanged("P23");
+				}
+			}
+		}
+
+		public int P24
+		{
+			get
+			{
+				return this._p24;
+			}
+			set
+			{
+				int p = this._p24;
+				if (value != p)
+				{
+					this._p24 = value;
+					base.NotifyPropertyChanged("P24");
+				}
+			}
+		}
+
+		/// <summary>
+		/// The setter compares by reference, so assigning the instance already held raises nothing.
+		/// Adding or removing items is reported only by the collection's own events, not by P25.
+		/// </summary>
+		public ObservableCollection<C502> P25
+		{
+			get
+			{
+				return this._p25;
+			}
+			set
+			{
+				ObservableCollection<C502> p = this._p25;
+				if (value != p)
+				{
+					this._p25 = value;
+					base.NotifyPropertyChanged("P25");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Replacing the collection raises CollectionHelpDsaPars. CollectionHelpDsaParsCounter is a
+		/// separate value and is not updated here, so the two can disagree unless the caller sets
+		/// both.
+		/// </summary>
+		public ObservableCollection<Par> CollectionHelpDsaPars
+		{
+			get
+			{
+				return this._p36;
+			}
+			set
+			{
+				ObservableCollection<Par> p = this._p36;
+				if (value != p)
+				{
+					this._p36 = value;
+					base.NotifyPropertyChanged("CollectionHelpDsaPars");
+				}
+			}
+		}
+
+		public int CollectionHelpDsaParsCounter
+		{
+			get
+			{
+				return this._p37;
+			}
+			set
+			{
+				int p = this._p37;
+				if (value != p)
+				{
+					this._p37 = value;
+					base.NotifyPropertyChanged("CollectionHelpDsaParsCounter");
+				}
+			}
+		}
+
+		public ObservableCollection<C504> CollectionPlcCommandsToExecute
+		{
+			get
+			{
+				return this._p41;
+			}
+			set
+			{
+				ObservableCollection<C504> p = this._p41;
+				if (value != p)
+				{
+					this._p41 = value;
+					base.NotifyPropertyChanged("CollectionPlcCommandsToExecute");
+				}
+			}
+		}
+
+		public ObservableCollection<C507> P82
+		{
+			get
+			{
+				return this._p82;
+			}
+			set
+			{
+				ObservableCollection<C507> p = this._p82;
+				if (value != p)
+				{
+					this._p82 = value;
+					base.NotifyPropertyChanged("P82");
+				}
+			}
+		}
+
+		public ObservableCollection<C507> P83
+		{
+			get
+			{
+				return this._p83;
+			}
+			set
+			{
+				ObservableCollection<C507> p = this._p83;
+				if (value != p)
+				{
+					this._p83 = value;
+					base.NotifyPropertyChanged("P83");
+				}
+			}
+		}
+
+		public ObservableCollection<C506> P61
+		{
+			get
+			{
+				return this._p61;
+			}
+			set
+			{
+				ObservableCollection<C506> p = this._p61;
+				if (value != p)
+				{
+					this._p61 = value;
+					base.NotifyPropertyChanged("P61");
+				}
+			}
+		}
+
+		public ICollectionView GroupedAppVars
+		{
+			get
+			{
+				return this._groupedAppVars;
+			}
+			set
+			{
+				ICollectionView p = this._groupedAppVars;
+				// The comparison is by reference, because ICollectionView does not overload the
+				// equality operator.
+				if (value != p)
+				{
+					this._groupedAppVars = value;
+				}
+				// Unlike the other setters, this one raises GroupedAppVars even when the same view
+				// is assigned again. Reassigning the current view therefore makes bindings re-read
+				// it, which the equality guard elsewhere would prevent.
+				base.NotifyPropertyChanged("GroupedAppVars");
+			}
+		}
+
+		public ICollectionView GroupedDevVars
+		{
+			get
+			{
+				return this._groupedDevVars;
+			}
+			set
+			{
+				ICollectionView p = this._groupedDevVars;
+				if (value != p)
+				{
+					this._groupedDevVars = value;
+					base.NotifyPropertyChanged("GroupedDevVars");
+				}
+			}
+		}
+
+		public ObservableCollection<C506> P62
+		{
+			get
+			{
+				return this._p62;
+			}
+			set
+			{
+				ObservableCollection<C506> p = this._p62;
+				if (value != p)
+				{
+					this._p62 = value;
+					base.NotifyPropertyChanged("P62");
+				}
+			}
+		}
+
+		public ObservableCollection<C506> P63
+		{
+			get
+			{
+				return this._p63;
+			}
+			set
+			{
+				ObservableCollection<C506> p = this._p63;
+				if (value != p)
+				{
+					this._p63 = value;
+					base.NotifyPropertyChanged("P63");
+				}
+			}
+		}
+
+		public ObservableCollection<C503> P64
+		{
+			get
+			{
+				return this._p64;
+			}
+			set
+			{
+				ObservableCollection<C503> p = this._p64;
+				if (value != p)
+				{
+					this._p64 = value;
+					base.NotifyPropertyChanged("P64");
+				}
+			}
+		}
+
+		/// <summary>
+		/// String setters compare by value, so assigning an equal string from a different source
+		/// raises no change. Null and the empty string count as different values.
+		/// </summary>
+		public string P70
+		{
+			get
+			{
+				return this._p70;
+			}
+			set
+			{
+				string p = this._p70;
+				if (value != p)
+				{
+					this._p70 = value;
+					base.NotifyPropertyChanged("P70");
+				}
+			}
+		}
+
+		public string P71
+		{
+			get
+			{
+				return this._p71;
+			}
+			set
+			{
+				string p = this._p71;
+				if (value != p)
+				{
+					this._p71 = value;
+					base.NotifyPropertyChanged("P71");
+				}
+			}
+		}
+
+		public int P73
+		{
+			get
+			{
+				return this._p73;
+			}
+			set
+			{
+				int p = this._p73;
+				if (value != p)
+				{
+					this._p73 = value;
+					base.NotifyPropertyChanged("P73");
+				}
+			}
+		}
+
+		public int P73_1
+		{
+			get
+			{
+				return this._p73_1;
+			}
+			set
+			{
+				int p = this._p73_1;
+				if (value != p)
+				{
+					this._p73_1 = value;
+					base.NotifyPropertyChanged("P73_1");
+				}
+			}
+		}
+
+		public int P74
+		{
+			get
+			{
+				return this._p74;
+			}
+			set
+			{
+				int p = this._p74;
+				if (value != p)
+				{
+					this._p74 = value;
+					base.NotifyPropertyChanged("P74");
+				}
+			}
+		}
+
+		/// <summary>
+		/// DateTime.Compare looks only at ticks and ignores Kind. A local time and a UTC time with
+		/// the same tick count therefore count as equal and raise nothing.
+		/// </summary>
+		public DateTime P75
+		{
+			get
+			{
+				return this._p75;
+			}
+			set
+			{
+				DateTime p = this._p75;
+				if (DateTime.Compare(value, p) != 0)
+				{
+					this._p75 = value;
+					base.NotifyPropertyChanged("P75");
+				}
+			}
+		}
+
+		public string XmlConnId
+		{
+			get
+			{
+				return this._xmlConnId;
+			}
+			set
+			{
+				string p = this._xmlConnId;
+				if (value != p)
+				{
+					this._xmlConnId = value;
+					base.NotifyPropertyChanged("XmlConnId");
+				}
+			}
+		}
+
+		public string XmlConnProv
+		{
+			get
+			{
+				return this._xmlConnProv;
+			}
+			set
+			{
+				string p = this._xmlConnProv;
+				if (value != p)
+				{
+					this._xmlConnProv = value;
+					base.NotifyPropertyChanged("XmlConnProv");
+				}
+			}
+		}
+
+		public string XmlConnPort
+		{
+			get
+			{
+				return this._xmlConnPort;
+			}
+			set
+			{
+				string p = this._xmlConnPort;
+				if (value != p)
+				{
+					this._xmlConnPort = value;
+					base.NotifyPropertyChanged("XmlConnPort");
+				}
+			}
+		}
+
+		public string XmlConnBaud
+		{
+			get
+			{
+				return this._xmlConnBaud;
+			}
+			set
+			{
+				string p = this._xmlConnBaud;
+				if (value != p)
+				{
+					this._xmlConnBaud = value;
+					base.NotifyPropertyChanged("XmlConnBaud");
+				}
+			}
+		}
+
+		public string HtmlToDisplay
+		{
+			get
+			{
+				return this._htmlToDisplay;
+			}
+			set
+			{
+				string p = this._htmlToDisplay;
+				if (value != p)
+				{
+					this._htmlToDisplay = value;
+					base.NotifyPropertyChanged("HtmlToDisplay");
+				}
+			}
+		}
+
+		public string SelectedProjectDevVars
+		{
+			get
+			{
+				return this._selectedProjectDevVars;
+			}
+			set
+			{
+				string p = this._selectedProjectDevVars;
+				if (value != p)
+				{
+					this._selectedProjectDevVars = value;
+					base.NotifyPropertyChanged("SelectedProjectDevVars");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Uses the same tick-only comparison as P75, so a change in Kind alone is not reported.
+		/// </summary>
+		public DateTime SelectedProjectDevVarsDate
+		{
+			get
+			{
+				return this._selectedProjectDevVarsDate;
+			}
+			set
+			{
+				DateTime p = this._selectedProjectDevVarsDate;
+				if (DateTime.Compare(value, p) != 0)
+				{
+					this._selectedProjectDevVarsDate = value;
+					base.NotifyPropertyChanged("SelectedProjectDevVarsDate");
+				}
+			}
+		}
+
+		public string SelectedComboBoxDevVars
+		{
+			get
+			{
+				return this._selectedComboBoxDevVars;
+			}
+			set
+			{
+				string p = this._selectedComboBoxDevVars;
+				if (value != p)
+				{
+					this._selectedComboBoxDevVars = value;
+					base.NotifyPropertyChanged("SelectedComboBoxDevVars");
+				}
+			}
+		}
+
+		public ObservableCollection<string> CollectionSelectedComboBoxDevVars
+		{
+			get
+			{
+				return this._collectionSelectedComboBoxDevVars;
+			}
+			set
+			{
+				ObservableCollection<string> p = this._collectionSelectedComboBoxDevVars;
+				if (value != p)
+				{
+					this._collectionSelectedComboBoxDevVars = value;
+					base.NotifyPropertyChanged("CollectionSelectedComboBoxDevVars");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Stored as given without a bounds check against CollectionSelectedComboBoxDevVars, so the
+		/// index can point past the current list.
+		/// </summary>
+		public int SelectedIndexDevVars
+		{
+			get
+			{
+				return this._selectedIndexDevVars;
+			}
+			set
+			{
+				int p = this._selectedIndexDevVars;
+				if (value != p)
+				{
+					this._selectedIndexDevVars = value;
+					base.NotifyPropertyChanged("SelectedIndexDevVars");
+				}
+			}
+		}
+
+		/// <summary>
+		/// A flag that other parts of the program read. It raises a notification only on a real
+		/// transition, so a binding sees true once and false once per change.
+		/// </summary>
+		public bool IsProjectInitialising
+		{
+			get
+			{
+				return this._isProjectInitialising;
+			}
+			set
+			{
+				bool p = this._isProjectInitialising;
+				if (value != p)
+				{
+					this._isProjectInitialising = value;
+					base.NotifyPropertyChanged("IsProjectInitialising");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Setting this to the value it already holds raises nothing, so clearing an already clear
+		/// flag sends no notification.
+		/// </summary>
+		public bool WasProjectChanged
+		{
+			get
+			{
+				return this._wasProjectChanged;
+			}
+			set
+			{
+				bool p = this._wasProjectChanged;
+				if (value != p)
+				{
+					this._wasProjectChanged = value;
+					base.NotifyPropertyChanged("WasProjectChanged");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Has the same transition-only notification as WasProjectChanged.
+		/// </summary>
+		public bool WasDriveChanged
+		{
+			get
+			{
+				return this._wasDriveChanged;
+			}
+			set
+			{
+				bool flag = this._wasDriveChanged;
+				if (value != flag)
+				{
+					this._wasDriveChanged = value;
+					base.NotifyPropertyChanged("WasDriveChanged");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Double comparison with != is true for NaN against NaN. Assigning NaN repeatedly
+		/// therefore raises AngleVelocityRotate every time.
+		/// </summary>
+		public double AngleVelocityRotate
+		{
+			get
+			{
+				return this._angleVelocityRotate;
+			}
+			set
+			{
+				double p = this._angleVelocityRotate;
+				if (value != p)
+				{
+					this._angleVelocityRotate = value;
+					base.NotifyPropertyChanged("AngleVelocityRotate");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Project commands are assigned only from within C513 and, like the other auto-properties,
+		/// raise no notification when they are replaced.
+		/// </summary>
+		public C311 CallPjNew { get; private set; }
+
+		public C311 CallPjOpen { get; private set; }
+
+		public C311 CallPjSave { get; private set; }
+
+		public C311 CallPjSaveAs { get; private set; }
+
+		public C311 CallPjDelete { get; private set; }
+
+		public string PjNameNew
+		{
+			get
+			{
+				return this._pjNameNew;
+			}
+			set
+			{
+				string p = this._pjNameNew;
+				if (value != p)
+				{
+					this._pjNameNew = value;
+					base.NotifyPropertyChanged("PjNameNew");
+				}
+			}
+		}
+
+		public C311 CallPjLoad { get; private set; }
+
+		/// <summary>
+		/// The import, export and chart commands follow the same rule: set only inside the class,
+		/// with no change notification.
+		/// </summary>
+		public C311 CallExportDevVarsToPyFile { get; private set; }
+
+		public C311 CallConvertPyFileToDevVars { get; private set; }
+
+		public C311 CallCheckForProjectUpdate { get; private set; }
+
+		public C311 CallExportMonitorSeriesToTextFile { get; private set; }
+
+		public C311 CallExportMonitorSeriesToImageFile { get; private set; }
+
+		public C311 CallExportMonitorSeriesToChartBinFile { get; private set; }
+
+		public C311 CallExportMonitorSeriesToChartXmlFile { get; private set; }
+
+		public C311 CallLoadMonitorSeriesFromImageFile { get; private set; }
+
+		public C311 CallLoadMonitorSeriesFromChartBinFile { get; private set; }
+
+		public C311 CallLoadMonitorSeriesFromChartXmlFile { get; private set; }
+
+		public C311 CallCopyMonitorSeriesToClipbord { get; private set; }
+
+		/// <summary>
+		/// Held as a string and compared by value. An identical ID that is read again raises no
+		/// change.
+		/// </summary>
+		public string LicenceHardwareID
+		{
+			get
+			{
+				return this._licenceHardwareID;
+			}
+			set
+			{
+				string p = this._licenceHardwareID;
+				if (value != p)
+				{
+					this._licenceHardwareID = value;
+					base.NotifyPropertyChanged("LicenceHardwareID");
+				}
+			}
+		}
+
+		public C311 CallLicenceRequest { get; private set; }
+
+		/// <summary>
+		/// Only a change in the string value notifies. Setting the same language again does not
+		/// re-run handlers that listen for ActualLanguage.
+		/// </summary>
+		public string ActualLanguage
+		{
+			get
+			{
+				return this._actualLanguage;
+			}
+			set
+			{
+				string p = this._actualLanguage;
+				if (value != p)
+				{
+					this._actualLanguage = value;
+					base.NotifyPropertyChanged("ActualLanguage");
+				}
+			}
+		}
+
+		public bool IsMpuInfoAddressFromProgMode
+		{
+			get
+			{
+				return this._isMpuInfoAddressFromProgMode;
+			}
+			set
+			{
+				bool flag = this._isMpuInfoAddressFromProgMode;
+				if (value != flag)
+				{
+					this._isMpuInfoAddressFromProgMode = value;
+					base.NotifyPropertyChanged("IsMpuInfoAddressFromProgMode");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Notifies only on a transition. A consumer that resets it to false after acting sees one
+		/// notification per request.
+		/// </summary>
+		public bool MustReadActualInfoProgMode
+		{
+			get
+			{
+				return this._mustReadActualInfoProgMode;
+			}
+			set
+			{
+				bool flag = this._mustReadActualInfoProgMode;
+				if (value != flag)
+				{
+					this._mustReadActualInfoProgMode = value;
+					base.NotifyPropertyChanged("MustReadActualInfoProgMode");
+				}
+			}
+		}
+
+		/// <summary>
+		/// The tab index setters do not check the range. Any int, including -1, is stored and
+		/// reported as it is.
+		/// </summary>
+		public int SelIndexTabControlActualValues
+		{
+			get
+			{
+				return this._selIndexTabControlActualValues;
+			}
+			set
+			{
+				int p = this._selIndexTabControlActualValues;
+				if (value != p)
+				{
+					this._selIndexTabControlActualValues = value;
+					base.NotifyPropertyChanged("SelIndexTabControlActualValues");
+				}
+			}
+		}
+
+		public int SelIndexTabControlMode
+		{
+			get
+			{
+				return this._selIndexTabControlMode;
+			}
+			set
+			{
+				int p = this._selIndexTabControlMode;
+				if (value != p)
+				{
+					this._selIndexTabControlMode = value;
+					base.NotifyPropertyChanged("SelIndexTabControlMode");
+				}
+			}
+		}
+
+		public int SelIndexTabControlMonitor
+		{
+			get
+			{
+				return this._selIndexTabControlMonitor;
+			}
+			set
+			{
+				int p = this._selIndexTabControlMonitor;
+				if (value != p)
+				{
+					this._selIndexTabControlMonitor = value;
+					base.NotifyPropertyChanged("SelIndexTabControlMonitor");
+				}
+			}
+		}
+
+		public int SelIndexTabControlHelp
+		{
+			get
+			{
+				return this._selIndexTabControlHelp;
+			}
+			set
+			{
+				int p = this._selIndexTabControlHelp;
+				if (value != p)
+				{
+					this._selIndexTabControlHelp = value;
+					base.NotifyPropertyChanged("SelIndexTabControlHelp");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Raised only through SelectWebBrowser, which passes the string on unchanged to the
+		/// handlers.
+		/// </summary>
+		public event DelegateSelectWebBrowser OnSelectWebBrowser;
+
+		/// <summary>
+		/// Does nothing when no handler is attached, so calling it before the view subscribes is
+		/// silently lost.
+		/// </summary>
+		public void SelectWebBrowser(string s)
+		{
+			if (this.OnSelectWebBrowser != null)
+			{
+				this.OnSelectWebBrowser(s);
+			}
+		}
+
+		/// <summary>
+		/// Singleton accessor. Creation and return happen under a lock on _a1, so concurrent first
+		/// calls from different threads get one shared instance. Every read takes the lock,
+		/// including reads made after the instance already exists.
+		/// </summary>
+		public static C513 A
+		{
+			get
+			{
+				lock (C513._a1)
+				{
+					if (C513._a == null)
+					{
+						C513._a = new C513();
+					}
+					return C513._a;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,521 @@
+namespace ProjectExplorer.LANRELIA
+{
+    using System.Drawing;
+
+    /// <summary>
+    /// The device class.
+    /// </summary>
+    public class Device : ViewModelBase
+    {
+        #region Properties
+
+        /// <summary>
+        /// The i01.
+        /// </summary>
+        private int _i01;
+
+        /// <summary>
+        /// The b04.
+        /// </summary>
+        private bool _b04;
+
+        /// <summary>
+        /// The b05.
+        /// </summary>
+        private bool _b05;
+
+        /// <summary>
+        /// The i 10.
+        /// </summary>
+        private int _i10;
+
+        /// <summary>
+        /// The i 11.
+        /// </summary>
+        private int _i11;
+
+        /// <summary>
+        /// The i 12.
+        /// </summary>
+        private int _i12;
+
+        /// <summary>
+        /// The m13.
+        /// </summary>
+        private Image _m13;
+
+        /// <summary>
+        /// The di.
+        /// </summary>
+        private DeviceInformation _dI;
+
+        /// <summary>
+        /// The p51.
+        /// </summary>
+        private bool _p51;
+
+        /// <summary>
+        /// The p52.
+        /// </summary>
+        private bool _p52;
+
+        /// <summary>
+        /// Gets or sets the device node id.
+        /// </summary>
+        public int DeviceNodeId
+        {
+            get
+            {
+                return this._i01;
+            }
+
+            set
+            {
+                // The check makes repeated assignments of the same number silent. Two-way bindings
+                // writing back an unchanged value therefore cause no refresh loop.
+                if (value != this._i01)
+                {
+                    this._i01 = value;
+                    // The string passed must match the property name exactly, or bound views will
+                    // not refresh. Renaming a property without updating its string breaks its
+                    // binding silently.
+                    this.NotifyPropertyChanged("DeviceNodeId");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device name.
+        /// </summary>
+        public string DeviceName
+        {
+            get
+            {
+                return this._s02;
+            }
+
+            set
+            {
+                // The comparison uses string value equality, so assigning equal text from a
+                // different instance raises no notification. Null and "" count as different: this
+                // field starts as "", so assigning null stores null and announces the change.
+                if (value != this._s02)
+                {
+                    this._s02 = value;
+                    this.NotifyPropertyChanged("DeviceName");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device description.
+        /// </summary>
+        public string DeviceDescription
+        {
+            get
+            {
+                return this._s03;
+            }
+
+            set
+            {
+                if (value != this._s03)
+                {
+                    this._s03 = value;
+                    this.NotifyPropertyChanged("DeviceDescription");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether is device active.
+        /// </summary>
+        public bool IsDeviceActive
+        {
+            get
+            {
+                return this._b04;
+            }
+
+            set
+            {
+                // Only a real flip of the flag raises a notification, so setting true on an
+                // already active device announces nothing.
+                if (value != this._b04)
+                {
+                    this._b04 = value;
+                    this.NotifyPropertyChanged("IsDeviceActive");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether is device scanned.
+        /// </summary>
+        public bool IsDeviceScanned
+        {
+            get
+            {
+                return this._b05;
+            }
+
+            set
+            {
+                if (value != this._b05)
+                {
+                    this._b05 = value;
+                    this.NotifyPropertyChanged("IsDeviceScanned");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device hw version.
+        /// </summary>
+        public string DeviceHwVersion
+        {
+            get
+            {
+                return this._s06;
+            }
+
+            set
+            {
+                if (value != this._s06)
+                {
+                    this._s06 = value;
+                    this.NotifyPropertyChanged("DeviceHwVersion");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device dsa version.
+        /// </summary>
+        public string DeviceDsaVersion
+        {
+            get
+            {
+                return this._s07;
+            }
+
+            set
+            {
+                if (value != this._s07)
+                {
+                    this._s07 = value;
+                    this.NotifyPropertyChanged("DeviceDsaVersion");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device can version.
+        /// </summary>
+        public string DeviceCanVersion
+        {
+            get
+            {
+                return this._s08;
+            }
+
+            set
+            {
+                if (value != this._s08)
+                {
+                    this._s08 = value;
+                    this.NotifyPropertyChanged("DeviceCanVersion");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device special information.
+        /// </summary>
+        public string DeviceSpecialInfo
+        {
+            get
+            {
+                return this._s09;
+            }
+
+            set
+            {
+                if (value != this._s09)
+                {
+                    this._s09 = value;
+                    this.NotifyPropertyChanged("DeviceSpecialInfo");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device number analog input.
+        /// </summary>
+        public int DeviceNumberAnalogInput
+        {
+            get
+            {
+                return this._i10;
+            }
+
+            set
+            {
+                // Counts are taken as plain ints with no lower or upper bound. A negative or zero
+                // count is stored and announced like any other value.
+                if (value != this._i10)
+                {
+                    this._i10 = value;
+                    this.NotifyPropertyChanged("DeviceNumberAnalogInput");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device number of digital inputs.
+        /// </summary>
+        public int DeviceNumverDigitalInputs
+        {
+            get
+            {
+                return this._i11;
+            }
+
+            set
+            {
+                if (value != this._i11)
+                {
+                    this._i11 = value;
+                    // This name string keeps the property's own spelling, "Numver". Correcting
+                    // only one of the two breaks bindings to this property.
+                    this.NotifyPropertyChanged("DeviceNumverDigitalInputs");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device number digital outputs.
+        /// </summary>
+        public int DeviceNumberDigitalOutputs
+        {
+            get
+            {
+                return this._i12;
+            }
+
+            set
+            {
+                if (value != this._i12)
+                {
+                    this._i12 = value;
+                    this.NotifyPropertyChanged("DeviceNumberDigitalOutputs");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device image.
+        /// </summary>
+        public Image DeviceImage
+        {
+            get
+            {
+                return this._m13;
+            }
+
+            set
+            {
+                // System.Drawing.Image does not overload the equality operators, so this compares
+                // references. A different Image object with identical pixels still counts as a
+                // change and is announced. Changing the picture inside the same object is not
+                // detected here.
+                if (value != this._m13)
+                {
+                    // Null is accepted here too, and the field starts as null when the constructor
+                    // gets no image.
+                    this._m13 = value;
+                    this.NotifyPropertyChanged("DeviceImage");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the device device information.
+        /// </summary>
+        public DeviceInformation DeviceDeviceInformation
+        {
+            get
+            {
+                return this._dI;
+            }
+
+            set
+            {
+                // Whether this is a reference or value comparison depends on DeviceInformation.
+                // Edits made inside the object already held here do not pass through this setter
+                // and raise no notification for this property.
+                if (value != this._dI)
+                {
+                    // Assigning null is allowed and raises a notification if a value was held
+                    // before. Views reading this property must cope with null.
+                    this._dI = value;
+                    this.NotifyPropertyChanged("DeviceDeviceInformation");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether is device connected.
+        /// </summary>
+        public bool IsDeviceConnected
+        {
+            get
+            {
+                return this._p51;
+            }
+
+            set
+            {
+                // The connected flag has its own field and is not tied to the active or enabled
+                // flags by anything in this class. Each is raised only for its own change.
+                if (value != this._p51)
+                {
+                    this._p51 = value;
+                    this.NotifyPropertyChanged("IsDeviceConnected");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether is device enabled.
+        /// </summary>
+        public bool IsDeviceEnabled
+        {
+            get
+            {
+                return this._p52;
+            }
+
+            set
+            {
+                // As with the other flags, listeners hear about this only when the stored value
+                // actually changes.
+                if (value != this._p52)
+                {
+                    this._p52 = value;
+                    this.NotifyPropertyChanged("IsDeviceEnabled");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The s0 2.
+        /// </summary>
+        private string _s02 = "";
+
+        /// <summary>
+        /// The s0 3.
+        /// </summary>
+        private string _s03 = "";
+
+        /// <summary>
+        /// The s0 6.
+        /// </summary>
+        private string _s06 = "";
+
+        /// <summary>
+        /// The s0 7.
+        /// </summary>
+        private string _s07 = "";
+
+        /// <summary>
+        /// The s0 8.
+        /// </summary>
+        private string _s08 = "";
+
+        /// <summary>
+        /// The s0 9.
+        /// </summary>
+        private string _s09 = "";
+
+        #endregion
+
+        /// <summary>
+        /// To initialize a new instance.
+        /// </summary>
+        /// <param name="nodeId">
+        /// The node id.
+        /// </param>
+        /// <param name="name">
+        /// The name.
+        /// </param>
+        /// <param name="description">
+        /// The description.
+        /// </param>
+        /// <param name="isActive">
+        /// The is active.
+        /// </param>
+        /// <param name="isScanned">
+        /// The is scanned.
+        /// </param>
+        /// <param name="hwVersion">
+        /// The hw version.
+        /// </param>
+        /// <param name="dsaVersion">
+        /// The dsa version.
+        /// </param>
+        /// <param name="canVersion">
+        /// The can version.
+        /// </param>
+        /// <param name="specialInfo">
+        /// The special info.
+        /// </param>
+        /// <param name="numbeOfAnalogInputs">
+        /// The numbe of analog inputs.
+        /// </param>
+        /// <param name="numbeOfDigitalInputs">
+        /// The numbe of digital inputs.
+        /// </param>
+        /// <param name="numbeOfDigitalOutputs">
+        /// The numbe of digital outputs.
+        /// </param>
+        /// <param name="deviceImage">
+        /// The device image.
+        /// </param>
+        /// <param name="deviceInfo">
+        /// The device info.
+        /// </param>
+        /// <param name="deviceConnected">
+        /// The device Connected.
+        /// </param>
+        /// <param name="deviceEnabled">
+        /// The device Enabled.
+        /// </param>
+        public Device(int nodeId, string name, string description, bool isActive, bool isScanned, string hwVersion,string dsaVersion, string canVersion, string specialInfo, int numbeOfAnalogInputs, int numbeOfDigitalInputs, int numbeOfDigitalOutputs, Image deviceImage, DeviceInformation deviceInfo,bool deviceConnected, bool deviceEnabled)
+        {
+            // Each assignment goes through the property setter rather than the field, so the same
+            // change check and notification apply during construction. A value equal to the
+            // field's starting value raises nothing: 0, false, "" for the six string fields, and
+            // null for the image and information. Nothing here checks the arguments, so negative
+            // counts and null strings are stored as given.
+            this.DeviceNodeId = nodeId;
+            this.DeviceName = name;
+            this.DeviceDescription = description;
+            this.IsDeviceActive = isActive;
+            this.IsDeviceScanned = isScanned;
+            this.DeviceHwVersion = hwVersion;
+            this.DeviceDsaVersion = dsaVersion;
+            this.DeviceCanVersion = canVersion;
+            this.DeviceSpecialInfo = specialInfo;
+            this.DeviceNumberAnalogInput = numbeOfAnalogInputs;
+            this.DeviceNumverDigitalInputs = numbeOfDigitalInputs;
+            this.DeviceNumberDigitalOutputs = numbeOfDigitalOutputs;
+            // The constructor stores the caller's image object itself rather than a copy. Later
+            // changes or disposal of that image by the caller affect this device's picture.
+            this.DeviceImage = deviceImage;
+            this.DeviceDeviceInformation = deviceInfo;
+            this.IsDeviceConnected = deviceConnected;
+            this.IsDeviceEnabled = deviceEnabled;
+        }
+    }
+}
