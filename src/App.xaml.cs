@@ -1,4 +1,4 @@
-using ProjectExplorer.LANRELIA.C513;
+using ProjectExplorer.LANRELIA;
 using System.Windows;
 
 namespace ProjectExplorer
@@ -9,7 +9,7 @@ namespace ProjectExplorer
 		[System.STAThread]
 		public static void Main()
 		{
-			Gateway.IsProjectInitialising = true;
+			C513.A.IsProjectInitialising = true;
 
 			//Zeigt den Splash-Screen am Anfang.
 			Splasher.Splash = new SplashScreen();
@@ -20,14 +20,14 @@ namespace ProjectExplorer
 			MessageListener.Instance.ReceiveMessage("Start application...");
 
 			MessageListener.Instance.ReceiveMessage("Load help files...");
-			Gateway.ImportDsaParFromXml();
+			C513.A.ImportDsaParFromXml();
 
 			MessageListener.Instance.ReceiveMessage("Load communications settings...");
 			// Must run before the adapter count check below, which reads the providers found here.
-			Gateway.InitConnection();
+			C513.A.InitConnection();
 
 			//Wenn kein Adapter gefunden: Meldung senden. Dann kann der Anwender ggf. direkt noch was machen.
-			if (Gateway.ConnectedProviders.Count < 2)
+			if (C513.A.ConnectedProviders.Count < 2)
 			{
                 
 				string caption = "Info ";
@@ -38,7 +38,7 @@ namespace ProjectExplorer
 					MessageBoxImage.Information);
 			}
 
-			Gateway.UserRights = Communication.UserLevels.Produktionstechniker;
+			C513.A.UserRights = (int)EnumUserLevel.Technician;
             
 			// The application object is created only after the blocking startup steps, so the
 			// splash stays up during loading.

@@ -199,7 +199,7 @@ namespace ProjectExplorer
 		
 		
 		/// <summary>
-		/// Stamps a trace line with the current time. The overloads build a C500 and write it to
+		/// Stamps a trace line with the current time. The overloads build a LogPrintItem and write it to
 		/// Trace.
 		/// </summary>
 		public void F510(string s1, string s2, string s3)
@@ -211,11 +211,11 @@ namespace ProjectExplorer
 		
 		private void F510(string s1, string s2, string s3, DateTime dt1)
 		{
-			C500 c500 = new C500(s1, s2, s3, dt1);
+			LogPrintItem c500 = new LogPrintItem(s1, s2, s3, dt1);
 			F510(c500);
 		}
 		
-		private void F510(C500 c500)
+		private void F510(LogPrintItem c500)
 		{
 			Trace.WriteLine(string.Format("   --- {0} --- [   Tm.exe] {1}: {2}", c500.TSS, c500.S2, c500.S3));
 		}

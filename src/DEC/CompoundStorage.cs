@@ -164,8 +164,8 @@ namespace ProjectExplorer.DEC
             ret = GetParInfo(html, out parInfo);
             if (ret == 0)
             {
-                HelpDsaPar.Instance.CollectionHelpDsaPars.Add(parInfo);
-                HelpDsaPar.Instance.CollectionHelpDsaParsCounter++;
+                LANRELIA.C513.A.CollectionHelpDsaPars.Add(parInfo);
+                LANRELIA.C513.A.CollectionHelpDsaParsCounter++;
             }
         }
 

@@ -11,13 +11,13 @@ namespace ProjectExplorer.FCP
     public class InfoMessageEventArgs : EventArgs
     {
 
-        public C500 Info
+        public LogPrintItem Info
         {
             get;
             set;
         }
 
-        public InfoMessageEventArgs(C500 infoMessage)
+        public InfoMessageEventArgs(LogPrintItem infoMessage)
         {
             Info = infoMessage;
         }
@@ -222,6 +222,11 @@ namespace ProjectExplorer.FCP
 			}
 		}
 
+		// Short names used by the callers: C Value, D TimeStamp.
+		public long C => Value;
+
+		public DateTime D => TimeStamp;
+
 		public SdoRes(int seqId, int error, long value, DateTime timeStamp, long counter)
 		{
 			_seqid = seqId;
@@ -270,6 +275,17 @@ namespace ProjectExplorer.FCP
             set;
         }
 
+
+        // Short names used by the callers, in constructor order.
+        public int A => NodeId;
+
+        public int B => Index;
+
+        public short C => SubIndex;
+
+        public int D => Timeout;
+
+        public int E => SeqId;
 
         public SdoRdReq(int nodeId, int index, short subIndex)
         {
@@ -346,6 +362,19 @@ namespace ProjectExplorer.FCP
 			set;
 		}
 
+
+		// Short names used by the callers, in constructor order.
+		public int A => NodeId;
+
+		public int B => Index;
+
+		public short C => SubIndex;
+
+		public long D => Value;
+
+		public int E => Timeout;
+
+		public int F => SeqId;
 
 		/// <summary>
 		/// SeqId defaults to Index, so two pending writes to the same index cannot be told apart by

@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Forms;
 using ProjectExplorer.LANRELIA;
-using ProjectExplorer.FUN;
 
 namespace ProjectExplorer.FCP
 {
@@ -23,6 +22,12 @@ namespace ProjectExplorer.FCP
     public class ConnectionControl : Component
     {
     #region Variables
+
+        /// <summary>
+        /// Values of ConnStatus as C513 compares them: 0 none or stopped, 1 connected, 2 connected
+        /// but blocked by a program download.
+        /// </summary>
+        public enum ConnectionStatus { Disconnected, Connected, ConnectedProgModeBlocked }
 
         private int Error;
 
@@ -69,13 +74,13 @@ namespace ProjectExplorer.FCP
                 int nNetNum    = 1;
                 int nDevNum    = 1;
                 string sIpAddr = "";
-                ConnObj        = new Connection_miCanStick_USB(nNetNum, nDevNum, sIpAddr, provider);
+                ConnObj        = new Connection_miCanStick_USB(nNetNum, nDevNum, sIpAddr, provider, null);
 
                 ConnStatus = 1;
 
                 // Set on both success and failure so that program-mode information is read afresh
                 // after any start attempt.
-                ExplorerOptions.Instance.MustReadActualInfoProgMode = true;
+                LANRELIA.C513.A.MustReadActualInfoProgMode = true;
 
                 return true;
             }
@@ -86,7 +91,7 @@ namespace ProjectExplorer.FCP
                 Message = ex.Message;
                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
 
-                ExplorerOptions.Instance.MustReadActualInfoProgMode = true;
+                LANRELIA.C513.A.MustReadActualInfoProgMode = true;
 
                 ConnStatus = 0;
                 return false;

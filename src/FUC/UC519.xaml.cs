@@ -83,7 +83,7 @@ namespace ProjectExplorer.FUC
             string fileName = String.Empty;
             string fullFileName = String.Empty;
             string title = String.Format("Import Auto...");
-            bool result = UtiPj.ImportFileDialog(title, fileExt, filter, fileName, C513.MyAppData.DirAuto, out fullFileName);
+            bool result = UtiPj.ImportFileDialog(title, fileExt, filter, fileName, C513.A.DirAuto, out fullFileName);
             if (result)
             {
                 string rootName = String.Format("{0}/MpmVars", String.Empty);
@@ -95,11 +95,11 @@ namespace ProjectExplorer.FUC
                 // The rootName "/MpmVars" and item name "MpmVar" must match what export writes, or
                 // the read finds no entries. The list, metadata and stored name are all replaced
                 // by the file's contents.
-                C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.ColModeVarsC504 = UtiPj.RdCollC504FromXml(fullFileName, rootName, name, out changed, out info, out locked, out colModeVarsString);
-                C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Changed = changed;
-                C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Info = info;
-                C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Locked = locked;
-                C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Name = colModeVarsString;
+                C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.ColModeVarsC504 = UtiPj.RdCollC504FromXml(fullFileName, rootName, name, out changed, out info, out locked, out colModeVarsString);
+                C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Changed = changed;
+                C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Info = info;
+                C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Locked = locked;
+                C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Name = colModeVarsString;
             }
         }
 
@@ -109,36 +109,36 @@ namespace ProjectExplorer.FUC
             string filter = "Auto files (*.autom)|*.autom";
             // The current list name is the suggested file name, and after a successful export it
             // becomes the file name without extension.
-            string fileName = C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Name;
+            string fileName = C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Name;
             string fullFileName = String.Empty;
             string title = String.Format("Export Auto...");
-            bool result = UtiPj.ExportFileDialog(title, fileExt, filter, fileName, C513.MyAppData.DirAuto, out fullFileName);
+            bool result = UtiPj.ExportFileDialog(title, fileExt, filter, fileName, C513.A.DirAuto, out fullFileName);
             if (result)
             {
                 // The metadata stored in the file (now, empty info, unlocked) is copied into
                 // memory below only when the write reports success.
-                bool ok = UtiPj.ExportToXmlCollC504(fullFileName, C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.ColModeVarsC504, "MpmVars", DateTime.Now, String.Empty, false, System.IO.Path.GetFileNameWithoutExtension(fullFileName));
+                bool ok = UtiPj.ExportToXmlCollC504(fullFileName, C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.ColModeVarsC504, "MpmVars", DateTime.Now, String.Empty, false, System.IO.Path.GetFileNameWithoutExtension(fullFileName));
                 if (ok)
                 {
-                    C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Changed = DateTime.Now;
-                    C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Info = String.Empty;
-                    C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Locked = false;
-                    C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.Name = System.IO.Path.GetFileNameWithoutExtension(fullFileName);
+                    C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Changed = DateTime.Now;
+                    C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Info = String.Empty;
+                    C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Locked = false;
+                    C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.Name = System.IO.Path.GetFileNameWithoutExtension(fullFileName);
                 }
             }
         }
 
         private void CheckBoxSellectAllAuto_Checked(object sender, RoutedEventArgs e)
         {
-            if (C513.MyAppData.SelPjObj != null
-                && C513.MyAppData.SelPjObj.ProgModeObj != null
-                && C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars != null)
+            if (C513.A.SelPjObj != null
+                && C513.A.SelPjObj.ProgModeObj != null
+                && C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars != null)
             {
-                foreach (var item in C513.MyAppData.SelPjObj.ProgModeObj.ProgModeMpmVars.ColModeVarsC504)
+                foreach (var item in C513.A.SelPjObj.ProgModeObj.ProgModeMpmVars.ColModeVarsC504)
                 {
                     // Every entry takes the same S5 value from the shared select-all flag, and the
                     // flag is read again for each item.
-                    if (Convert.ToBoolean(C513.MyAppData.IsCheckedDatatGridCheckBoxSelectAllAuto))
+                    if (Convert.ToBoolean(C513.A.IsCheckedDatatGridCheckBoxSelectAllAuto))
                     {
                         item.S5 = true;
                     }
@@ -152,15 +152,15 @@ namespace ProjectExplorer.FUC
 
         private void ButtonStartAuto_Click(object sender, RoutedEventArgs e)
         {
-            if (C513.MyAppData.SelectedDevice != null && C513.MyAppData.SelectedDevice.DeviceDeviceInformation != null)
+            if (C513.A.SelectedDevice != null && C513.A.SelectedDevice.DeviceDeviceInformation != null)
             {
-                _ = C513.MyAppData.SelectedDevice.DeviceDeviceInformation.RegisterError;
+                _ = C513.A.SelectedDevice.DeviceDeviceInformation.RegisterError;
             }
             // Errors are cleared before any check, so this happens even when a command is refused
             // below.
-            C513.MyAppData.PowerOnClearError();
+            C513.A.PowerOnClearError();
 
-            if (!C513.MyAppData.IsPlcCommandsRunning)
+            if (!C513.A.IsPlcCommandsRunning)
             {
                 // Uses the first selected cell's row item. This requires at least one selected
                 // cell and a C504 row behind it.
@@ -174,30 +174,30 @@ namespace ProjectExplorer.FUC
                 }
                 else
                 {
-                    nodeId = C513.MyAppData.SelectedDevice.DeviceNodeId;
+                    nodeId = C513.A.SelectedDevice.DeviceNodeId;
                 }
-                if (C513.MyAppData.SelectedDevice.IsDeviceConnected)
+                if (C513.A.SelectedDevice.IsDeviceConnected)
                 {
                     // Every stored command whose S2 equals the selected S1 is written. Each
                     // non-matching command clears S4 on the selected row.
-                    foreach (C502 tmp502 in C513.MyAppData.SelPjObj.ProgModeObj.ProgModeCmdVars.ColModeVarsC502)
+                    foreach (C502 tmp502 in C513.A.SelPjObj.ProgModeObj.ProgModeCmdVars.ColModeVarsC502)
                     {
                         if (ctx.S1 == tmp502.S2)
                         {
                             // single write
-                            C513.MyAppData.PowerOnClearError();
+                            C513.A.PowerOnClearError();
                             // Index, subindex and timeout come from the shared MyCmd entry. Only
                             // the value S3 comes from the matched command.
-                            SdoWrReq wrSdoCmd = new SdoWrReq(nodeId, C513.MyAppData.SelPjObj.ProgModeObj.MyCmd.VarIndex, Convert.ToInt16(C513.MyAppData.SelPjObj.ProgModeObj.MyCmd.VarSubindex), tmp502.S3, C513.MyAppData.SelPjObj.ProgModeObj.MyCmd.VarTimeout);
-                            SdoRes wrResult = C513.MyAppData.ConnControl.SdoWr(wrSdoCmd);
+                            SdoWrReq wrSdoCmd = new SdoWrReq(nodeId, C513.A.SelPjObj.ProgModeObj.MyCmd.VarIndex, Convert.ToInt16(C513.A.SelPjObj.ProgModeObj.MyCmd.VarSubindex), tmp502.S3, C513.A.SelPjObj.ProgModeObj.MyCmd.VarTimeout);
+                            SdoRes wrResult = C513.A.ConnControl.SdoWr(wrSdoCmd);
                             if (wrResult.Error != 0)
                             {
                                 V501 = String.Format("Fehler Write Plc Command...");
                                 V502 = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}",
                                                                     new object[] {  wrResult.Error, // {0}
                                                                                     nodeId, // {1}
-                                                                                    C513.MyAppData.SelPjObj.ProgModeObj.MyCmd.VarIndex, // {2}
-                                                                                    C513.MyAppData.SelPjObj.ProgModeObj.MyCmd.VarSubindex}); // {3}
+                                                                                    C513.A.SelPjObj.ProgModeObj.MyCmd.VarIndex, // {2}
+                                                                                    C513.A.SelPjObj.ProgModeObj.MyCmd.VarSubindex}); // {3}
                                 System.Windows.MessageBox.Show(V502, V501, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                                 // The first failed write stops the loop, so later matching
                                 // commands are not sent.

@@ -71,15 +71,15 @@ namespace ProjectExplorer.FUC
 
         private void CheckBoxSellectAllDiagnose_Checked(object sender, RoutedEventArgs e)
         {
-            if (C513.MyAppData.SelPjObj != null
-                && C513.MyAppData.SelPjObj.ProgModeObj != null
-                && C513.MyAppData.SelPjObj.ProgModeObj.ProgModeIntVars != null)
+            if (C513.A.SelPjObj != null
+                && C513.A.SelPjObj.ProgModeObj != null
+                && C513.A.SelPjObj.ProgModeObj.ProgModeIntVars != null)
             {
-                foreach (var item in C513.MyAppData.SelPjObj.ProgModeObj.ProgModeIntVars.ColModeVarsC509)
+                foreach (var item in C513.A.SelPjObj.ProgModeObj.ProgModeIntVars.ColModeVarsC509)
                 {
                     // Every diagnostic entry takes its VarIsActive value from the single
                     // select-all flag.
-                    if (C513.MyAppData.IsCheckedDatatGridCheckBoxSelectAllDiagnose)
+                    if (C513.A.IsCheckedDatatGridCheckBoxSelectAllDiagnose)
                     {
                         item.VarIsActive = true;
                     }
@@ -101,12 +101,12 @@ namespace ProjectExplorer.FUC
             {
                 // The device node is the default, and a VarId from 1 to 127 replaces it. A
                 // selected device is required even when the override applies.
-                int nodeId = C513.MyAppData.SelectedDevice.DeviceNodeId;
+                int nodeId = C513.A.SelectedDevice.DeviceNodeId;
                 if (ctx.VarId > 0 && ctx.VarId < 128)
                 {
                     nodeId = ctx.VarId;
                 }
-                C513.MyAppData.WriteSdo(nodeId, ctx.VarIndex, Convert.ToInt16(ctx.VarSubindex), ctx.VarValueWrite, ctx.VarTimeout);
+                C513.A.WriteSdo(nodeId, ctx.VarIndex, Convert.ToInt16(ctx.VarSubindex), ctx.VarValueWrite, ctx.VarTimeout);
             }
         }
     }

@@ -12,9 +12,9 @@ namespace ProjectExplorer.FUC {
         /// </summary>
         private void lbsc(object sender, SelectionChangedEventArgs e) {
             if(lbd.Items.Count > 0 && e.AddedItems.Count > 0) {
-                LANRELIA.Globals.A.SelectedDevice = (LANRELIA.Device)e.AddedItems[0];
-                LANRELIA.Globals.A.SelectedDevice.IsDeviceActive = true;
-                LANRELIA.Globals.A.MustReadActualInfoProgMode = true;
+                LANRELIA.C513.A.SelectedDevice = (LANRELIA.Device)e.AddedItems[0];
+                LANRELIA.C513.A.SelectedDevice.IsDeviceActive = true;
+                LANRELIA.C513.A.MustReadActualInfoProgMode = true;
             }
         }
         public event DelegSelectionChanged OnSelectionChanged;
@@ -37,7 +37,7 @@ namespace ProjectExplorer.FUC {
             if(lbd.SelectedIndex > -1) {
                 LANRELIA.Device d1 = ((LANRELIA.Device)lbd.SelectedItem);
                 MessageBox.Show("You are in edit for Name:" + d1.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
-                ChangeDeviceNodeid cdn = new ChangeDeviceNodeid();
+                W504 cdn = new W504();
                 cdn.ShowDialog();
             }
         }

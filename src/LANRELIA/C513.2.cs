@@ -51,11 +51,11 @@ namespace ProjectExplorer.LANRELIA
 		/// The private setter means these commands can be assigned only from within C513, including
 		/// its other partial parts.
 		/// </summary>
-		public C311 PDC584 { get; private set; }
+		public RelayCommand PDC584 { get; private set; }
 
-		public C311 PDC585 { get; private set; }
+		public RelayCommand PDC585 { get; private set; }
 
-		public C311 PDC586 { get; private set; }
+		public RelayCommand PDC586 { get; private set; }
 
 		/// <summary>
 		/// Setters in this class share one pattern: store the value and notify only if it differs
@@ -725,15 +725,15 @@ namespace ProjectExplorer.LANRELIA
 		/// Project commands are assigned only from within C513 and, like the other auto-properties,
 		/// raise no notification when they are replaced.
 		/// </summary>
-		public C311 CallPjNew { get; private set; }
+		public RelayCommand CallPjNew { get; private set; }
 
-		public C311 CallPjOpen { get; private set; }
+		public RelayCommand CallPjOpen { get; private set; }
 
-		public C311 CallPjSave { get; private set; }
+		public RelayCommand CallPjSave { get; private set; }
 
-		public C311 CallPjSaveAs { get; private set; }
+		public RelayCommand CallPjSaveAs { get; private set; }
 
-		public C311 CallPjDelete { get; private set; }
+		public RelayCommand CallPjDelete { get; private set; }
 
 		public string PjNameNew
 		{
@@ -752,33 +752,33 @@ namespace ProjectExplorer.LANRELIA
 			}
 		}
 
-		public C311 CallPjLoad { get; private set; }
+		public RelayCommand CallPjLoad { get; private set; }
 
 		/// <summary>
 		/// The import, export and chart commands follow the same rule: set only inside the class,
 		/// with no change notification.
 		/// </summary>
-		public C311 CallExportDevVarsToPyFile { get; private set; }
+		public RelayCommand CallExportDevVarsToPyFile { get; private set; }
 
-		public C311 CallConvertPyFileToDevVars { get; private set; }
+		public RelayCommand CallConvertPyFileToDevVars { get; private set; }
 
-		public C311 CallCheckForProjectUpdate { get; private set; }
+		public RelayCommand CallCheckForProjectUpdate { get; private set; }
 
-		public C311 CallExportMonitorSeriesToTextFile { get; private set; }
+		public RelayCommand CallExportMonitorSeriesToTextFile { get; private set; }
 
-		public C311 CallExportMonitorSeriesToImageFile { get; private set; }
+		public RelayCommand CallExportMonitorSeriesToImageFile { get; private set; }
 
-		public C311 CallExportMonitorSeriesToChartBinFile { get; private set; }
+		public RelayCommand CallExportMonitorSeriesToChartBinFile { get; private set; }
 
-		public C311 CallExportMonitorSeriesToChartXmlFile { get; private set; }
+		public RelayCommand CallExportMonitorSeriesToChartXmlFile { get; private set; }
 
-		public C311 CallLoadMonitorSeriesFromImageFile { get; private set; }
+		public RelayCommand CallLoadMonitorSeriesFromImageFile { get; private set; }
 
-		public C311 CallLoadMonitorSeriesFromChartBinFile { get; private set; }
+		public RelayCommand CallLoadMonitorSeriesFromChartBinFile { get; private set; }
 
-		public C311 CallLoadMonitorSeriesFromChartXmlFile { get; private set; }
+		public RelayCommand CallLoadMonitorSeriesFromChartXmlFile { get; private set; }
 
-		public C311 CallCopyMonitorSeriesToClipbord { get; private set; }
+		public RelayCommand CallCopyMonitorSeriesToClipbord { get; private set; }
 
 		/// <summary>
 		/// Held as a string and compared by value. An identical ID that is read again raises no
@@ -801,7 +801,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 		}
 
-		public C311 CallLicenceRequest { get; private set; }
+		public RelayCommand CallLicenceRequest { get; private set; }
 
 		/// <summary>
 		/// Only a change in the string value notifies. Setting the same language again does not
@@ -900,6 +900,14 @@ namespace ProjectExplorer.LANRELIA
 			}
 		}
 
+		/// <summary>
+		/// Called by PDC510: selects the mode tab with the given index.
+		/// </summary>
+		public void SetLastSavedTab(int index)
+		{
+			SelIndexTabControlMode = index;
+		}
+
 		public int SelIndexTabControlMonitor
 		{
 			get
@@ -953,7 +961,7 @@ namespace ProjectExplorer.LANRELIA
 		}
 
 		/// <summary>
-		/// Singleton accessor. Creation and return happen under a lock on _a1, so concurrent first
+		/// Singleton accessor. Creation and return happen under a lock on _singletonStatic, so concurrent first
 		/// calls from different threads get one shared instance. Every read takes the lock,
 		/// including reads made after the instance already exists.
 		/// </summary>
@@ -961,13 +969,13 @@ namespace ProjectExplorer.LANRELIA
 		{
 			get
 			{
-				lock (C513._a1)
+				lock (C513._singletonStatic)
 				{
-					if (C513._a == null)
+					if (C513._singletonObj == null)
 					{
-						C513._a = new C513();
+						C513._singletonObj = new C513();
 					}
-					return C513._a;
+					return C513._singletonObj;
 				}
 			}
 		}

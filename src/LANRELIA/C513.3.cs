@@ -16,7 +16,6 @@ using System.Diagnostics;
 using System.Windows.Controls;
 using Microsoft.Win32;
 
-using ProjectExplorer.FCC;
 using System.Reflection;
 using ProjectExplorer.PELLAREN;
 using ProjectExplorer.FCP;
@@ -56,8 +55,8 @@ namespace ProjectExplorer.LANRELIA
         private string p7 = "pex";
         private string p9 = "Motors";
         private string p10 = "Help";
-        private ObservableCollection<MenueFuerAuswahlKreis> _p25 = new ObservableCollection<MenueFuerAuswahlKreis>();
-        private ObservableCollection<MenueFuerAuswahlKreis> _p35 = new ObservableCollection<MenueFuerAuswahlKreis>();
+        private ObservableCollection<C502> _p25 = new ObservableCollection<C502>();
+        private ObservableCollection<C502> _p35 = new ObservableCollection<C502>();
 
         public int CounterFileSaveAs = 1;
         public int CounterDriveExport = 1;
@@ -174,7 +173,7 @@ namespace ProjectExplorer.LANRELIA
         private ObservableCollection<EnumProviderTypes> _connectedProviderTypes = new ObservableCollection<EnumProviderTypes> { };
         private ObservableCollection<string> _bds = new ObservableCollection<string> { };
 
-        private ObservableCollection<InformationMessage> _infoMessages = new ObservableCollection<InformationMessage>();
+        private ObservableCollection<LogPrintItem> _infoMessages = new ObservableCollection<LogPrintItem>();
 
         #endregion
 
@@ -297,7 +296,7 @@ namespace ProjectExplorer.LANRELIA
             Variant = EnumVariant.Null;
 
             //  konfigure anhand der Variante
-            if (Variant == EnumVariant.Zero)
+            if (Variant == EnumVariant.Null)
             {
                 DeviceNodeIdForFirstTimeInit = 1;
                 UserLevel = EnumUserLevel.Technician;
@@ -332,9 +331,9 @@ namespace ProjectExplorer.LANRELIA
 
 
             // save device parameters
-            PDC501 = new DelegateCommand
+            PDC501 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     Caption = "Speichern...";
                     Message = string.Format("{0}", "Sollen die Parameter im Gerät gespeichert werden?");
@@ -359,7 +358,7 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     if (SelectedDevice != null)
                     {
@@ -370,9 +369,9 @@ namespace ProjectExplorer.LANRELIA
             };
 
             // load default values
-            PDC502 = new DelegateCommand
+            PDC502 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     Caption = "Defaultwerte...";
                     Message = string.Format("{0}", "Sollen die Parameter im Gerät auf Defaultwerte gesetzt werden?");
@@ -389,7 +388,7 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     if (SelectedDevice != null)
                     {
@@ -399,9 +398,9 @@ namespace ProjectExplorer.LANRELIA
                 },
             };
             // reset MPU
-            PDC503 = new DelegateCommand
+            PDC503 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     Caption = "MPU-Programm...";
                     Message = string.Format("{0}", "Sollen die MPU im Gerät auf Defaultwerte gesetzt und gespeichert werden?");
@@ -429,7 +428,7 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     if (SelectedDevice != null)
                     {
@@ -439,9 +438,9 @@ namespace ProjectExplorer.LANRELIA
                 },
             };
             // set all parameters to default values and store them
-            PDC504 = new DelegateCommand
+            PDC504 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     Caption = "Defaultwerte...";
                     Message = string.Format("{0}", "Sollen alle Parameter (3000h, DS402, Kommunikation und MPU) im Gerät auf Defaultwerte gesetzt und gespeichert werden?");
@@ -565,7 +564,7 @@ namespace ProjectExplorer.LANRELIA
 
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     if (SelectedDevice != null)
                     {
@@ -575,9 +574,9 @@ namespace ProjectExplorer.LANRELIA
                 },
             };
             // Start device communication
-            PDC501_1 = new DelegateCommand
+            PDC501_1 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     Caption = "Start...";
                     Message = string.Format("{0}", "Soll die Prozesskommunikation im Gerät gestartet werden?");
@@ -593,7 +592,7 @@ namespace ProjectExplorer.LANRELIA
                     MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
 
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     // Both PDO commands are enabled only when ConnectionStatus is exactly 1.
                     if (ConnectionStatus == 1)
@@ -604,9 +603,9 @@ namespace ProjectExplorer.LANRELIA
                 },
             };
             // Stop device communication
-            PDC501_2 = new DelegateCommand
+            PDC501_2 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     // The caption says "Start" although this command sends the stop frame. It is
                     // only prepared text and is overwritten before display.
@@ -622,7 +621,7 @@ namespace ProjectExplorer.LANRELIA
                     MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
 
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     if (ConnectionStatus == 1)
                     {
@@ -632,22 +631,22 @@ namespace ProjectExplorer.LANRELIA
                 },
             };
             PDC510 =
-                new DelegateCommand
+                new RelayCommand
                 {
-                    a2 = x =>
+                    ExecuteHandler = x =>
                     {
                         // The parameter must be an integer string. Anything else makes int.Parse
                         // throw.
                         SetLastSavedTab(int.Parse(x.ToString()));
                     },
-                    a1 = x =>
+                    CanExecuteHandler = x =>
                     {
                         return true;
                     },
                 };
-            CallCommandTraceStart = new DelegateCommand
+            CallCommandTraceStart = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region TEST04 neu
                     // An empty monitor collection stops here, before the start/stop toggle, so no
@@ -702,7 +701,7 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion TEST04 neu
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     if (SelPjObj.CanModeObj.CanModeMonVars.ColModeVarsC509.Count > 0)
                     {
@@ -712,9 +711,9 @@ namespace ProjectExplorer.LANRELIA
                 },
             };
             // clear chart
-            CallCommandTraceClearChart = new DelegateCommand
+            CallCommandTraceClearChart = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region TEST04 neu
 
@@ -726,14 +725,14 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion TEST04 neu
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            PDC584 = new DelegateCommand
+            PDC584 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     // SelectedDevice is dereferenced without a check, and CanExecute is always
                     // true, so this needs a selected device.
@@ -748,14 +747,14 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            PDC585 = new DelegateCommand
+            PDC585 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     SdoWrReq _wr = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0001);
                     SdoRes _rd01 = ConnControl.SdoWr(_wr);
@@ -766,14 +765,14 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            PDC586 = new DelegateCommand
+            PDC586 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     SdoWrReq _wr = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0000);
                     SdoRes _rd01 = ConnControl.SdoWr(_wr);
@@ -784,20 +783,20 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
             // delete messages
-            PDC514 = new DelegateCommand
+            PDC514 = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     // delete messages
                     InfoMessages.Clear();
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
@@ -805,7 +804,7 @@ namespace ProjectExplorer.LANRELIA
             // Each command wraps a handler; the handlers are defined elsewhere in the partial
             // class.
             PDC531 = new C531(new C531.SEH(F531));
-            PDC532 = new C532(new C532.SEH(F532));
+            PDC532 = new CommandWrite(new CommandWrite.SEH(F532));
             PDC535 = new C535(new C535.SEH(F535));
             PDC536 = new C536(new C536.SEH(F536));
             PDC537 = new C537(new C537.SEH(F537));
@@ -841,9 +840,9 @@ namespace ProjectExplorer.LANRELIA
             PDC581 = new C581(new C581.SEH(F581));
             PDC582 = new C582(new C582.SEH(F582));
             PDC583 = new C582(new C582.SEH(F583));
-            CallChangeAppGroupName = new DelegateCommand
+            CallChangeAppGroupName = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region NEU
 
@@ -862,14 +861,14 @@ namespace ProjectExplorer.LANRELIA
                     #endregion
 
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallChangeDevGroupName = new DelegateCommand
+            CallChangeDevGroupName = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region NEU
 
@@ -890,14 +889,14 @@ namespace ProjectExplorer.LANRELIA
                     #endregion
 
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallInsertDevVarNew = new DelegateCommand
+            CallInsertDevVarNew = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region TEST03
 
@@ -908,14 +907,14 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallInsertRowDevVar = new DelegateCommand
+            CallInsertRowDevVar = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region NEU
 
@@ -930,14 +929,14 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallChangeNodeId = new DelegateCommand
+            CallChangeNodeId = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region read node id
 
@@ -959,14 +958,14 @@ namespace ProjectExplorer.LANRELIA
                     }
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallChangeBaudrate = new DelegateCommand
+            CallChangeBaudrate = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region read baudrate
 
@@ -989,15 +988,15 @@ namespace ProjectExplorer.LANRELIA
                     }
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallPjNew = new DelegateCommand
+            CallPjNew = new RelayCommand
             {
                 // create new pex project
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region ALT
 
@@ -1050,15 +1049,15 @@ namespace ProjectExplorer.LANRELIA
                     #endregion
 
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallPjOpen = new DelegateCommand
+            CallPjOpen = new RelayCommand
             {
                 // open project from xml-pex
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region FRAGE SAVE PROJEKT
 
@@ -1099,15 +1098,15 @@ namespace ProjectExplorer.LANRELIA
                         }
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallPjSave = new DelegateCommand
+            CallPjSave = new RelayCommand
             {
                 // save project as pex-xml
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region save project
 
@@ -1137,15 +1136,15 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallPjSaveAs = new DelegateCommand
+            CallPjSaveAs = new RelayCommand
             {
                 // save project as pex-xml
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region save as
 
@@ -1198,7 +1197,7 @@ namespace ProjectExplorer.LANRELIA
                                     A.Title = string.Format("{0}: {1}", _titleSaveAs, SelPjObj.Name);
                                     if (A.V400 != null)
                                     {
-                                        A.V400.Title = A.Title;
+                                        ((System.Windows.Window)A.V400).Title = A.Title;
                                     }
                                 }
                                 catch
@@ -1228,15 +1227,15 @@ namespace ProjectExplorer.LANRELIA
                     }
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallPjDelete = new DelegateCommand
+            CallPjDelete = new RelayCommand
             {
                 // delete project as pex-xml
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region delete
 
@@ -1302,14 +1301,14 @@ namespace ProjectExplorer.LANRELIA
                     }
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallPjLoad = new DelegateCommand
+            CallPjLoad = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region load
 
@@ -1340,7 +1339,7 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     bool CanExec = false;
                     if (SelPjObj != null)
@@ -1352,10 +1351,10 @@ namespace ProjectExplorer.LANRELIA
                     return !CanExec;
                 },
             };
-            CallExportDevVarsToPyFile = new DelegateCommand
+            CallExportDevVarsToPyFile = new RelayCommand
             {
                 // create script file from variables
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region TEST01
 
@@ -1390,15 +1389,15 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallConvertPyFileToDevVars = new DelegateCommand
+            CallConvertPyFileToDevVars = new RelayCommand
             {
                 // convert script to drive (xml) file
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region Test10
 
@@ -1586,9 +1585,9 @@ namespace ProjectExplorer.LANRELIA
                             }
 
                             // load program mode object stream to file
-                            bool _result = UtiPj.ExportToXmlCollC509(_selectedFilePath, _collCurrent, "DevVars", System.DateTime.Now, string.Empty, false, System.IO.Path.GetFileNameWithoutExtension(_selectedFilePath));
+                            bool _resultExport = UtiPj.ExportToXmlCollC509(_selectedFilePath, _collCurrent, "DevVars", System.DateTime.Now, string.Empty, false, System.IO.Path.GetFileNameWithoutExtension(_selectedFilePath));
 
-                            if (_result == true)
+                            if (_resultExport == true)
                             {
                                 Caption = "Information";
                                 Message = string.Format("Die Datei \"{0}\" wurde erfolgreich erstellt.", System.IO.Path.GetFileName(_selectedFilePath));
@@ -1606,15 +1605,15 @@ namespace ProjectExplorer.LANRELIA
 
                     #endregion
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
             // Prüfe auf update
-            CallCheckForProjectUpdate = new DelegateCommand
+            CallCheckForProjectUpdate = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     #region read web-server parameters
 
@@ -1830,7 +1829,7 @@ namespace ProjectExplorer.LANRELIA
                     #endregion
 
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     // The command is enabled only while Windows reports some network connection,
                     // not whether the web server can be reached.
@@ -1839,9 +1838,9 @@ namespace ProjectExplorer.LANRELIA
             };
 
             // Chart Trace in Textdatei exportieren
-            CallExportMonitorSeriesToTextFile = new DelegateCommand
+            CallExportMonitorSeriesToTextFile = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     try
                     {
@@ -1873,15 +1872,15 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
             // Chart Trace als Bild exportieren
-            CallExportMonitorSeriesToImageFile = new DelegateCommand
+            CallExportMonitorSeriesToImageFile = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     try
                     {
@@ -1928,16 +1927,16 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
 
             // Chart Trace als chart exportieren
-            CallExportMonitorSeriesToChartXmlFile = new DelegateCommand
+            CallExportMonitorSeriesToChartXmlFile = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     try
                     {
@@ -1973,14 +1972,14 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
-            CallLoadMonitorSeriesFromChartXmlFile = new DelegateCommand
+            CallLoadMonitorSeriesFromChartXmlFile = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     try
                     {
@@ -2030,15 +2029,15 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
             // Chart Trace in die Zwichenablage kopieren
-            CallCopyMonitorSeriesToClipbord = new DelegateCommand
+            CallCopyMonitorSeriesToClipbord = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     try
                     {
@@ -2056,15 +2055,15 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
             };
 
-            CallLicenceRequest = new DelegateCommand
+            CallLicenceRequest = new RelayCommand
             {
-                a2 = x =>
+                ExecuteHandler = x =>
                 {
                     try
                     {
@@ -2081,7 +2080,7 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
-                a1 = x =>
+                CanExecuteHandler = x =>
                 {
                     return true;
                 },
@@ -2094,16 +2093,16 @@ namespace ProjectExplorer.LANRELIA
             p8 = new BackgroundWorker();
             p8.WorkerReportsProgress = true;
             p8.WorkerSupportsCancellation = true;
-            p8.DoWork += new DoWorkEventHandler(p8_A);
-            p8.ProgressChanged += new ProgressChangedEventHandler(p8_B);
-            p8.RunWorkerCompleted += new RunWorkerCompletedEventHandler(p8_C);
+            p8.DoWork += new DoWorkEventHandler(BackgroundWorkerRunCommand_DoWork);
+            p8.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorkerRunCommand_ProgressChanged);
+            p8.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorkerRunCommand_RunWorkerCompleted);
 
             p8_1 = new BackgroundWorker();
             p8_1.WorkerReportsProgress = true;
             p8_1.WorkerSupportsCancellation = true;
-            p8_1.DoWork += new DoWorkEventHandler(p8_1A);
-            p8_1.ProgressChanged += new ProgressChangedEventHandler(p8_1B);
-            p8_1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(p8_1C);
+            p8_1.DoWork += new DoWorkEventHandler(BackgroundWorkerHandCommand_DoWork);
+            p8_1.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorkerHandCommand_ProgressChanged);
+            p8_1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorkerHandCommand_RunWorkerCompleted);
 
             #region chart
 

@@ -15,8 +15,6 @@ using System.Windows.Input;
 using System.Xml.Linq;
 using System.Windows.Threading;
 using ProjectExplorer.FCP;
-using ProjectExplorer.LAY;
-using ProjectExplorer.RES;
 
 
 
@@ -194,12 +192,12 @@ namespace ProjectExplorer.LANRELIA
 
         #region On Functions
 
-        public void F531(object s, C631 e)
+        public void F531(object s, CommandReadArgs e)
         {
             F731(e.RR1);
         }
         
-        public void F532(object s, C632 e)
+        public void F532(object s, CommandWriteArgs e)
         {
             F732(e.WR1);
         }
@@ -219,7 +217,7 @@ namespace ProjectExplorer.LANRELIA
             ConnectionChangeBaudrate(e.S1);
         }
 
-        public void CScanBus(object s, C651 e)
+        public void CScanBus(object s, CommandScanBusArgs e)
         {
             GetConnectedDevices(true);
         }
@@ -909,11 +907,11 @@ namespace ProjectExplorer.LANRELIA
                 if (!IsPlcCommandsRunning)
                 {
                     IsPlcCommandsRunning = true;
-                    BWPlcCommandsRun.RunWorkerAsync();
+                    p8.RunWorkerAsync();
                 }
                 else
                 {
-                    BWPlcCommandsRun.CancelAsync();
+                    p8.CancelAsync();
                     PlcCommandsRunWrLoop.Clear();
 
                 }
@@ -940,7 +938,7 @@ namespace ProjectExplorer.LANRELIA
             {
                 if (IsPlcCommandsRunning)
                 {
-                    BWPlcCommandsRun.CancelAsync();
+                    p8.CancelAsync();
                 }
 
                 return true;
@@ -975,11 +973,11 @@ namespace ProjectExplorer.LANRELIA
                 if (!IsHandCommandsRunning)
                 {
                     IsHandCommandsRunning = true;
-                    BackgroundWorkerHand.RunWorkerAsync();
+                    p8_1.RunWorkerAsync();
                 }
                 else
                 {
-                    BackgroundWorkerHand.CancelAsync();
+                    p8_1.CancelAsync();
                     HandCommandsRunWrLoop.Clear();
                 }
 
@@ -1000,7 +998,7 @@ namespace ProjectExplorer.LANRELIA
             {
                 if (IsHandCommandsRunning)
                 {
-                    BackgroundWorkerHand.CancelAsync();
+                    p8_1.CancelAsync();
                 }
 
                 return true;
@@ -1026,15 +1024,15 @@ namespace ProjectExplorer.LANRELIA
                 IsTraceStartRequested = false;
                 IsTraceStarted = false;
 
-                if ((BackgroundWorkerHand != null ) && (BackgroundWorkerHand.IsBusy))
+                if ((p8_1 != null ) && (p8_1.IsBusy))
                 {
-                    BackgroundWorkerHand.CancelAsync();
+                    p8_1.CancelAsync();
                     HandCommandsRunWrLoop.Clear();
                 }
 
-                if (BWPlcCommandsRun != null && BWPlcCommandsRun.IsBusy)
+                if (p8 != null && p8.IsBusy)
                 {
-                    BWPlcCommandsRun.CancelAsync();
+                    p8.CancelAsync();
                 }
 
                 int deviceNodeId = a;

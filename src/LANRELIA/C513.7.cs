@@ -132,7 +132,7 @@ namespace ProjectExplorer.LANRELIA
                 // Create a stopwatch for ticks time
                 Stopwatch watch = new Stopwatch();
                 watch.Start();
-                foreach (LANRELIA.C509 item in this.SelPjObj.CanModeObj.CanModeMonVars.ColModeVarsC509)
+                foreach (C509 item in this.SelPjObj.CanModeObj.CanModeMonVars.ColModeVarsC509)
                 {
                     if (item.VarIsActive)
                     {
@@ -249,7 +249,7 @@ namespace ProjectExplorer.LANRELIA
                             // collection order. TraceVars writes its rows in the same order.
                             lineText = "Counter#; ";
 
-                            foreach (LANRELIA.C509 item in this.SelPjObj.CanModeObj.CanModeMonVars.ColModeVarsC509)
+                            foreach (C509 item in this.SelPjObj.CanModeObj.CanModeMonVars.ColModeVarsC509)
                             {
                                 int nodeId = 0;
                                 if (item.VarId == 0)

@@ -684,7 +684,7 @@ namespace ProjectExplorer.LANRELIA
 
         void WriteMessage(string messageType, string caption, string message, DateTime timeStamp)
         {
-            var info = new C500(messageType, caption, message, timeStamp);
+            var info = new LogPrintItem(messageType, caption, message, timeStamp);
 
             WriteMessage(info);
         }
@@ -699,7 +699,7 @@ namespace ProjectExplorer.LANRELIA
         /// thread. The Invoke call is synchronous at Send priority, so a caller on a worker thread
         /// waits until the entry is in the list. If no dispatcher is set, the message is dropped.
         /// </summary>
-        void WriteMessage(C500 infoMessage)
+        void WriteMessage(LogPrintItem infoMessage)
         {
             if (DispatcherObject != null)
             {
@@ -714,7 +714,7 @@ namespace ProjectExplorer.LANRELIA
             }
         }
 
-        void WriteMessageInvoke(C500 infoMessage)
+        void WriteMessageInvoke(LogPrintItem infoMessage)
         {
             if (IsDebug)
             {

@@ -14,7 +14,7 @@ namespace ProjectExplorer.LANRELIA
         private static readonly object _singletonStatic = new object();
         private static C513 _singletonObj = null;
 
-        private delegate void MessageWriter(C500 infoMessage);
+        private delegate void MessageWriter(LogPrintItem infoMessage);
 
 
         // ####################################################################################

@@ -57,7 +57,7 @@ namespace ProjectExplorer.LANRELIA
         /// The whole collection can be replaced, and replacing it notifies the view. Adding or
         /// removing messages is reported by ObservableCollection itself.
         /// </summary>
-        public ObservableCollection<C500> InfoMessages
+        public ObservableCollection<LogPrintItem> InfoMessages
         {
             get
             {
@@ -1523,22 +1523,22 @@ namespace ProjectExplorer.LANRELIA
         private bool _wasDriveChanged = false;
         private double _angleVelocityRotate = 0;
         private bool _isMpuInfoAddressFromProgMode;
-        public ProjectExplorer.PELLAREN.C311 PDC501 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 PDC501_1 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 PDC501_2 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 PDC502 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 PDC503 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 PDC504 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC501 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC501_1 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC501_2 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC502 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC503 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC504 { get; private set; }
 
-        public ProjectExplorer.PELLAREN.C311 CallChangeAppGroupName { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallChangeAppGroupName { get; private set; }
 
-        public ProjectExplorer.PELLAREN.C311 CallInsertDevVarNew { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallInsertDevVarNew { get; private set; }
 
-        public ProjectExplorer.PELLAREN.C311 CallChangeDevGroupName { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallChangeDevGroupName { get; private set; }
 
-        public ProjectExplorer.PELLAREN.C311 CallInsertRowDevVar { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallInsertRowDevVar { get; private set; }
 
-        public ProjectExplorer.PELLAREN.C311 CallDeleteRowDevVar { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallDeleteRowDevVar { get; private set; }
         public string DevVarGroupNameNew
         {
             get
@@ -1569,7 +1569,7 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        public ProjectExplorer.PELLAREN.C311 CallChangeNodeId { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallChangeNodeId { get; private set; }
 
         public int NodeIdOld
         {
@@ -1602,7 +1602,7 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        public ProjectExplorer.PELLAREN.C311 CallChangeBaudrate { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallChangeBaudrate { get; private set; }
 
         public int BaudrateOld
         {
@@ -1639,14 +1639,14 @@ namespace ProjectExplorer.LANRELIA
         private int _selIndexTabControlMode;
         private int _selIndexTabControlMonitor;
         private int _selIndexTabControlHelp;
-        public ProjectExplorer.PELLAREN.C311 PDC510 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 CallCommandTraceStart { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 CallCommandTraceClearChart { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC510 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallCommandTraceStart { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallCommandTraceClearChart { get; private set; }
 
-        public ProjectExplorer.PELLAREN.C311 PDC514 { get; private set; }
-        public ProjectExplorer.PELLAREN.C311 PDC515 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC514 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand PDC515 { get; private set; }
         public C531 PDC531 { get; set; }
-        public C532 PDC532 { get; set; }
+        public CommandWrite PDC532 { get; set; }
 
         public C535 PDC535 { get; set; }
         public C536 PDC536 { get; set; }

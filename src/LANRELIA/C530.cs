@@ -6,7 +6,7 @@ using ProjectExplorer.FCP;
 namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
-    /// The handler always gets a new empty C630, whatever the parameter is.
+    /// The handler always gets a new empty CommandNoArgs, whatever the parameter is.
     /// </summary>
     public class C530 : ICommand
     {
@@ -29,16 +29,16 @@ namespace ProjectExplorer.LANRELIA
 
             if (parameter != null)
             {
-                _eh(this, new C630());
+                _eh(this, new CommandNoArgs());
             }
             else
             {
-                _eh(this, new C630());
+                _eh(this, new CommandNoArgs());
 
             }
         }
 
-        public delegate void SEH(object sender, C630 e);
+        public delegate void SEH(object sender, CommandNoArgs e);
 
     }
 
@@ -70,16 +70,16 @@ namespace ProjectExplorer.LANRELIA
 
             if (parameter != null)
             {
-                _eh(this, new C631((SdoRdReq) parameter));
+                _eh(this, new CommandReadArgs((SdoRdReq) parameter));
             }
             else
             {
-                _eh(this, new C631(null));
+                _eh(this, new CommandReadArgs(null));
 
             }
         }
 
-        public delegate void SEH(object sender, C631 e);
+        public delegate void SEH(object sender, CommandReadArgs e);
 
     }
 

@@ -6,13 +6,6 @@ namespace ProjectExplorer.LANRELIA
   using System.Windows;
   using System.Windows.Data;
   using System.Xml;
-  using C502;
-  using C502.CmdTypes;
-  using C504;
-  using C505;
-  using C508;
-  using C509;
-  using C513;
 
   /// <summary>
   /// Hier werden globalen Methoden für die Projekte zusammengefasst, die In der Regel durch das

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using ProjectExplorer.LANRELIA;
-using ProjectExplorer.LANRELIA.Model;
-using ProjectExplorer.Enums;
-using ProjectExplorer.Models;
-using ProjectExplorer.ViewModels;
-using ProjectExplorer.UserControls;
 using System.Xml;
 using System.Windows;
 using System.Windows.Controls;
@@ -27,13 +22,13 @@ namespace ProjectExplorer.LANRELIA
 			file.Name = projectName;
 			// The file path is derived from the project name, e.g. DirProjects "Projects" and name
 			// "Demo" give "Projects\Demo.pex".
-			file.Path = string.Format("{0}\\{1}.{2}", stAp.A.DirProjects, projectName, "pex");
+			file.Path = string.Format("{0}\\{1}.{2}", C513.A.DirProjects, projectName, "pex");
 			file.IsLoading = false;
 			// A new project counts as changed, so it is treated as unsaved until it is first
 			// written.
 			file.WasChanged = true;
 			file.WasClosed = false;
-			stAp.A.WasProjectChanged = true;
+			C513.A.WasProjectChanged = true;
 			//
 			file.ProgModeObj = new ProgMode();
 			// This German placeholder text means "none" and is the program name shown until a
@@ -103,7 +98,7 @@ namespace ProjectExplorer.LANRELIA
 				pj.WasChanged = false;
 				// A freshly loaded project matches the disk, so the global change flag is cleared
 				// before the sections are read.
-				stAp.A.WasProjectChanged = false;
+				C513.A.WasProjectChanged = false;
 				//
 				XmlDocument xmlDoc = new XmlDocument();
 				// With no resolver, external DTDs and entities referenced by the file are not
@@ -155,10 +150,10 @@ namespace ProjectExplorer.LANRELIA
 				{
 					foreach (GuiControl ctrl in pj.PjGuiObj.Controls)
 					{
-						Grid grid = FindVisualChild<Grid>(stAp.A.MainWin);
+						Grid grid = FindVisualChild<Grid>(C513.A.w500);
 						string guiName = grid.Name;
 						string ctrlRef = guiName;
-						TabItem tabItem = FindVisualChild<TabItem>(stAp.A.MainWin);
+						TabItem tabItem = FindVisualChild<TabItem>(C513.A.w500);
 						object objRef = tabItem;
 						if (objRef != null)
 						{
