@@ -29,7 +29,8 @@ namespace ProjectExplorer.FCP
         /// </summary>
         public enum ConnectionStatus { Disconnected, Connected, ConnectedProgModeBlocked }
 
-        private int Error;
+        // The error every failure result below carries.
+        private int Error = -1;
 
     #endregion
 
@@ -470,8 +471,6 @@ namespace ProjectExplorer.FCP
                         }
                         else
                         {
-                            // Error is never assigned in this class, so these failure results
-                            // carry its default value 0 rather than the -1 used elsewhere.
                             res = new SdoRes(sdordrequest.E, Error, 0, DateTime.Now, 0);
                             return res;
                         }
