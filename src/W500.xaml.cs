@@ -285,10 +285,9 @@ namespace ProjectExplorer
 				
 				try
 				{
-					// The selected provider is saved only when the saved port already starts with
-					// "COM". An empty saved port stays empty, and StartsWith on null throws into
-					// the empty catch.
-					if (Settings.Default.Port.StartsWith("COM"))
+					// The selected provider is saved when it is a COM port. With no provider
+					// selected, StartsWith on null throws into the empty catch.
+					if (C513.A.SelectedProvider.StartsWith("COM"))
 					{
 						Properties.Settings.Default.Port = C513.A.SelectedProvider;
 					}

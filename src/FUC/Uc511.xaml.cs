@@ -8,7 +8,7 @@ namespace ProjectExplorer.FUC
     public partial class UC511 : System.Windows.Controls.UserControl
     {
         /// <summary>
-        /// Holds only a text box and has no code behind.
+        /// Shows the message log (InfoMessages) with its Clear command; no code behind.
         /// </summary>
         public UC511()
         {

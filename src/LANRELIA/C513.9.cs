@@ -374,7 +374,7 @@ namespace ProjectExplorer.LANRELIA
                     SelPjObj.IsLoading = false;
                     IsProjectLoading = false;
                     IsBusScanning = false;
-                    ButtonLoadProject_Text = "Load[5]";
+                    ButtonLoadProject_Text = "Load[F5]";
                     AppCursor = Cursors.Arrow;
 
                     Caption = "Load...";
@@ -393,7 +393,7 @@ namespace ProjectExplorer.LANRELIA
                     SelPjObj.IsLoading = false;
                     IsProjectLoading = false;
                     IsBusScanning = false;
-                    ButtonLoadProject_Text = "Load[5]";
+                    ButtonLoadProject_Text = "Load[F5]";
                     AppCursor = Cursors.Arrow;
                 }
             });
