@@ -26,6 +26,19 @@ namespace ProjectExplorer.FUC
         public UC513()
         {
             InitializeComponent();
+            // SetHtml puts a help page into HtmlToDisplay: an address inside the help file, or
+            // the page itself.
+            LANRELIA.C513.A.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == "HtmlToDisplay")
+                {
+                    string html = LANRELIA.C513.A.HtmlToDisplay;
+                    if (html.StartsWith("mk:@MSITStore:"))
+                        WebBrowserHelp.Navigate(html);
+                    else
+                        WebBrowserHelp.NavigateToString(html);
+                }
+            };
         }
 
         private void y3(object sender, SelectionChangedEventArgs e)

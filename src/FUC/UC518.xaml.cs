@@ -127,14 +127,16 @@ namespace ProjectExplorer.FUC
 
         /// <summary>
         /// Both jog buttons share this release handler, so releasing either one ends the jog.
-        /// Control is written first to stop the move, then state is set back to 0. Both trace flags
-        /// are cleared, so a later press starts a trace only if one is requested again.
+        /// Control is written first to stop the move, then target position and state are set back to
+        /// 0. Both trace flags are cleared, so a later press starts a trace only if one is
+        /// requested again.
         /// </summary>
         private void mu(object sender, MouseButtonEventArgs e)
         {
             SdoWrReq wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3000, 0, 3);
             SdoRes wrRes = C513.A.F732(wr); // Control
-            wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x33C0, 0, 0); // Target position       
+            wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x33C0, 0, 0); // Target position
+            wrRes = C513.A.F732(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3004, 0, 0); // State
             wrRes = C513.A.F732(wr);
 

@@ -1436,6 +1436,19 @@ namespace ProjectExplorer.LANRELIA
                     A.Title = string.Format("{0}: {1}", t, "");
                 }
 
+                // The Info tab's command list (PDC571) takes the project's PLC commands and the
+                // register the auto loop writes them to; the Motor grid shows its drive variables
+                // grouped, as an import sets them.
+                if (value != null)
+                {
+                    P25 = value.ProgModeObj.ProgModeCmdVars.ColModeVarsC502;
+                    P21 = value.ProgModeObj.MyCmd.VarIndex;
+                    P22 = System.Convert.ToInt16(value.ProgModeObj.MyCmd.VarSubindex);
+                    P24 = value.ProgModeObj.MyCmd.VarTimeout;
+                    value.ProgModeObj.DevVarsGrouped = new ListCollectionView(value.ProgModeObj.ProgModeDevVars.ColModeVarsC509);
+                    value.ProgModeObj.DevVarsGrouped.GroupDescriptions.Add(new PropertyGroupDescription("VarGroup"));
+                }
+
                 // PropertyChanged is raised after the title update, whether or not that update
                 // threw.
                 NotifyPropertyChanged();
