@@ -14,7 +14,8 @@ namespace ProjectExplorer
 
         private void buttonOk_Click(object sender, RoutedEventArgs e)
         {
-            // OK only closes the window. The typed text stays in TextBoxPass.
+            // The typed text becomes the password that Login checks.
+            LANRELIA.C513.A.UserPassword = TextBoxPass.Text;
             this.Close();
         }
     }

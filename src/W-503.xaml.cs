@@ -9,6 +9,7 @@ namespace ProjectExplorer
         public W503()
         {
             InitializeComponent();
+            DataContext = LANRELIA.C513.A;
         }
         
 

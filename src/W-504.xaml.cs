@@ -9,6 +9,8 @@ namespace ProjectExplorer
         public W504()
         {
             InitializeComponent();
+            for (int nodeId = 1; nodeId <= 127; nodeId++)
+                ComboBoxNodeIdNew.Items.Add(nodeId.ToString());
         }
 
 

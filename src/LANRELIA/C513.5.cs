@@ -449,7 +449,7 @@ namespace ProjectExplorer.LANRELIA
                                                             FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
-                                                                HandCommandsStop();
+                                                                PlcCommandsStop();
                                                                 Caption = "Error Write PLC Commands Loop...";
                                                                 Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.A, req.B, req.C);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
