@@ -50,7 +50,7 @@ namespace ProjectExplorer
 
                             // Text containing "]]>" makes the CDATA markup invalid, so the
                             // InnerXml assignment throws and the catch below returns null.
-                            string d = C513.A.SelPjObj.ProgModeObj.DocVar01;
+                            string d = st;
 
                             // Write in Xml
                             childElement.InnerXml = "<![CDATA[" + d + "]]>";

@@ -1894,8 +1894,8 @@ namespace ProjectExplorer.LANRELIA
                         if (_dlgSave.ShowDialog() == true)
                         {
                             System.Windows.Forms.DataVisualization.Charting.ChartImageFormat _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp;
-                            // Extensions are matched case-sensitively. Upper-case names and the
-                            // EMF choice fall back to the Bmp default.
+                            // Extensions are matched case-sensitively. Upper-case names fall back
+                            // to the Bmp default.
                             if (_dlgSave.FileName.EndsWith("bmp"))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp;
@@ -1915,6 +1915,10 @@ namespace ProjectExplorer.LANRELIA
                             else if (_dlgSave.FileName.EndsWith("tif"))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Tiff;
+                            }
+                            else if (_dlgSave.FileName.EndsWith("emf"))
+                            {
+                                _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Emf;
                             }
 
                             TestChart1.SaveImage(_dlgSave.FileName, _format);

@@ -33,9 +33,11 @@ namespace ProjectExplorer.LANRELIA
                     var nodesRoot = WrCollC508(coll, root, child, xmlDoc, changed, info, locked, name);
                     if (nodesRoot != null)
                         xmlDoc.AppendChild(nodesRoot);
+                    else if (coll.Count == 0)
+                        xmlDoc.AppendChild(xmlDoc.CreateElement(root));
                 }
-                // The file is saved even when the collection is null or empty, in which case it
-                // holds only the XML declaration.
+                // An empty collection is saved as an empty root element; a null one leaves only
+                // the XML declaration, which Save rejects.
                 xmlDoc.Save(fullFilePath);
                 return true;
             }
@@ -67,6 +69,8 @@ namespace ProjectExplorer.LANRELIA
                     var nodesRoot = WrCollC509(coll, root, child, xmlDoc, changed, info, locked, name);
                     if (nodesRoot != null)
                         xmlDoc.AppendChild(nodesRoot);
+                    else if (coll.Count == 0)
+                        xmlDoc.AppendChild(xmlDoc.CreateElement(root));
                 }
                 xmlDoc.Save(fullFilePath);
                 return true;
@@ -316,8 +320,8 @@ namespace ProjectExplorer.LANRELIA
         {
             try
             {
-                // A null or empty collection gives null, and the export writes a document with
-                // only the declaration.
+                // A null or empty collection gives null; the export then writes an empty root
+                // element for an empty one.
                 if (coll != null)
                     if (coll.Count > 0)
                     {

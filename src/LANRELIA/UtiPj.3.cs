@@ -456,9 +456,9 @@ namespace ProjectExplorer.LANRELIA
           switch (info.ToUpper())
           {
             case "POSABS": moveMode = EnumMovMode.PosAbs; break;
-            case "POSREL": moveMode = EnumMovMode.PosAbs; break;
-            case "VEL": moveMode = EnumMovMode.PosAbs; break;
-            case "CURR": moveMode = EnumMovMode.PosAbs; break;
+            case "POSREL": moveMode = EnumMovMode.PosRel; break;
+            case "VEL": moveMode = EnumMovMode.Vel; break;
+            case "CURR": moveMode = EnumMovMode.Curr; break;
             default: moveMode = EnumMovMode.PosAbs; break;
           }
 
@@ -852,9 +852,9 @@ namespace ProjectExplorer.LANRELIA
           switch (info.ToUpper())
           {
             case "POSABS": moveMode = EnumMovMode.PosAbs; break;
-            case "POSREL": moveMode = EnumMovMode.PosAbs; break;
-            case "VEL": moveMode = EnumMovMode.PosAbs; break;
-            case "CURR": moveMode = EnumMovMode.PosAbs; break;
+            case "POSREL": moveMode = EnumMovMode.PosRel; break;
+            case "VEL": moveMode = EnumMovMode.Vel; break;
+            case "CURR": moveMode = EnumMovMode.Curr; break;
             default: moveMode = EnumMovMode.PosAbs; break;
           }
 

@@ -96,9 +96,6 @@ namespace ProjectExplorer.LANRELIA
 				pj.Name = Path.GetFileNameWithoutExtension(fullFilePath);
 				pj.Path = fullFilePath;
 				pj.WasChanged = false;
-				// A freshly loaded project matches the disk, so the global change flag is cleared
-				// before the sections are read.
-				C513.A.WasProjectChanged = false;
 				//
 				XmlDocument xmlDoc = new XmlDocument();
 				// With no resolver, external DTDs and entities referenced by the file are not
@@ -201,6 +198,9 @@ namespace ProjectExplorer.LANRELIA
 						}
 					}
 				}
+				// A freshly loaded project matches the disk, so the global change flag is cleared
+				// after the sections are read (reading them sets it).
+				C513.A.WasProjectChanged = false;
 				return true;
             }
 			catch (Exception ex)
@@ -275,10 +275,7 @@ namespace ProjectExplorer.LANRELIA
 				{
 					pj.CanModeObj = quV;
 				}
-				V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-				V502 = System.Reflection.MethodBase.GetCurrentMethod().Name;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
-				return false;
+				return true;
             }
 			catch (Exception ex)
 			{
@@ -864,6 +861,10 @@ namespace ProjectExplorer.LANRELIA
 					{
 						xmlDoc.AppendChild(xNode);
 					}
+					else if (coll.Count == 0)
+					{
+						xmlDoc.AppendChild(xmlDoc.CreateElement(root));
+					}
 				}
 				xmlDoc.Save(fullFilePath);
                 return true;
@@ -902,6 +903,10 @@ namespace ProjectExplorer.LANRELIA
 					if (xNode != null)
 					{
 						xmlDoc.AppendChild(xNode);
+					}
+					else if (coll.Count == 0)
+					{
+						xmlDoc.AppendChild(xmlDoc.CreateElement(root));
 					}
 				}
 				xmlDoc.Save(fullFilePath);
