@@ -39,35 +39,6 @@ namespace ProjectExplorer.LANRELIA
     }
 
     /// <summary>
-    /// Connection stop: the handler gets an empty C636, whatever the parameter is.
-    /// </summary>
-    public class C536 : ICommand
-    {
-        public delegate void SEH(object sender, C636 e);
-        private readonly SEH _eh;
-        public C536(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C636());
-        }
-    }
-
-    public class C636 : EventArgs
-    {
-    }
-
-    /// <summary>
     /// Baud rate change: the parameter reaches the handler as S1, null as an empty string.
     /// </summary>
     public class C537 : ICommand

@@ -4,13 +4,14 @@ using System.Windows.Input;
 namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
-    /// Same pattern as C558: the handler gets an empty C653, whatever the parameter is.
+    /// Same pattern as C558: always executable, and calls the handler with new empty args of type
+    /// T, whatever the parameter is. C536, C553-C557, C561 and C562 are commands of this kind.
     /// </summary>
-    public class C553 : ICommand
+    public class CommandEmpty<T> : ICommand where T : EventArgs, new()
     {
-        public delegate void SEH(object sender, C653 e);
+        public delegate void SEH(object sender, T e);
         private readonly SEH _eh;
-        public C553(SEH eh)
+        public CommandEmpty(SEH eh)
         {
             _eh = eh;
         }
@@ -24,182 +25,76 @@ namespace ProjectExplorer.LANRELIA
 
         public void Execute(object parameter)
         {
-            _eh(this, new C653());
+            _eh(this, new T());
         }
+    }
+
+    public class C536 : CommandEmpty<C636>
+    {
+        public C536(SEH eh) : base(eh) { }
+    }
+
+    public class C636 : EventArgs
+    {
+    }
+
+    public class C553 : CommandEmpty<C653>
+    {
+        public C553(SEH eh) : base(eh) { }
     }
 
     public class C653 : EventArgs
     {
     }
 
-    /// <summary>
-    /// Same pattern as C558: the handler gets an empty C654, whatever the parameter is.
-    /// </summary>
-    public class C554 : ICommand
+    public class C554 : CommandEmpty<C654>
     {
-        public delegate void SEH(object sender, C654 e);
-        private readonly SEH _eh;
-        public C554(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C654());
-        }
+        public C554(SEH eh) : base(eh) { }
     }
 
     public class C654 : EventArgs
     {
     }
 
-    /// <summary>
-    /// Same pattern as C558: the handler gets an empty C655, whatever the parameter is.
-    /// </summary>
-    public class C555 : ICommand
+    public class C555 : CommandEmpty<C655>
     {
-        public delegate void SEH(object sender, C655 e);
-        private readonly SEH _eh;
-        public C555(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C655());
-        }
+        public C555(SEH eh) : base(eh) { }
     }
 
     public class C655 : EventArgs
     {
     }
 
-    /// <summary>
-    /// Same pattern as C558: the handler gets an empty C656, whatever the parameter is.
-    /// </summary>
-    public class C556 : ICommand
+    public class C556 : CommandEmpty<C656>
     {
-        public delegate void SEH(object sender, C656 e);
-        private readonly SEH _eh;
-        public C556(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C656());
-        }
+        public C556(SEH eh) : base(eh) { }
     }
 
     public class C656 : EventArgs
     {
     }
 
-    /// <summary>
-    /// Same pattern as C558: the handler gets an empty C657, whatever the parameter is.
-    /// </summary>
-    public class C557 : ICommand
+    public class C557 : CommandEmpty<C657>
     {
-        public delegate void SEH(object sender, C657 e);
-        private readonly SEH _eh;
-        public C557(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C657());
-        }
+        public C557(SEH eh) : base(eh) { }
     }
 
     public class C657 : EventArgs
     {
     }
 
-    /// <summary>
-    /// Same pattern as C558: the handler gets an empty C661, whatever the parameter is.
-    /// </summary>
-    public class C561 : ICommand
+    public class C561 : CommandEmpty<C661>
     {
-        public delegate void SEH(object sender, C661 e);
-        private readonly SEH _eh;
-        public C561(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C661());
-        }
+        public C561(SEH eh) : base(eh) { }
     }
 
     public class C661 : EventArgs
     {
     }
 
-    /// <summary>
-    /// Same pattern as C558: the handler gets an empty C662, whatever the parameter is.
-    /// </summary>
-    public class C562 : ICommand
+    public class C562 : CommandEmpty<C662>
     {
-        public delegate void SEH(object sender, C662 e);
-        private readonly SEH _eh;
-        public C562(SEH eh)
-        {
-            _eh = eh;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public event EventHandler CanExecuteChanged;
-
-        public void Execute(object parameter)
-        {
-            _eh(this, new C662());
-        }
+        public C562(SEH eh) : base(eh) { }
     }
 
     public class C662 : EventArgs
