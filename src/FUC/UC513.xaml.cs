@@ -890,6 +890,7 @@ namespace ProjectExplorer.FUC
                     // The imported module replaces the current one as a whole. Only the motor
                     // parameters may have been carried over from before.
                     LANRELIA.C513.A.SelPjObj.ProgModeObj = pMode;
+                    LANRELIA.C513.A.SetPlcCommandsFromProgMode(pMode);
                     // The module is marked active only when it brings at least one MPU variable.
                     // Otherwise IsActive keeps whatever value the imported object had.
                     if ((LANRELIA.C513.A.SelPjObj.ProgModeObj != null) && (LANRELIA.C513.A.SelPjObj.ProgModeObj.ProgModeMpuVars != null) && (LANRELIA.C513.A.SelPjObj.ProgModeObj.ProgModeMpuVars.ColModeVarsC509.Count > 0))
@@ -908,6 +909,7 @@ namespace ProjectExplorer.FUC
             if (MessageBox.Show("Das ProgMode wird vom Projekt entfernt! \nSind Sie sicher?", "Entfernen...", MessageBoxButton.YesNoCancel, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 LANRELIA.C513.A.SelPjObj.ProgModeObj.Clear();
+                LANRELIA.C513.A.SetPlcCommandsFromProgMode(LANRELIA.C513.A.SelPjObj.ProgModeObj);
             }
 
         }

@@ -37,14 +37,14 @@ namespace ProjectExplorer.FUC {
             if(lbd.SelectedIndex > -1) {
                 LANRELIA.Device d1 = ((LANRELIA.Device)lbd.SelectedItem);
                 MessageBox.Show("You are in edit for Name:" + d1.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
-                W504 cdn = new W504();
-                cdn.ShowDialog();
+                LANRELIA.C513.A.CallChangeNodeId.Execute(null);
             }
         }
         private void MenuItemChangeBaudrate_Click(object sender, RoutedEventArgs e) {
             if(lbd.SelectedIndex > -1) {
                 LANRELIA.Device d1 = ((LANRELIA.Device)lbd.SelectedItem);
                 MessageBox.Show("You are in edit for Name:" + d1.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
+                LANRELIA.C513.A.CallChangeBaudrate.Execute(null);
             }
         }
         /// <summary>

@@ -2074,6 +2074,10 @@ namespace ProjectExplorer.LANRELIA
                         // The language is switched to German before the licence dialog and is not
                         // switched back afterwards.
                         Lang.A.SetLang("DE");
+                        // The hardware ID is the physical address of the first network adapter
+                        // that has one.
+                        LicenceHardwareID = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                            .Select(n => n.GetPhysicalAddress().ToString().ToUpper()).FirstOrDefault(a => a.Length > 0);
                         W509 _w509 = new W509();
                         _w509.ShowDialog();
                     }

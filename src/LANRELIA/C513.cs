@@ -1436,15 +1436,11 @@ namespace ProjectExplorer.LANRELIA
                     A.Title = string.Format("{0}: {1}", t, "");
                 }
 
-                // The Info tab's command list (PDC571) takes the project's PLC commands and the
-                // register the auto loop writes them to; the Motor grid shows its drive variables
-                // grouped, as an import sets them.
+                // The Info tab's command list (PDC571) takes the project's PLC commands; the Motor
+                // grid shows its drive variables grouped, as an import sets them.
                 if (value != null)
                 {
-                    P25 = value.ProgModeObj.ProgModeCmdVars.ColModeVarsC502;
-                    P21 = value.ProgModeObj.MyCmd.VarIndex;
-                    P22 = System.Convert.ToInt16(value.ProgModeObj.MyCmd.VarSubindex);
-                    P24 = value.ProgModeObj.MyCmd.VarTimeout;
+                    SetPlcCommandsFromProgMode(value.ProgModeObj);
                     value.ProgModeObj.DevVarsGrouped = new ListCollectionView(value.ProgModeObj.ProgModeDevVars.ColModeVarsC509);
                     value.ProgModeObj.DevVarsGrouped.GroupDescriptions.Add(new PropertyGroupDescription("VarGroup"));
                 }
@@ -1454,6 +1450,18 @@ namespace ProjectExplorer.LANRELIA
                 NotifyPropertyChanged();
 
             }
+        }
+        /// <summary>
+        /// Points the Info tab's command list (PDC571) at the module's PLC commands and the register
+        /// the auto loop writes them to. Called when a project is selected and when its module is
+        /// imported or removed.
+        /// </summary>
+        public void SetPlcCommandsFromProgMode(ProgMode progMode)
+        {
+            P25 = progMode.ProgModeCmdVars.ColModeVarsC502;
+            P21 = progMode.MyCmd.VarIndex;
+            P22 = System.Convert.ToInt16(progMode.MyCmd.VarSubindex);
+            P24 = progMode.MyCmd.VarTimeout;
         }
         private string _scp;
         public string SelectedProvider
