@@ -94,13 +94,15 @@ namespace ProjectExplorer
         //IEditableObject
         public void BeginEdit()
         {
-            copy = (C502)this.Clone();
+            if (copy == null)
+                copy = (C502)this.Clone();
         }
 
 
         public void CancelEdit()
         {
             CopyFrom(copy);
+            copy = null;
         }
 
 

@@ -144,13 +144,15 @@ namespace ProjectExplorer
         //IEditableObject
         public void BeginEdit()
         {
-            copy = (C504)this.Clone();
+            if (copy == null)
+                copy = (C504)this.Clone();
         }
 
 
         public void CancelEdit()
         {
             CopyFrom(copy);
+            copy = null;
         }
 
 

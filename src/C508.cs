@@ -296,19 +296,19 @@ namespace ProjectExplorer
         //IEditableObject
         public void BeginEdit()
         {
+            // The snapshot is taken once per edit; a repeated BeginEdit keeps the first one.
             if (copy == null)
-                copy = new C508();
-            // The snapshot is replaced on every call, so a repeated BeginEdit keeps only the
-            // latest state.
-            copy = (C508)this.Clone();
+                copy = (C508)this.Clone();
         }
 
 
         public void CancelEdit()
         {
-            // Needs a BeginEdit with no EndEdit after it, otherwise copy is null and this throws.
+            // Needs a BeginEdit with no EndEdit or CancelEdit after it, otherwise copy is null and
+            // this throws.
             // Reverting raises PropertyChanged for each restored field.
             CopyFrom(copy);
+            copy = null;
         }
 
 

@@ -356,23 +356,24 @@ namespace ProjectExplorer
     }
 
     /// <summary>
-    /// Each call replaces the snapshot with a clone of the current state. Calling BeginEdit again
-    /// in the middle of an edit moves the restore point to the present values.
+    /// The snapshot is a clone of the state at the first call; calling BeginEdit again in the
+    /// middle of an edit keeps that restore point.
     /// </summary>
     public void BeginEdit()
     {
       if (copy == null)
-        copy = new C509();
-      copy = (C509)this.Clone();
+        copy = (C509)this.Clone();
     }
 
     /// <summary>
-    /// This requires a prior BeginEdit without an EndEdit after it. Otherwise copy is null and
-    /// CopyFrom throws. Restoring goes through the setters, so it can mark the project as changed.
+    /// This requires a prior BeginEdit without an EndEdit or CancelEdit after it. Otherwise copy
+    /// is null and CopyFrom throws. Restoring goes through the setters, so it can mark the project
+    /// as changed.
     /// </summary>
     public void CancelEdit()
     {
       CopyFrom(copy);
+      copy = null;
     }
 
     /// <summary>
@@ -884,13 +885,17 @@ namespace ProjectExplorer
     /// The downloaded bytes are not used here. The result is handled in
     /// Client_DownloadDataCompleted. Exceptions from starting or awaiting the download, such as a
     /// malformed url or a cancellation, are caught, so callers of this async void method never see
-    /// them.
+    /// them; a malformed url, which starts no download, reaches subscribers as a null project.
     /// </summary>
     public async void LoadWebUrl(string url)
     {
       try
       {
         var dataCsv = await this.Client.DownloadDataTaskAsync(new Uri(url));
+      }
+      catch (UriFormatException)
+      {
+        ProjectDownloaded(null);
       }
       catch (Exception)
       {

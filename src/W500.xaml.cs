@@ -539,9 +539,8 @@ namespace ProjectExplorer
 			// Execute the UC513_2("bt_Setting_Send")_PDC581SendSetting.Execute()
 			else if (e.Key == Key.F4)
 			{
-				// F4 to F6 read SelectedDevice without a null check. An exception there is not
-				// caught in this handler.
-				if (C513.A.SelectedDevice.IsDeviceEnabled == true)
+				// F4 to F6 do nothing while no device is selected.
+				if (C513.A.SelectedDevice?.IsDeviceEnabled == true)
 				{
 					C513.A.PDC581.Execute(C513.A.SelectedDevice.DeviceNodeId);
 				}
@@ -550,7 +549,7 @@ namespace ProjectExplorer
 			// Execute the UC513_3("bt_Setting_Select")_CallPjLoad.Execute()
 			else if (e.Key == Key.F5)
 			{
-				if (C513.A.SelectedDevice.IsDeviceConnected == true)
+				if (C513.A.SelectedDevice?.IsDeviceConnected == true)
 				{
 					C513.A.CallPjLoad.Execute(null);
 				}
@@ -559,7 +558,7 @@ namespace ProjectExplorer
 			// Execute the GridGeneric_4("TabActualValues")_CommandTraceStart.Execute()
 			else if (e.Key == Key.F6)
 			{
-				if (C513.A.SelectedDevice.IsDeviceConnected == true)
+				if (C513.A.SelectedDevice?.IsDeviceConnected == true)
 				{
 					C513.A.CallCommandTraceStart.Execute(null);
 				}

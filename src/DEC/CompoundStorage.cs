@@ -114,6 +114,11 @@ namespace ProjectExplorer.DEC
                 cstream.Close();
             }
             _streams.Clear();
+            if (_storage != null)
+            {
+                Marshal.ReleaseComObject(_storage);
+                _storage = null;
+            }
         }
     }
     public class CompoundStream : ComStream
@@ -157,7 +162,8 @@ namespace ProjectExplorer.DEC
 
         public void AddDsaParToClass(string path, byte[] buffer)
         {
-            String html = System.Text.Encoding.UTF7.GetString(buffer);
+            // The page bytes are read in the system's ANSI code page.
+            String html = System.Text.Encoding.Default.GetString(buffer);
             Par parInfo;
             int ret=0;
             parInfo = new Par();

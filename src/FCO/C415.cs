@@ -31,9 +31,9 @@ namespace ProjectExplorer.FCO
             }
             catch (Exception ex)
             {
-                // Any text that cannot be parsed, including null or short input, becomes 0 rather
-                // than a binding error.
-                return 0;
+                // Any text that cannot be parsed, including null or short input, is a conversion
+                // error: the bound value is left as it is.
+                return System.Windows.DependencyProperty.UnsetValue;
             }
         }
     }

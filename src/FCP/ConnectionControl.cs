@@ -270,11 +270,12 @@ namespace ProjectExplorer.FCP
 
                             foreach (string p in comPortNames)
                         {
+                            SerialPort sp = null;
                             try
                             {
                                 // Short 100 ms timeouts keep each probe brief, as every port on
                                 // the PC is opened and written to.
-                                SerialPort sp = new SerialPort()
+                                sp = new SerialPort()
                                 {
                                     PortName = p,
                                     ReadTimeout = 100,
@@ -320,10 +321,11 @@ namespace ProjectExplorer.FCP
 
                                 string s2 = "";
                                 bool eRd2 = false;
-                                // Lines are read until one contains "OK" or a read times out; a
-                                // timeout yields an empty string, which ends the loop and rejects
-                                // the port.
-                                while (!eRd2)
+                                // Lines are read until one contains "OK", a read times out or a
+                                // second has passed; a timeout yields an empty string, which ends
+                                // the loop, and a port that ends it without "OK" is rejected.
+                                Stopwatch probeTime = Stopwatch.StartNew();
+                                while (!eRd2 && probeTime.ElapsedMilliseconds < 1000)
                                 {
                                     try
                                     {
@@ -366,8 +368,8 @@ namespace ProjectExplorer.FCP
                                 }
 
                                 Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} was closed 1.", sp.PortName));
-                                // Any exception before this point leaves the port open and skips
-                                // to the next port without adding it.
+                                // An exception before this point skips to the next port without
+                                // adding it; the catch below closes the port.
                                 sp.Close();
                                 sp = null;
                             }
@@ -375,6 +377,7 @@ namespace ProjectExplorer.FCP
                             catch (Exception ex)
                             {
                                 Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Error3: {0}", ex.Message));
+                                sp?.Close();
                             }
                         }
                     }

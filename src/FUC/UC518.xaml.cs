@@ -355,8 +355,8 @@ namespace ProjectExplorer.FUC
                 return;
             }
 
-            var nodeId = C513.A.SelectedDevice.DeviceNodeId;
-            if (C513.A.SelectedDevice.IsDeviceConnected == true)
+            var nodeId = C513.A.SelectedDevice?.DeviceNodeId ?? 0;
+            if (C513.A.SelectedDevice?.IsDeviceConnected == true)
             {
                 short subIndex = 1;
                 int value = 120; // Controlwort FehlerQuit
@@ -399,10 +399,9 @@ namespace ProjectExplorer.FUC
 
             if (C513.A.IsHandCommandsRunning == false)
             {
-                // SelectedCells[0] is only filled because the cell handler above selects the cell
-                // or row on the tunnelling mouse-down, before the Start button inside that cell
-                // sees its Click. With no selection this index throws.
-                C508 item = (C508)DataGridHand.SelectedCells[0].Item;
+                // The row is the one whose Start button was clicked: the grid's selection may be
+                // empty, as its lost-focus handler clears it.
+                C508 item = (C508)((FrameworkElement)sender).DataContext;
                 int deviceId = 0;
                 // VarId between 1 and 127 addresses that node directly, e.g. VarId 5 sends every
                 // write below to node 5. A VarId of 0, negative or 128 and up falls back to the
@@ -413,10 +412,10 @@ namespace ProjectExplorer.FUC
                 }
                 else
                 {
-                    deviceId = C513.A.SelectedDevice.DeviceNodeId;
+                    deviceId = C513.A.SelectedDevice?.DeviceNodeId ?? 0;
                 }
 
-                if (C513.A.SelectedDevice.IsDeviceConnected == true)
+                if (C513.A.SelectedDevice?.IsDeviceConnected == true)
                 {
                     // The writes run in a fixed order: position limits, current limits in Curr
                     // mode only, hand control, hand command, and the control word last. The axis

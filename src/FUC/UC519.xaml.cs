@@ -162,9 +162,9 @@ namespace ProjectExplorer.FUC
 
             if (!C513.A.IsPlcCommandsRunning)
             {
-                // Uses the first selected cell's row item. This requires at least one selected
-                // cell and a C504 row behind it.
-                C504 ctx = (C504)DataGrid1.SelectedCells[0].Item;
+                // Uses the row whose Start button was clicked: the grid's selection may be empty,
+                // as its lost-focus handler clears it.
+                C504 ctx = (C504)((FrameworkElement)sender).DataContext;
                 int nodeId = 0;
                 // A VarId from 1 to 127 overrides the node; for example, VarId 5 sends to node 5.
                 // A value of 0 or 128 or more falls back to the device's own node id.
@@ -174,9 +174,9 @@ namespace ProjectExplorer.FUC
                 }
                 else
                 {
-                    nodeId = C513.A.SelectedDevice.DeviceNodeId;
+                    nodeId = C513.A.SelectedDevice?.DeviceNodeId ?? 0;
                 }
-                if (C513.A.SelectedDevice.IsDeviceConnected)
+                if (C513.A.SelectedDevice?.IsDeviceConnected == true)
                 {
                     // Every stored command whose S2 equals the selected S1 is written. Each
                     // non-matching command clears S4 on the selected row.

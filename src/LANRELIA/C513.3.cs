@@ -459,11 +459,13 @@ namespace ProjectExplorer.LANRELIA
                         // the first MPU write fails.
                         WriteSdo(0x5000, 0x0, 0x03, 2000);
 
-                        // On these early returns only IsBusScanning and the cursor are restored.
-                        // SelPjObj.IsLoading and IsProjectLoading keep the true set above.
+                        // Each early return below restores the busy flags and the cursor; the
+                        // failed write has already shown its error.
                         if (WriteSdo(0x3004, 0x0, 0x0, 65535) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
@@ -471,6 +473,8 @@ namespace ProjectExplorer.LANRELIA
                         if (WriteSdo(0x5000, 0x0, 0x83, 2000) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
@@ -498,6 +502,8 @@ namespace ProjectExplorer.LANRELIA
                         if (WriteSdo(0x1011, 0x1, 0x64616F6C, 7000) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
@@ -505,6 +511,8 @@ namespace ProjectExplorer.LANRELIA
                         if (WriteSdo(0x2011, 0x1, 0x64616F6C, 7000) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
@@ -512,28 +520,44 @@ namespace ProjectExplorer.LANRELIA
                         if (WriteSdo(0x1010, 0x1, 0x65766173, 15000) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
 
-                        // These steps throw instead of returning. The exception leaves the command
-                        // with all busy flags still set and the wait cursor showing.
                         if (WriteSdo(0x2002, 0x1, 0x6E657277, 65535) == false)
                         {
-                            throw new Exception("Error: Disable DS402!");
+                            IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
+                            AppCursor = Cursors.Arrow;
+                            return;
                         }
                         if (WriteSdo(0x2002, 0x2, 0, 500) == false)
                         {
-                            throw new Exception("Error: Set Disable DS402!");
+                            IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
+                            AppCursor = Cursors.Arrow;
+                            return;
                         }
 
                         if (WriteSdo(0x2000, 0x1, 0x6E657277, 65535) == false)
                         {
-                            throw new Exception("Error: Auto Operation mode!");
+                            IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
+                            AppCursor = Cursors.Arrow;
+                            return;
                         }
                         if (WriteSdo(0x2000, 0x4, 0, 500) == false)
                         {
-                            throw new Exception("Error: Reset Auto Operation mode!");
+                            IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
+                            AppCursor = Cursors.Arrow;
+                            return;
                         }
 
                         // The store on subindex 1 happens before the 0x2002/0x2000 writes, while
@@ -541,6 +565,8 @@ namespace ProjectExplorer.LANRELIA
                         if (WriteSdo(0x1010, 0x3, 0x65766173, 15000) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
@@ -548,11 +574,13 @@ namespace ProjectExplorer.LANRELIA
                         if (WriteSdo(0x1010, 0x5, 0x65766173, 15000) == false)
                         {
                             IsBusScanning = false;
+                            SelPjObj.IsLoading = false;
+                            IsProjectLoading = false;
                             AppCursor = Cursors.Arrow;
                             return;
                         }
 
-                        // The busy flags and cursor are fully reset only when every step succeeds.
+                        // Every step succeeded.
                         IsBusScanning = false;
                         SelPjObj.IsLoading = false;
                         IsProjectLoading = false;
@@ -919,13 +947,11 @@ namespace ProjectExplorer.LANRELIA
                     #region NEU
 
                     int _index = SelectedIndexDevVars;
-                    // This read throws when SelectedIndexDevVars is -1 or past the end. Its value
-                    // is replaced on the next line.
-                    C509 _temp = SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509[_index];
+                    C509 _temp;
                     _temp = new C509(true, string.Empty, string.Empty, 0x3150, 0, 0, 0, 65535, int.MinValue, int.MaxValue, x.ToString(), true, string.Empty, 0);
-                    // Insert places the new row before the selected one. An index equal to Count
-                    // would append, but the read above already rejects it.
-                    SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509.Insert(SelectedIndexDevVars, _temp);
+                    // Insert places the new row before the selected one; with no row selected
+                    // (index -1), as in an empty list, it goes first.
+                    SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509.Insert(Math.Max(_index, 0), _temp);
 
                     #endregion
                 },
@@ -1653,10 +1679,10 @@ namespace ProjectExplorer.LANRELIA
                                 try
                                 {
                                     string _dtString = string.Format("{0}.{1}.{2} {3}:{4}:{5}", _datum.Substring(0, 2), _datum.Substring(2, 2), _datum.Substring(4, 4), _zeit.Substring(0, 2), _zeit.Substring(2, 2), _zeit.Substring(4, 2));
-                                    // Convert.ToDateTime parses with the current culture. If the
-                                    // dotted day.month.year form is rejected, the exception is
-                                    // swallowed and _dtWeb stays at DateTime.Now.
-                                    _dtWeb = System.Convert.ToDateTime(_dtString);
+                                    // The dotted day.month.year form is read whatever the current
+                                    // culture. If it is rejected, the exception is swallowed and
+                                    // _dtWeb stays at DateTime.Now.
+                                    _dtWeb = DateTime.ParseExact(_dtString, "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
                                 }
                                 catch (Exception)
@@ -1704,7 +1730,7 @@ namespace ProjectExplorer.LANRELIA
                                     // Same ddMMyyyy / HHmmss layout as the web stamp, so both
                                     // sides go through identical parsing.
                                     string _dtString = string.Format("{0}.{1}.{2} {3}:{4}:{5}", _datum.Substring(0, 2), _datum.Substring(2, 2), _datum.Substring(4, 4), _localZeitString.Substring(0, 2), _localZeitString.Substring(2, 2), _localZeitString.Substring(4, 2));
-                                    _dtLocal = System.Convert.ToDateTime(_dtString);
+                                    _dtLocal = DateTime.ParseExact(_dtString, "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
                                 }
                                 catch (Exception)
                                 {
@@ -1894,29 +1920,29 @@ namespace ProjectExplorer.LANRELIA
                         if (_dlgSave.ShowDialog() == true)
                         {
                             System.Windows.Forms.DataVisualization.Charting.ChartImageFormat _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp;
-                            // Extensions are matched case-sensitively. Upper-case names fall back
-                            // to the Bmp default.
-                            if (_dlgSave.FileName.EndsWith("bmp"))
+                            // Extensions are matched in any case; an unknown one falls back to
+                            // the Bmp default.
+                            if (_dlgSave.FileName.EndsWith("bmp", StringComparison.OrdinalIgnoreCase))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp;
                             }
-                            else if (_dlgSave.FileName.EndsWith("jpg"))
+                            else if (_dlgSave.FileName.EndsWith("jpg", StringComparison.OrdinalIgnoreCase))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Jpeg;
                             }
-                            else if (_dlgSave.FileName.EndsWith("gif"))
+                            else if (_dlgSave.FileName.EndsWith("gif", StringComparison.OrdinalIgnoreCase))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Gif;
                             }
-                            else if (_dlgSave.FileName.EndsWith("png"))
+                            else if (_dlgSave.FileName.EndsWith("png", StringComparison.OrdinalIgnoreCase))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Png;
                             }
-                            else if (_dlgSave.FileName.EndsWith("tif"))
+                            else if (_dlgSave.FileName.EndsWith("tif", StringComparison.OrdinalIgnoreCase))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Tiff;
                             }
-                            else if (_dlgSave.FileName.EndsWith("emf"))
+                            else if (_dlgSave.FileName.EndsWith("emf", StringComparison.OrdinalIgnoreCase))
                             {
                                 _format = System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Emf;
                             }

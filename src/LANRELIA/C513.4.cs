@@ -383,10 +383,12 @@ namespace ProjectExplorer.LANRELIA
         /// Sequence before every move command: write 1 to 0x511F sub 2, wait 800 ms, write 1 to
         /// 0x3000 sub 0, wait 100 ms. The waits block the calling thread, so a UI-thread caller
         /// freezes for about 900 ms per command. The results of both writes are ignored, so a
-        /// failed clear does not stop the following move.
+        /// failed clear does not stop the following move. With no selected device it does nothing.
         /// </summary>
         public void PowerOnClearError()
         {
+            if (SelectedDevice == null)
+                return;
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x511F, (short)0x02, 1);
             var res = ConnControl.SdoWr(sdoReq);
             // The following write to 0x3000 is sent only after this pause; removing or shortening
@@ -647,8 +649,7 @@ namespace ProjectExplorer.LANRELIA
                         }
                     }
                 }
-                // Busy flag and wait cursor are reset only on the normal path; after an exception
-                // the catch leaves IsBusScanning true and the cursor as Wait.
+                // Busy flag and wait cursor are reset here, and in the catch after an exception.
                 IsBusScanning = false;
                 AppCursor = Cursors.Arrow;
                 MustReadActualInfoProgMode = true;                                
@@ -657,6 +658,8 @@ namespace ProjectExplorer.LANRELIA
             catch (Exception exe)
             {
                 MessageBox.Show(exe.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                IsBusScanning = false;
+                AppCursor = Cursors.Arrow;
                 MustReadActualInfoProgMode = true;
                 return false;
             }

@@ -168,10 +168,9 @@ namespace ProjectExplorer.LANRELIA
                 // The whole byte goes back, which keeps the other outputs as they were last read.
                 reg ^= 1 << bitNumber;    //einstellen.
                 bool ret = DeviceSetOutputsByte((int)SelectedDevice.DeviceNodeId, reg);
-                // The method returns true whenever no exception is thrown, whatever
-                // DeviceSetOutputsByte returned. It returns false only when an exception is
-                // caught.
-                return true;
+                // The method returns what DeviceSetOutputsByte returned, and false when an
+                // exception is caught.
+                return ret;
             }
             catch (System.Exception exp)
             {

@@ -809,38 +809,38 @@ namespace ProjectExplorer.LANRELIA
                                     // to three targets and S7 to the fourth.
                                     if (SelPjObj.CanModeObj.CanModeMovVars.MoveMode == EnumMovMode.Curr)
                                     {
-                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(3221), Convert.ToInt16(0), Convert.ToInt32(movvar.S6), movvar.S8));
+                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(12801), Convert.ToInt16(0), Convert.ToInt32(movvar.S6), movvar.S8));
                                         if (sresult.Error != 0)
                                         {
                                             Caption = "Fehler Write Hand Commands Loop...";
-                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 3221, 0);
+                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 12801, 0);
                                             MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                             e.Cancel = true;
                                             return false;
                                         }
-                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(3223), Convert.ToInt16(0), Convert.ToInt32(movvar.S6), movvar.S8));
+                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(12803), Convert.ToInt16(0), Convert.ToInt32(movvar.S6), movvar.S8));
                                         if (sresult.Error != 0)
                                         {
                                             Caption = "Fehler Write Hand Commands Loop...";
-                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 3223, 0);
+                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 12803, 0);
                                             MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                             e.Cancel = true;
                                             return false;
                                         }
-                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(3224), Convert.ToInt16(1), Convert.ToInt32(movvar.S6), movvar.S8));
+                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(12804), Convert.ToInt16(1), Convert.ToInt32(movvar.S6), movvar.S8));
                                         if (sresult.Error != 0)
                                         {
                                             Caption = "Fehler Write Hand Commands Loop...";
-                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 3224, 1);
+                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 12804, 1);
                                             MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                             e.Cancel = true;
                                             return false;
                                         }
-                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(3224), Convert.ToInt16(2), Convert.ToInt32(movvar.S7), movvar.S8));
+                                        sresult = ConnControl.SdoWr(new SdoWrReq(nodeId, Convert.ToUInt16(12804), Convert.ToInt16(2), Convert.ToInt32(movvar.S7), movvar.S8));
                                         if (sresult.Error != 0)
                                         {
                                             Caption = "Fehler Write Hand Commands Loop...";
-                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 3224, 2);
+                                            Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, 12804, 2);
                                             MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                             e.Cancel = true;
                                             return false;

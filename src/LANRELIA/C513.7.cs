@@ -125,7 +125,10 @@ namespace ProjectExplorer.LANRELIA
             // monitor variable, optionally writes the log header, polls until TraceInterval
             // elapses or the device reports an error, then asks the operator for the verdict and
             // may export the protocol. Chart changes are posted through m_SynchronizationContext
-            // because the chart may only be touched from the UI thread.
+            // because the chart may only be touched from the UI thread. An exception ends the
+            // trace as a finished one ends, and is shown.
+            try
+            {
             await System.Threading.Tasks.Task.Run(() =>
             {
                 List<System.Windows.Forms.DataVisualization.Charting.Series> series = new List<System.Windows.Forms.DataVisualization.Charting.Series>();
@@ -443,6 +446,18 @@ namespace ProjectExplorer.LANRELIA
                 }
 
             });
+            }
+            catch (Exception ex)
+            {
+                IsTraceStarted = false;
+                if (IsActiveTraceTrigger == false)
+                {
+                    IsTraceStartRequested = false;
+                }
+                Caption = "Error " + nameof(TraceLoopAsync);
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>
@@ -563,12 +578,23 @@ namespace ProjectExplorer.LANRELIA
                     // is started without a header.
                     if (IsActiveTraceLog == true && File.Exists(ChartLogFileName))
                     {
-                        // write to file
-                        using (StreamWriter sw = File.AppendText(ChartLogFileName))
+                        // A row that cannot be written is reported; the queued requests below
+                        // still run.
+                        try
                         {
-                            sw.WriteLine(lineText);
-                            sw.Flush();
-                            sw.Close();
+                            // write to file
+                            using (StreamWriter sw = File.AppendText(ChartLogFileName))
+                            {
+                                sw.WriteLine(lineText);
+                                sw.Flush();
+                                sw.Close();
+                            }
+                        }
+                        catch (Exception exc)
+                        {
+                            Caption = "Fehler Write Trace Log...";
+                            Message = exc.Message;
+                            MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                         }
                     }
 

@@ -635,13 +635,13 @@ namespace ProjectExplorer.LANRELIA
                     if (rawTime > -1)
                     {
                         fTime = rawTime.ToString().PadLeft(6, '0');
-                        // Convert.ToDateTime parses with the current culture, so a format or range
-                        // it rejects throws here. The catch swallows that and keeps the
-                        // DateTime.Now default, so a bad stamp never fails the whole read.
+                        // The stamp is read in this fixed form whatever the current culture; a
+                        // date or time out of range throws here. The catch swallows that and keeps
+                        // the DateTime.Now default, so a bad stamp never fails the whole read.
                         try
                         {
                             txt = string.Format("{0}.{1}.{2} {3}:{4}:{5}", fYear.Substring(0, 2), fYear.Substring(2, 2), fYear.Substring(4, 4), fTime.Substring(0, 2), fTime.Substring(2, 2), fTime.Substring(4, 2));
-                            programLoadedStamp = Convert.ToDateTime(txt);
+                            programLoadedStamp = DateTime.ParseExact(txt, "dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
                         }
                         catch (Exception)
                         {
@@ -980,7 +980,7 @@ namespace ProjectExplorer.LANRELIA
                     Attribute = "Html";
                     Content = item.Html != null ? item.Html : string.Empty;
                     nAttri = xmlDoc.CreateAttribute(Attribute);
-                    nAttri.Value = string.Empty;
+                    nAttri.Value = Content;
                     driveNode.Attributes.Append(nAttri);
 
                     Attribute = "Index";

@@ -850,10 +850,7 @@ namespace ProjectExplorer.LANRELIA
                 if (value != _canPlcCommandsLoop)
                 {
                     _canPlcCommandsLoop = value;
-                    // The notification is raised under the name "P15", not under this property's
-                    // own name. Bindings to CanPlcCommandsLoop are only refreshed through whatever
-                    // listens for that name.
-                    NotifyPropertyChanged("P15");
+                    NotifyPropertyChanged();
                 }
             }
         }
@@ -885,9 +882,7 @@ namespace ProjectExplorer.LANRELIA
                 if (value != _canHandCommandsLoop)
                 {
                     _canHandCommandsLoop = value;
-                    // The notification is raised under the name "P15_1", not under this property's
-                    // own name.
-                    NotifyPropertyChanged("P15_1");
+                    NotifyPropertyChanged();
                 }
             }
         }

@@ -147,11 +147,10 @@ namespace ProjectExplorer.LANRELIA
 				{
 					foreach (GuiControl ctrl in pj.PjGuiObj.Controls)
 					{
-						Grid grid = FindVisualChild<Grid>(C513.A.w500);
-						string guiName = grid.Name;
-						string ctrlRef = guiName;
-						TabItem tabItem = FindVisualChild<TabItem>(C513.A.w500);
-						object objRef = tabItem;
+						// Each saved control is the element of that name in the main window; a
+						// control saved without a name matches none.
+						string ctrlRef = ctrl.Name;
+						object objRef = string.IsNullOrEmpty(ctrlRef) ? null : LogicalTreeHelper.FindLogicalNode(C513.A.w500, ctrlRef);
 						if (objRef != null)
 						{
 							if (objRef is TextBox)
@@ -249,7 +248,7 @@ namespace ProjectExplorer.LANRELIA
 				//
 				XmlNode prjRootNode = xmlDoc.SelectSingleNode("/Project");
                 var x1 = RdProjectInfo(prjRootNode, out bTf);
-				pj.WasClosed = true;
+				pj.WasClosed = bTf;
                 if (!pj.WasClosed)
                 {
                     V501 = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
