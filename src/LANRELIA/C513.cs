@@ -1431,13 +1431,10 @@ namespace ProjectExplorer.LANRELIA
                     A.Title = string.Format("{0}: {1}", t, "");
                 }
 
-                // The Info tab's command list (PDC571) takes the project's PLC commands; the Motor
-                // grid shows its drive variables grouped, as an import sets them.
+                // The Info tab's command list (PDC571) takes the project's PLC commands.
                 if (value != null)
                 {
                     SetPlcCommandsFromProgMode(value.ProgModeObj);
-                    value.ProgModeObj.DevVarsGrouped = new ListCollectionView(value.ProgModeObj.ProgModeDevVars.ColModeVarsC509);
-                    value.ProgModeObj.DevVarsGrouped.GroupDescriptions.Add(new PropertyGroupDescription("VarGroup"));
                 }
 
                 // PropertyChanged is raised after the title update, whether or not that update
