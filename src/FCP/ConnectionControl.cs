@@ -149,14 +149,14 @@ namespace ProjectExplorer.FCP
                                 // The adapter command takes the new speed after "init"; the "[1]"
                                 // prefix is the sequence id used by SendCmd.
                                 s = "[1] init " + sNew;
-                                SdoRes resSdof4008 = SendCmd(s);
-                                if (resSdof4008.Error == 0)
+                                SdoRes res = SendCmd(s);
+                                if (res.Error == 0)
                                 {
                                     Thread.Sleep(100);
                                     // The escape string is built but never sent, so the result
                                     // depends only on the init command.
                                     s = "" + (char)27;
-                                    if (resSdof4008.Error == 0) return true;
+                                    if (res.Error == 0) return true;
                                     else return false;
                                 }
                                 else return false;
@@ -238,24 +238,24 @@ namespace ProjectExplorer.FCP
         /// <summary>
         /// Function scans serial com ports on the PC -> list is used for connection with miCAN-Stick.
         /// </summary>
-        public bool GetPorts(int i1, out List<string> s1)
+        public bool GetPorts(int mode, out List<string> ports)
         {
-            // Mode 0 returns true with s1 null; any mode other than 1 leaves s1 null as well.
-            s1 = null;
+            // Mode 0 returns true with ports null; any mode other than 1 leaves ports null as well.
+            ports = null;
 
             try
             {
-                if (i1 == 0) { }
-                else if (i1 == 1)
+                if (mode == 0) { }
+                else if (mode == 1)
                 {
-                    s1 = new List<string>();
+                    ports = new List<string>();
                     try
                     {
                         bool b = false;
-                        string[] ports = SerialPort.GetPortNames();
+                        string[] portNames = SerialPort.GetPortNames();
                         // Sorting by length first keeps numeric order, e.g. COM2 before COM10,
                         // which plain string order would reverse.
-                        var comPortNames = ports.OrderBy(v => v.Length)
+                        var comPortNames = portNames.OrderBy(v => v.Length)
                                                 .ThenBy(v => v);
 
                             string unsortedDebugComNames = "";
@@ -319,51 +319,51 @@ namespace ProjectExplorer.FCP
 
                                 Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} w.Write():[{1}]", sp.PortName, "001B"));
 
-                                string s2 = "";
-                                bool eRd2 = false;
+                                string reply = "";
+                                bool probeDone = false;
                                 // Lines are read until one contains "OK", a read times out or a
                                 // second has passed; a timeout yields an empty string, which ends
                                 // the loop, and a port that ends it without "OK" is rejected.
                                 Stopwatch probeTime = Stopwatch.StartNew();
-                                while (!eRd2 && probeTime.ElapsedMilliseconds < 1000)
+                                while (!probeDone && probeTime.ElapsedMilliseconds < 1000)
                                 {
                                     try
                                     {
                                         Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} w.ReadLine() execiting...",
                                                                       sp.PortName));
 
-                                        s2 = sp.ReadLine();
+                                        reply = sp.ReadLine();
 
-                                        Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} 1.w.ReadLine() executed s2=[{1}]",
+                                        Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} 1.w.ReadLine() executed reply=[{1}]",
                                                                       sp.PortName,
-                                                                      s2));
+                                                                      reply));
                                     }
                                     catch (Exception ex)
                                     {
-                                        s2 = "";
+                                        reply = "";
                                         Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} - Error4: {1}",
                                                                       sp.PortName,
                                                                       ex.Message));
                                     }
 
-                                    if (s2 != "")
+                                    if (reply != "")
                                     {
-                                        Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} 1.executed s2=[{1}]", sp.PortName, s2));
+                                        Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} 1.executed reply=[{1}]", sp.PortName, reply));
 
-                                        if (okRegex.IsMatch(s2))
+                                        if (okRegex.IsMatch(reply))
                                         {
                                             b = true;
-                                            eRd2 = true;
+                                            probeDone = true;
 
                                             Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} add als miCan-Stick - Ok.", sp.PortName));
-                                            s1.Add(p);
+                                            ports.Add(p);
                                         }
                                     }
 
                                     else
                                     {
-                                        Debug.WriteLine(String.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} done s2=[{1}]", sp.PortName, s2));
-                                        eRd2 = true;
+                                        Debug.WriteLine(String.Format("   --- DEBUG GetPorts[F800](): Com Port: {0} done reply=[{1}]", sp.PortName, reply));
+                                        probeDone = true;
                                     }
                                 }
 
@@ -385,7 +385,7 @@ namespace ProjectExplorer.FCP
                     {
                         Debug.WriteLine(string.Format("   --- DEBUG GetPorts[F800](): Error2: {0}", ex.Message));
                         System.Windows.MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                        s1 = null;
+                        ports = null;
                         return false;
                     }
                 }
@@ -416,7 +416,7 @@ namespace ProjectExplorer.FCP
             {
                 // Default result with error -1 is returned when not connected, without touching
                 // the bus.
-                SdoRes res = new SdoRes(sdordrequest.E, -1, 0, DateTime.Now, 0);
+                SdoRes res = new SdoRes(sdordrequest.SeqId, -1, 0, DateTime.Now, 0);
 
                 if (ConnStatus == 1)
                 {
@@ -434,9 +434,8 @@ namespace ProjectExplorer.FCP
         {
             lock (this)
             {
-                // Same pattern as SdoRd; field F is the sequence id for writes, while E is the
-                // sequence id for reads.
-                SdoRes res = new SdoRes(sdowrrequest.F, -1, 0, DateTime.Now, 0);
+                // Same pattern as SdoRd.
+                SdoRes res = new SdoRes(sdowrrequest.SeqId, -1, 0, DateTime.Now, 0);
 
                 if (ConnStatus == 1)
                 {
@@ -453,20 +452,20 @@ namespace ProjectExplorer.FCP
         private SdoRes SdoRdRequest(SdoRdReq sdordrequest)  //portnumber,messId,index,subindexRd0,timeOut
         {
             string s = "";
-            SdoRes res = new SdoRes(sdordrequest.E, -1, 0, DateTime.Now, 0);
+            SdoRes res = new SdoRes(sdordrequest.SeqId, -1, 0, DateTime.Now, 0);
             string nformat = "i32";
             // The index is sent as four lowercase hex digits, e.g. 0x3020 becomes "0x3020", and
             // 0xA becomes "0x000a".
-            string sindex = string.Format("0x{0:x4}", sdordrequest.B);
+            string sindex = string.Format("0x{0:x4}", sdordrequest.Index);
             try
             {
                 try
                 {
                     // A timeout of 65535 means use the default: 200 ms is sent only when
                     // NeedNewTimeoutSdo says a custom value may still be active.
-                    if (sdordrequest.D != 65535)
+                    if (sdordrequest.Timeout != 65535)
                     {
-                        s = "[" + sdordrequest.E.ToString() + "] set sdo_timeout " + sdordrequest.D.ToString();
+                        s = "[" + sdordrequest.SeqId.ToString() + "] set sdo_timeout " + sdordrequest.Timeout.ToString();
                         res = SendCmd(s);
                         if (res.Error == 0)
                         {
@@ -474,13 +473,13 @@ namespace ProjectExplorer.FCP
                         }
                         else
                         {
-                            res = new SdoRes(sdordrequest.E, Error, 0, DateTime.Now, 0);
+                            res = new SdoRes(sdordrequest.SeqId, Error, 0, DateTime.Now, 0);
                             return res;
                         }
                     }
                     else if (NeedNewTimeoutSdo)
                     {
-                        s = "[" + sdordrequest.E.ToString() + "] set sdo_timeout " + "200";
+                        s = "[" + sdordrequest.SeqId.ToString() + "] set sdo_timeout " + "200";
                         res = SendCmd(s);
                         if (res.Error == 0)
                         {
@@ -488,7 +487,7 @@ namespace ProjectExplorer.FCP
                         }
                         else
                         {
-                            res = new SdoRes(sdordrequest.E, Error, 0, DateTime.Now, 0);
+                            res = new SdoRes(sdordrequest.SeqId, Error, 0, DateTime.Now, 0);
                             return res;
                         }
                     }
@@ -496,31 +495,31 @@ namespace ProjectExplorer.FCP
 
                 catch (Exception write_err)
                 {
-                    res = new SdoRes(sdordrequest.E, Error, 0, DateTime.Now, 0);
+                    res = new SdoRes(sdordrequest.SeqId, Error, 0, DateTime.Now, 0);
                     return res;
                 }
 
                 try
                 {
                     int subindexRd = 1;
-                    // Request line format: "[seq] 1 <A> r <index> <subindex> i32"; values are
+                    // Request line format: "[seq] 1 <node> r <index> <subindex> i32"; values are
                     // always exchanged as 32-bit integers.
-                    s = "[" + sdordrequest.E.ToString() + "] " + subindexRd.ToString() + " " + sdordrequest.A.ToString() + " r " + sindex + " " + sdordrequest.C.ToString() + " " + nformat;
+                    s = "[" + sdordrequest.SeqId.ToString() + "] " + subindexRd.ToString() + " " + sdordrequest.NodeId.ToString() + " r " + sindex + " " + sdordrequest.SubIndex.ToString() + " " + nformat;
 
-                    if (sdordrequest.D == 65535)
+                    if (sdordrequest.Timeout == 65535)
                     {
                         // The same value is passed as both write and read timeout; 200 ms when the
                         // default was requested.
-                        res = SendRequest(s, 200, 200, sdordrequest.E);
+                        res = SendRequest(s, 200, 200, sdordrequest.SeqId);
                     }
                     else
                     {
-                        res = SendRequest(s, sdordrequest.D, sdordrequest.D, sdordrequest.E);
+                        res = SendRequest(s, sdordrequest.Timeout, sdordrequest.Timeout, sdordrequest.SeqId);
                     }
                 }
                 catch (Exception read_err)
                 {
-                    res = new SdoRes(sdordrequest.E, Error, 0, DateTime.Now, 0);
+                    res = new SdoRes(sdordrequest.SeqId, Error, 0, DateTime.Now, 0);
                     return res;
                 }
 
@@ -541,18 +540,17 @@ namespace ProjectExplorer.FCP
         private SdoRes SdoWrRequest(SdoWrReq sdowrrequest)    //portnumber,messId,index,subindex,timeOut,valueWr
         {
             string s = "";
-            SdoRes res = new SdoRes(sdowrrequest.F, -1, 0, DateTime.Now, 0);
+            SdoRes res = new SdoRes(sdowrrequest.SeqId, -1, 0, DateTime.Now, 0);
             string nformat = "i32";
-            string sindex = string.Format("0x{0:x4}", sdowrrequest.B);
+            string sindex = string.Format("0x{0:x4}", sdowrrequest.Index);
             try
             {
                 try
                 {
-                    // For writes, field E holds the timeout and 65535 selects the 200 ms default,
-                    // the same rule as reads.
-                    if (sdowrrequest.E != 65535)
+                    // A timeout of 65535 selects the 200 ms default, the same rule as reads.
+                    if (sdowrrequest.Timeout != 65535)
                     {
-                        s = "[" + sdowrrequest.F.ToString() + "] set sdo_timeout " + sdowrrequest.E.ToString();
+                        s = "[" + sdowrrequest.SeqId.ToString() + "] set sdo_timeout " + sdowrrequest.Timeout.ToString();
                         res = SendCmd(s);
                         if (res.Error == 0)
                         {
@@ -560,13 +558,13 @@ namespace ProjectExplorer.FCP
                         }
                         else
                         {
-                            res = new SdoRes(sdowrrequest.F, Error, 0, DateTime.Now, 0);
+                            res = new SdoRes(sdowrrequest.SeqId, Error, 0, DateTime.Now, 0);
                             return res;
                         }
                     }
                     else if (NeedNewTimeoutSdo)
                     {
-                        s = "[" + sdowrrequest.F.ToString() + "] set sdo_timeout " + "200";
+                        s = "[" + sdowrrequest.SeqId.ToString() + "] set sdo_timeout " + "200";
                         res = SendCmd(s);
                         if (res.Error == 0)
                         {
@@ -574,7 +572,7 @@ namespace ProjectExplorer.FCP
                         }
                         else
                         {
-                            res = new SdoRes(sdowrrequest.F, Error, 0, DateTime.Now, 0);
+                            res = new SdoRes(sdowrrequest.SeqId, Error, 0, DateTime.Now, 0);
                             return res;
                         }
                     }
@@ -582,29 +580,28 @@ namespace ProjectExplorer.FCP
 
                 catch (Exception write_err)
                 {
-                    res = new SdoRes(sdowrrequest.F, Error, 0, DateTime.Now, 0);
+                    res = new SdoRes(sdowrrequest.SeqId, Error, 0, DateTime.Now, 0);
                     return res;
                 }
 
                 try
                 {
                     int subindexRd = 1;
-                    // The value to write, field D, is appended after the i32 format as the last
-                    // token.
-                    s = "[" + sdowrrequest.F.ToString() + "] " + subindexRd.ToString() + " " + sdowrrequest.A.ToString() + " w " + sindex + " " + sdowrrequest.C.ToString() + " " + nformat + " " + sdowrrequest.D.ToString();
+                    // The value to write is appended after the i32 format as the last token.
+                    s = "[" + sdowrrequest.SeqId.ToString() + "] " + subindexRd.ToString() + " " + sdowrrequest.NodeId.ToString() + " w " + sindex + " " + sdowrrequest.SubIndex.ToString() + " " + nformat + " " + sdowrrequest.Value.ToString();
 
-                    if (sdowrrequest.E == 65535)
+                    if (sdowrrequest.Timeout == 65535)
                     {
-                        res = SendRequest(s, 200, 200, sdowrrequest.F);
+                        res = SendRequest(s, 200, 200, sdowrrequest.SeqId);
                     }
                     else
                     {
-                        res = SendRequest(s, sdowrrequest.E, sdowrrequest.E, sdowrrequest.F);
+                        res = SendRequest(s, sdowrrequest.Timeout, sdowrrequest.Timeout, sdowrrequest.SeqId);
                     }
                 }
                 catch (Exception read_err)
                 {
-                    res = new SdoRes(sdowrrequest.F, Error, 0, DateTime.Now, 0);
+                    res = new SdoRes(sdowrrequest.SeqId, Error, 0, DateTime.Now, 0);
 
                     return res;
                 }

@@ -734,7 +734,7 @@ namespace ProjectExplorer.LANRELIA
         {
             a4=0;
             var sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, a1, a2, a3));
-            a4 = sdoRes.C;
+            a4 = sdoRes.Value;
             if (sdoRes.Error != 0)
             {
                 Caption = "Error Sdo-Read";

@@ -426,12 +426,12 @@ namespace ProjectExplorer.LANRELIA
                                                             // and shown, but the loop still goes on with the
                                                             // remaining entries. The queue is cleared afterwards
                                                             // either way.
-                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
+                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.NodeId, req.Index, req.SubIndex, req.Value, req.Timeout));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
                                                                 HandCommandsStop();
                                                                 Caption = "Error Write Hand Commands Loop...";
-                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", res.Error, req.A, req.B, req.C, req.D);
+                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", res.Error, req.NodeId, req.Index, req.SubIndex, req.Value);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                             }
                                                         }
@@ -445,12 +445,12 @@ namespace ProjectExplorer.LANRELIA
                                                     {
                                                         foreach (FCP.SdoWrReq req in PlcCommandsRunWrLoop)
                                                         {
-                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
+                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.NodeId, req.Index, req.SubIndex, req.Value, req.Timeout));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
                                                                 PlcCommandsStop();
                                                                 Caption = "Error Write PLC Commands Loop...";
-                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.A, req.B, req.C);
+                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.NodeId, req.Index, req.SubIndex);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                             }
                                                         }
@@ -460,12 +460,12 @@ namespace ProjectExplorer.LANRELIA
                                                     {
                                                         foreach (FCP.SdoWrReq req in PlcCommandsRunWrLoop)
                                                         {
-                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
+                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.NodeId, req.Index, req.SubIndex, req.Value, req.Timeout));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
                                                                 PlcCommandsStop();
                                                                 Caption = "Error Write PLC Commands Loop...";
-                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.A, req.B, req.C);
+                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.NodeId, req.Index, req.SubIndex);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                             }
                                                         }
@@ -478,7 +478,7 @@ namespace ProjectExplorer.LANRELIA
                                                     {
                                                         foreach (FCP.SdoWrReq req in ReglerCommandsWrLoop)
                                                         {
-                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
+                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.NodeId, req.Index, req.SubIndex, req.Value, req.Timeout));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
                                                                 string supplementaly = "";
@@ -492,7 +492,7 @@ namespace ProjectExplorer.LANRELIA
                                                                 }
 
                                                                 Caption = "Error Write Regler Commands Loop...";
-                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, {4}", res.Error, req.A, req.B, req.C, supplementaly);
+                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, {4}", res.Error, req.NodeId, req.Index, req.SubIndex, supplementaly);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                             }
                                                         }
@@ -503,11 +503,11 @@ namespace ProjectExplorer.LANRELIA
                                                     {
                                                         foreach (FCP.SdoRdReq req in ReglerCommandsRdLoop)
                                                         {
-                                                            FCP.SdoRes res = ConnControl.SdoRd(new FCP.SdoRdReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
+                                                            FCP.SdoRes res = ConnControl.SdoRd(new FCP.SdoRdReq(req.NodeId, req.Index, req.SubIndex, req.Timeout, req.SeqId));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
                                                                 Caption = "Error Read Regler Commands Loop...";
-                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.A, req.B, req.C);
+                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.NodeId, req.Index, req.SubIndex);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                             }
                                                             else
@@ -518,9 +518,9 @@ namespace ProjectExplorer.LANRELIA
                                                                 // dropped.
                                                                 foreach (C507 vc507 in P82)
                                                                 {
-                                                                    if (req.B == vc507.S4 && req.C == vc507.S5)
+                                                                    if (req.Index == vc507.S4 && req.SubIndex == vc507.S5)
                                                                     {
-                                                                        vc507.S6 = res.C;
+                                                                        vc507.S6 = res.Value;
                                                                     }
                                                                 }
                                                             }
@@ -535,11 +535,11 @@ namespace ProjectExplorer.LANRELIA
                                                     {
                                                         foreach (FCP.SdoWrReq req in MpuDevCommandsWrLoop)
                                                         {
-                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.A, req.B, req.C, req.D, req.E));  //"Braucht" sehr lange!
+                                                            FCP.SdoRes res = ConnControl.SdoWr(new FCP.SdoWrReq(req.NodeId, req.Index, req.SubIndex, req.Value, req.Timeout));  //"Braucht" sehr lange!
                                                             if (res.Error != 0)
                                                             {
                                                                 Caption = "Error Write MPU Dev Commands Loop...";
-                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.A, req.B, req.C);
+                                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", res.Error, req.NodeId, req.Index, req.SubIndex);
                                                                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                             }
                                                         }

@@ -530,7 +530,7 @@ namespace ProjectExplorer.LANRELIA
                             // equal S3 wins; with no match A.P16 keeps its old value.
                             foreach (C502 cvar in SelPjObj.ProgModeObj.ProgModeCmdVars.ColModeVarsC502)
                             {
-                                if (s.C == cvar.S3)
+                                if (s.Value == cvar.S3)
                                 {
                                     A.P16 = cvar;
                                 }
@@ -552,7 +552,7 @@ namespace ProjectExplorer.LANRELIA
                             // leaves A.P17 unchanged.
                             foreach (C502 svar in SelPjObj.ProgModeObj.ProgModeStaVars.ColModeVarsC502)
                             {
-                                if (s.C == svar.S3)
+                                if (s.Value == svar.S3)
                                 {
                                     A.P17 = svar;
                                 }
@@ -960,7 +960,7 @@ namespace ProjectExplorer.LANRELIA
                         }
                         else
                         {
-                            mputrace.S6 = sresult.C;
+                            mputrace.S6 = sresult.Value;
                         }
                     }
                     else

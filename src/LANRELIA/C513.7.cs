@@ -38,7 +38,7 @@ namespace ProjectExplorer.LANRELIA
                         }
                         else
                         {
-                            iteminfo.S5 = (sdoResponse.C).ToString();
+                            iteminfo.S5 = (sdoResponse.Value).ToString();
                         }
                     }
                     catch (Exception exc)
@@ -81,7 +81,7 @@ namespace ProjectExplorer.LANRELIA
                         }
                         else
                         {
-                            iteminfo.VarValue = sdoResponse.C;
+                            iteminfo.VarValue = sdoResponse.Value;
                         }
 
                         counter++;
@@ -313,11 +313,11 @@ namespace ProjectExplorer.LANRELIA
                     }
                     else
                     {
-                        Trace.WriteLine(string.Format("   --- {0}: Error Register={1}", "TraceLoopAsync()", response.C ));
-                        FensterErrorRegister = response.C;
+                        Trace.WriteLine(string.Format("   --- {0}: Error Register={1}", "TraceLoopAsync()", response.Value ));
+                        FensterErrorRegister = response.Value;
 
                         // Errorcode == -1000 ist ok.
-                        if (response.C != -1000 & response.C != 0)
+                        if (response.Value != -1000 & response.Value != 0)
                         {
                             IsTraceStarted = false;
 
@@ -516,7 +516,7 @@ namespace ProjectExplorer.LANRELIA
                             FCP.SdoRes sdoResponse = ConnControl.SdoRd(new FCP.SdoRdReq(nodeId, iteminfo.VarIndex, Convert.ToInt16(iteminfo.VarSubindex)));
                             Caption = "Debug Trace SdoRd[F111] " + System.Reflection.MethodBase.GetCurrentMethod().Name;
                             Message = string.Format("Error={0}, NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}, Time={5}",
-                                                    sdoResponse.Error, nodeId, iteminfo.VarIndex, iteminfo.VarSubindex, sdoResponse.C, sdoResponse.D.ToString("mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture));
+                                                    sdoResponse.Error, nodeId, iteminfo.VarIndex, iteminfo.VarSubindex, sdoResponse.Value, sdoResponse.TimeStamp.ToString("mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture));
 
                             if (sdoResponse.Error != 0)
                             {
@@ -528,7 +528,7 @@ namespace ProjectExplorer.LANRELIA
                             }
                             else
                             {
-                                iteminfo.VarValue = sdoResponse.C;
+                                iteminfo.VarValue = sdoResponse.Value;
 
                                 // Runs on the UI thread. The tuple carries the series position,
                                 // the elapsed milliseconds since StopWatchChart restarted (the X
@@ -555,7 +555,7 @@ namespace ProjectExplorer.LANRELIA
                                 // point on the series built for the same variable.
                                 if (series.Count>0 && counter < series.Count)
                                 {
-                                    m_SynchronizationContext.Post(new System.Threading.SendOrPostCallback(action), new Tuple<int, long, long>(counter, StopWatchChart.ElapsedMilliseconds, sdoResponse.C));
+                                    m_SynchronizationContext.Post(new System.Threading.SendOrPostCallback(action), new Tuple<int, long, long>(counter, StopWatchChart.ElapsedMilliseconds, sdoResponse.Value));
 
                                     counter++;
                                 }
@@ -605,7 +605,7 @@ namespace ProjectExplorer.LANRELIA
                         // failed requests are not retried.
                         foreach (FCP.SdoWrReq item in this.ReglerCommandsWrLoop)
                         {
-                            FCP.SdoRes response = ConnControl.SdoWr(new FCP.SdoWrReq(item.A, item.B, item.C, item.D, item.E));
+                            FCP.SdoRes response = ConnControl.SdoWr(new FCP.SdoWrReq(item.NodeId, item.Index, item.SubIndex, item.Value, item.Timeout));
                             if (response.Error != 0)
                             {
                                 string moreText = "";
@@ -618,7 +618,7 @@ namespace ProjectExplorer.LANRELIA
                                 }
 
                                 Caption = "Fehler Write Regler Commands Loop...";
-                                Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3} \n {4}", response.Error, item.A, item.B, item.C, moreText);
+                                Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3} \n {4}", response.Error, item.NodeId, item.Index, item.SubIndex, moreText);
                                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
 
                             }
@@ -631,11 +631,11 @@ namespace ProjectExplorer.LANRELIA
                     {
                         foreach (FCP.SdoRdReq item in this.ReglerCommandsRdLoop)
                         {
-                            FCP.SdoRes response = ConnControl.SdoRd(new FCP.SdoRdReq(item.A, item.B, item.C, item.D, item.E));
+                            FCP.SdoRes response = ConnControl.SdoRd(new FCP.SdoRdReq(item.NodeId, item.Index, item.SubIndex, item.Timeout, item.SeqId));
                             if (response.Error != 0)
                             {
                                 Caption = "Fehler Read Regler Commands Loop...";
-                                Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", response.Error, item.A, item.B, item.C);
+                                Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", response.Error, item.NodeId, item.Index, item.SubIndex);
                                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                             else
@@ -644,9 +644,9 @@ namespace ProjectExplorer.LANRELIA
                                 // the index/subindex of the request.
                                 foreach (C507 iteminfo in this.P82)
                                 {
-                                    if (item.B == iteminfo.S4 & item.C == iteminfo.S5)
+                                    if (item.Index == iteminfo.S4 & item.SubIndex == iteminfo.S5)
                                     {
-                                        iteminfo.S6 = response.C;
+                                        iteminfo.S6 = response.Value;
                                     }
                                 }
                             }
@@ -747,7 +747,7 @@ namespace ProjectExplorer.LANRELIA
                 string myHexValue = "";
 
                 FCP.SdoRes sdoResponse = ConnControl.SdoRd(new FCP.SdoRdReq(nodeId, 12320, 0));
-                val = sdoResponse.C;
+                val = sdoResponse.Value;
                 if (sdoResponse.Error == 0)
                 {
                     // The value is formatted as padded hex: for example 0x12 becomes "0012", and
@@ -756,7 +756,7 @@ namespace ProjectExplorer.LANRELIA
                     hwVersion = myHexValue.PadLeft(4, '0');
 
                     sdoResponse = ConnControl.SdoRd(new FCP.SdoRdReq(nodeId, 12320, 1));
-                    val = sdoResponse.C;
+                    val = sdoResponse.Value;
                     if (sdoResponse.Error == 0)
                     {
                         myHexValue = Convert.ToInt32(val).ToString("X");
@@ -776,9 +776,9 @@ namespace ProjectExplorer.LANRELIA
                     // Both halves must be read successfully, or the string stays "-".
                     if (sdoResponse0.Error == 0 && sdoResponse1.Error == 0)
                     {
-                        myHexValue = Convert.ToInt32(sdoResponse0.C).ToString("X");
+                        myHexValue = Convert.ToInt32(sdoResponse0.Value).ToString("X");
 
-                        string myHexValue2 = Convert.ToInt32(sdoResponse1.C).ToString("X");
+                        string myHexValue2 = Convert.ToInt32(sdoResponse1.Value).ToString("X");
 
                         stringSdoReadValue = myHexValue.PadLeft(4, '0') + "." + myHexValue2.PadLeft(4, '0');
                     }
@@ -789,7 +789,7 @@ namespace ProjectExplorer.LANRELIA
 
                     FCP.SdoRes sdoResponseCan = ConnControl.SdoRd(new FCP.SdoRdReq(nodeId, 4120, 3));
 
-                    val = sdoResponseCan.C;
+                    val = sdoResponseCan.Value;
                     if (sdoResponseCan.Error == 0)
                     {
                         // 4120 is 0x1018. Subindex 3 is split into two 4-digit hex halves: for

@@ -130,7 +130,7 @@ namespace ProjectExplorer.LANRELIA
                 SdoRes sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3002, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    registerStatus = (int)sdoRes.C;
+                    registerStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -144,7 +144,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3001, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    registerError = (int)sdoRes.C;
+                    registerError = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -153,7 +153,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3100, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    registerAnalogInput0 = (int)sdoRes.C;
+                    registerAnalogInput0 = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -162,7 +162,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3101, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    registerAnalogInput1 = (int)sdoRes.C;
+                    registerAnalogInput1 = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -171,7 +171,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3120, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    registerDigitalInputs = (int)sdoRes.C;
+                    registerDigitalInputs = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -180,7 +180,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3150, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    registerDigitalOutputs = (int)sdoRes.C;
+                    registerDigitalOutputs = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -189,7 +189,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3762, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    position = (int)sdoRes.C;
+                    position = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -198,7 +198,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3A04, 1, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    velocity = (int)sdoRes.C;
+                    velocity = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -207,7 +207,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3262, 1, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    current = (int)sdoRes.C;
+                    current = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -216,7 +216,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3110, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    electronicVoltage = (int)sdoRes.C;
+                    electronicVoltage = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -225,7 +225,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3111, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    powerVoltage = (int)sdoRes.C;
+                    powerVoltage = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -234,7 +234,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3763, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    posFollowingError = (int)sdoRes.C;
+                    posFollowingError = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -243,7 +243,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3004, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    powerEnabled = (int)sdoRes.C;
+                    powerEnabled = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -254,8 +254,8 @@ namespace ProjectExplorer.LANRELIA
                 {
                     // Only a positive reading is reported. Zero and negative raw values are shown
                     // as 0, the same as a failed read.
-                    if (sdoRes.C > 0)
-                        temperature = (int)sdoRes.C;
+                    if (sdoRes.Value > 0)
+                        temperature = (int)sdoRes.Value;
                     else
                         temperature = 0;
                 }
@@ -266,7 +266,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3003, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    deviceMode = (int)sdoRes.C;
+                    deviceMode = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -277,7 +277,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3128, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    hallStatus = (int)sdoRes.C;
+                    hallStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -286,7 +286,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x3128, 1, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    encoderStatus = (int)sdoRes.C;
+                    encoderStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -295,7 +295,7 @@ namespace ProjectExplorer.LANRELIA
 
                 if (sdoRes.Error == 0)
                 {
-                    blockageRegisterStatus = (int)sdoRes.C;
+                    blockageRegisterStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x37B1, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    homingRegisterStatus = (int)sdoRes.C;
+                    homingRegisterStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -313,7 +313,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5109, 1, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    breakPointNumber = (int)sdoRes.C;
+                    breakPointNumber = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -322,7 +322,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5113, 2, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    stateStep = (int)sdoRes.C;
+                    stateStep = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -331,7 +331,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5001, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    mpuError = (int)sdoRes.C;
+                    mpuError = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -340,7 +340,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5002, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    mpuStatus = (int)sdoRes.C;
+                    mpuStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -349,7 +349,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5040, 0, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    mpuPrgCount = (int)sdoRes.C;
+                    mpuPrgCount = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -357,7 +357,7 @@ namespace ProjectExplorer.LANRELIA
                 }
                 if (sdoRes.Error == 0)
                 {
-                    mpuRegisterStatus = (int)sdoRes.C;
+                    mpuRegisterStatus = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -365,7 +365,7 @@ namespace ProjectExplorer.LANRELIA
                 }
                 if (sdoRes.Error == 0)
                 {
-                    mpuRegisterError = (int)sdoRes.C;
+                    mpuRegisterError = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -374,7 +374,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5111, 1, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    mpuInit = (int)sdoRes.C;
+                    mpuInit = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -383,7 +383,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, 0x5111, 2, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    mpuHomed = (int)sdoRes.C;
+                    mpuHomed = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -401,7 +401,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -418,7 +418,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -430,7 +430,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -442,7 +442,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -454,7 +454,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -466,7 +466,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -478,7 +478,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -490,7 +490,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -502,7 +502,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -514,7 +514,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -526,7 +526,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -538,7 +538,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -552,7 +552,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -565,7 +565,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -578,7 +578,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -591,7 +591,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -604,7 +604,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {
@@ -617,7 +617,7 @@ namespace ProjectExplorer.LANRELIA
                 sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subindex, timeout));
                 if (sdoRes.Error == 0)
                 {
-                    value = (int)sdoRes.C;
+                    value = (int)sdoRes.Value;
                 }
                 else
                 {

@@ -73,7 +73,7 @@ namespace ProjectExplorer.Tests
             _conn.AnalyseCanMessage("[5] -1234\r", DateTime.Now, out type, out o, out id);
             Assert.Equal(EnumCanMessageType.SdoType, type);
             Assert.Equal(0, ((SdoRes)o).Error);
-            Assert.Equal(-1234L, ((SdoRes)o).C);
+            Assert.Equal(-1234L, ((SdoRes)o).Value);
 
             Assert.True(_conn.AnalyseCanMessage("[0] MSG 0x181 2 0x0A 0x00\r", DateTime.Now, out type, out o, out id));
             Assert.Equal(EnumCanMessageType.PdoType, type);
@@ -99,11 +99,11 @@ namespace ProjectExplorer.Tests
             SdoRes read = _stick.Control.SdoRd(new SdoRdReq(5, 0x3020, 0, 10));
             Assert.Equal(0, read.Error);
             Assert.Equal(0x3020, read.SeqId);
-            Assert.Equal(4660L, read.C);
+            Assert.Equal(4660L, read.Value);
 
             SdoRes write = _stick.Control.SdoWr(new SdoWrReq(5, 0x3a04, 1, -77));
             Assert.Equal(0, write.Error);
-            Assert.Equal(-77L, _stick.Control.SdoRd(new SdoRdReq(5, 0x3a04, 1)).C);
+            Assert.Equal(-77L, _stick.Control.SdoRd(new SdoRdReq(5, 0x3a04, 1)).Value);
         }
 
         [Fact]
@@ -124,7 +124,7 @@ namespace ProjectExplorer.Tests
             {
                 SdoRes res = _conn.RequestSdo("[12320] 1 5 r 0x3020 0 i32", 200, 200, 12320);
                 Assert.Equal(12320, res.SeqId);
-                Assert.Equal(4660L, res.C);
+                Assert.Equal(4660L, res.Value);
                 Assert.Equal("MSG 0x185 0", _conn.Response);
             }
             finally

@@ -222,11 +222,6 @@ namespace ProjectExplorer.FCP
 			}
 		}
 
-		// Short names used by the callers: C Value, D TimeStamp.
-		public long C => Value;
-
-		public DateTime D => TimeStamp;
-
 		public SdoRes(int seqId, int error, long value, DateTime timeStamp, long counter)
 		{
 			_seqid = seqId;
@@ -275,17 +270,6 @@ namespace ProjectExplorer.FCP
             set;
         }
 
-
-        // Short names used by the callers, in constructor order.
-        public int A => NodeId;
-
-        public int B => Index;
-
-        public short C => SubIndex;
-
-        public int D => Timeout;
-
-        public int E => SeqId;
 
         public SdoRdReq(int nodeId, int index, short subIndex)
         {
@@ -362,19 +346,6 @@ namespace ProjectExplorer.FCP
 			set;
 		}
 
-
-		// Short names used by the callers, in constructor order.
-		public int A => NodeId;
-
-		public int B => Index;
-
-		public short C => SubIndex;
-
-		public long D => Value;
-
-		public int E => Timeout;
-
-		public int F => SeqId;
 
 		/// <summary>
 		/// SeqId defaults to Index, so two pending writes to the same index cannot be told apart by
