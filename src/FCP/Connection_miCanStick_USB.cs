@@ -701,9 +701,9 @@ namespace ProjectExplorer.FCP
         public bool AnalyseCanMessage(string canMessage, DateTime canTimestamp, out EnumCanMessageType type, out object o, out int id)
         {
             string[] dataArray = new string[] { };
-            string s1 = "";
-            string s2 = "";
-            string s3 = "";
+            string firstToken = "";
+            string keyword = "";
+            string valueToken = "";
             int _id = 0;
             int error = 0;
             type = EnumCanMessageType.PdoType;
@@ -733,27 +733,27 @@ namespace ProjectExplorer.FCP
             {
                 dataArray = canMessage.Split(charArraySpace);
 
-                s1 = dataArray[0];
-                if (s1.StartsWith("[") & s1.EndsWith("]"))
+                firstToken = dataArray[0];
+                if (firstToken.StartsWith("[") & firstToken.EndsWith("]"))
                 {
-                    s2 = dataArray[1];
-                    error = Convert.ToInt32(s1.Substring(1, s1.IndexOf("]") - 1));
-                    _id = Convert.ToInt32(s1.Substring(1, s1.IndexOf("]") - 1));
+                    keyword = dataArray[1];
+                    error = Convert.ToInt32(firstToken.Substring(1, firstToken.IndexOf("]") - 1));
+                    _id = Convert.ToInt32(firstToken.Substring(1, firstToken.IndexOf("]") - 1));
                     id_global = true;
                 }
                 else
                 {
-                    s2 = dataArray[0];
+                    keyword = dataArray[0];
                     error = 0;
                     _id = 0;
                     id_global = false;
                 }
 
-                if (s2.StartsWith("OK"))
+                if (keyword.StartsWith("OK"))
                 {
                     type = EnumCanMessageType.SdoType;
 
-                    dataArray = s2.Split(charArrayEnter);
+                    dataArray = keyword.Split(charArrayEnter);
                     // ReadLine strips only "\n", so a well-formed line still ends in "\r":
                     // splitting must give exactly two parts with an empty second one, otherwise
                     // the line counts as a wrong length.
@@ -773,19 +773,19 @@ namespace ProjectExplorer.FCP
                 }
                 else
                 {
-                    if (s2.StartsWith("Error:"))
+                    if (keyword.StartsWith("Error:"))
                     {
                         type = EnumCanMessageType.SdoType;
 
                         if (id_global == true)
                         {
-                            s3 = dataArray[2];
+                            valueToken = dataArray[2];
                         }
                         else
                         {
-                            s3 = dataArray[1];
+                            valueToken = dataArray[1];
                         }
-                        dataArray = s3.Split(charArrayEnter);
+                        dataArray = valueToken.Split(charArrayEnter);
                         if (dataArray.Length > 2 || dataArray[1] != "")
                         {
                             Debug.Write(string.Format("   --- ERROR {0} AnalyseCanMessage(Error:): {1}", Name, "Error - wrong length!"));
@@ -805,19 +805,19 @@ namespace ProjectExplorer.FCP
                     }
                     else
                     {
-                        if (s2.StartsWith("MSG"))
+                        if (keyword.StartsWith("MSG"))
                         {
                             type = EnumCanMessageType.PdoType;
 
                             if (id_global == true)
                             {
-                                s3 = dataArray[2];
+                                valueToken = dataArray[2];
                             }
                             else
                             {
-                                s3 = dataArray[1];
+                                valueToken = dataArray[1];
                             }
-                            // Splits the whole line, not s3, because the full text is handed to
+                            // Splits the whole line, not valueToken, because the full text is handed to
                             // PdoRes.
                             dataArray = canMessage.Split(charArrayEnter);
                             if (dataArray.Length > 2 || dataArray[1] != "")
@@ -853,13 +853,13 @@ namespace ProjectExplorer.FCP
 
                             if (id_global == true)
                             {
-                                s3 = dataArray[1];
+                                valueToken = dataArray[1];
                             }
                             else
                             {
-                                s3 = dataArray[0];
+                                valueToken = dataArray[0];
                             }
-                            dataArray = s3.Split(charArrayEnter);
+                            dataArray = valueToken.Split(charArrayEnter);
                             if (dataArray.Length > 2 || dataArray[1] != "")
                             {
                                 Debug.Write(string.Format("   --- ERROR {0} AnalyseCanMessage(Request SdoRd): {1}", Name, "Error - wrong length!"));
