@@ -35,7 +35,7 @@ namespace ProjectExplorer
 			// This is captured in the constructor, so it is the UI thread's context that C513
 			// gets.
 			C513.A.m_SynchronizationContext = SynchronizationContext.Current;
-			C513.A.V400 = this;
+			C513.A.MainWindow = this;
 			C513.A.w500 = this;
 			C513.A.SelPjObj = new Pj();
 			C513.A.SelPjObj.SetListFiles();
@@ -231,8 +231,8 @@ namespace ProjectExplorer
 					// and does not wait.
 					C513.A.IsTraceStartRequested = false;
 					C513.A.IsTraceStarted = false;
-					if (C513.A.p8 != null) C513.A.p8.CancelAsync();
-					if (C513.A.p8_1 != null) C513.A.p8_1.CancelAsync();
+					if (C513.A.BackgroundWorkerRunCommand != null) C513.A.BackgroundWorkerRunCommand.CancelAsync();
+					if (C513.A.BackgroundWorkerHandCommand != null) C513.A.BackgroundWorkerHandCommand.CancelAsync();
 				}
 			}
 			catch (Exception)

@@ -45,10 +45,10 @@ namespace ProjectExplorer.FUC
         {
             try
             {
-                // Only a non-null selection is stored in P09. Errors are caught and ignored.
+                // Only a non-null selection is stored in SelectedPlcCommand. Errors are caught and ignored.
                 if (c3.SelectedValue != null)
                 {
-                    LANRELIA.C513.A.P09 = c3.SelectedValue.ToString();
+                    LANRELIA.C513.A.SelectedPlcCommand = c3.SelectedValue.ToString();
                 }
             }
             catch (Exception ee)
@@ -102,7 +102,7 @@ namespace ProjectExplorer.FUC
 
         private void Grid_Loaded(object sender, RoutedEventArgs e)
         {
-            // The first entry is preselected so that P09 gets a value as soon as the list is
+            // The first entry is preselected so that SelectedPlcCommand gets a value as soon as the list is
             // filled.
             if (c3.Items.Count > 0)
             {

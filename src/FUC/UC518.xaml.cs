@@ -64,9 +64,9 @@ namespace ProjectExplorer.FUC
         private void ButtonL_Click(object sender, RoutedEventArgs e)
         {
             SdoWrReq wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3000, 16, int.Parse(textBox1.Text));
-            SdoRes wrRes = C513.A.F732(wr);
+            SdoRes wrRes = C513.A.WriteSdo(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3000, 1, 116);
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
         }
 
         private void ButtonR_Click(object sender, RoutedEventArgs e)
@@ -90,15 +90,15 @@ namespace ProjectExplorer.FUC
             C513.A.PowerOnClearError();
 
             SdoWrReq wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3003, 0, 3);
-            SdoRes wrRes = C513.A.F732(wr); // Mode
+            SdoRes wrRes = C513.A.WriteSdo(wr); // Mode
             // int.Parse throws on empty or non-numeric text. The mode write before it has then
             // already gone to the drive, and nothing after it is sent.
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x33C0, 0, -int.Parse(textBox1.Text)); // Posiion
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3004, 0, 1); // State
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3000, 0, 4); // Control
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
         }
 
         /// <summary>
@@ -116,13 +116,13 @@ namespace ProjectExplorer.FUC
             C513.A.PowerOnClearError();
 
             SdoWrReq wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3003, 0, 3);
-            SdoRes wrRes = C513.A.F732(wr); // Mode
+            SdoRes wrRes = C513.A.WriteSdo(wr); // Mode
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x33C0, 0, int.Parse(textBox1.Text)); // Position
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3004, 0, 1); // State
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3000, 0, 4); // Control
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
         }
 
         /// <summary>
@@ -134,11 +134,11 @@ namespace ProjectExplorer.FUC
         private void mu(object sender, MouseButtonEventArgs e)
         {
             SdoWrReq wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3000, 0, 3);
-            SdoRes wrRes = C513.A.F732(wr); // Control
+            SdoRes wrRes = C513.A.WriteSdo(wr); // Control
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x33C0, 0, 0); // Target position
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
             wr = new SdoWrReq(C513.A.SelectedDevice.DeviceNodeId, 0x3004, 0, 0); // State
-            wrRes = C513.A.F732(wr);
+            wrRes = C513.A.WriteSdo(wr);
 
             C513.A.IsTraceStartRequested = false;
             C513.A.IsTraceStarted = false;

@@ -61,19 +61,19 @@ namespace ProjectExplorer.LANRELIA
 		/// Setters in this class share one pattern: store the value and notify only if it differs
 		/// from the current one. A repeated assignment therefore never triggers UI work.
 		/// </summary>
-		public int P21
+		public int PlcCommandIndex
 		{
 			get
 			{
-				return this._p21;
+				return this._plcCommandIndex;
 			}
 			set
 			{
-				int p = this._p21;
+				int p = this._plcCommandIndex;
 				if (value != p)
 				{
-					this._p21 = value;
-					base.NotifyPropertyChanged("P21");
+					this._plcCommandIndex = value;
+					base.NotifyPropertyChanged("PlcCommandIndex");
 				}
 			}
 		}
@@ -82,19 +82,19 @@ namespace ProjectExplorer.LANRELIA
 		/// A short value, so callers assigning from int must cast, and values outside -32768 to
 		/// 32767 will not fit.
 		/// </summary>
-		public short P22
+		public short PlcCommandSubindex
 		{
 			get
 			{
-				return this._p22;
+				return this._plcCommandSubindex;
 			}
 			set
 			{
-				short p = this._p22;
+				short p = this._plcCommandSubindex;
 				if (value != p)
 				{
-					this._p22 = value;
-					base.NotifyPropertyChanged("P22");
+					this._plcCommandSubindex = value;
+					base.NotifyPropertyChanged("PlcCommandSubindex");
 				}
 			}
 		}
@@ -116,19 +116,19 @@ namespace ProjectExplorer.LANRELIA
 			}
 		}
 
-		public int P24
+		public int PlcCommandTimeout
 		{
 			get
 			{
-				return this._p24;
+				return this._plcCommandTimeout;
 			}
 			set
 			{
-				int p = this._p24;
+				int p = this._plcCommandTimeout;
 				if (value != p)
 				{
-					this._p24 = value;
-					base.NotifyPropertyChanged("P24");
+					this._plcCommandTimeout = value;
+					base.NotifyPropertyChanged("PlcCommandTimeout");
 				}
 			}
 		}
@@ -163,14 +163,14 @@ namespace ProjectExplorer.LANRELIA
 		{
 			get
 			{
-				return this._p36;
+				return this._collectionHelpDsaPars;
 			}
 			set
 			{
-				ObservableCollection<Par> p = this._p36;
+				ObservableCollection<Par> p = this._collectionHelpDsaPars;
 				if (value != p)
 				{
-					this._p36 = value;
+					this._collectionHelpDsaPars = value;
 					base.NotifyPropertyChanged("CollectionHelpDsaPars");
 				}
 			}
@@ -180,14 +180,14 @@ namespace ProjectExplorer.LANRELIA
 		{
 			get
 			{
-				return this._p37;
+				return this._collectionHelpDsaParsCounter;
 			}
 			set
 			{
-				int p = this._p37;
+				int p = this._collectionHelpDsaParsCounter;
 				if (value != p)
 				{
-					this._p37 = value;
+					this._collectionHelpDsaParsCounter = value;
 					base.NotifyPropertyChanged("CollectionHelpDsaParsCounter");
 				}
 			}
@@ -197,14 +197,14 @@ namespace ProjectExplorer.LANRELIA
 		{
 			get
 			{
-				return this._p41;
+				return this._collectionPlcCommandsToExecute;
 			}
 			set
 			{
-				ObservableCollection<C504> p = this._p41;
+				ObservableCollection<C504> p = this._collectionPlcCommandsToExecute;
 				if (value != p)
 				{
-					this._p41 = value;
+					this._collectionPlcCommandsToExecute = value;
 					base.NotifyPropertyChanged("CollectionPlcCommandsToExecute");
 				}
 			}

@@ -156,7 +156,7 @@ namespace ProjectExplorer.LANRELIA
 
         #region PLTM ANALYZER
 
-        private SolidColorBrush _pltmBack = new SolidColorBrush(Colors.Green);
+        private SolidColorBrush _progressLoadToMotorBackground = new SolidColorBrush(Colors.Green);
 
         #endregion
 
@@ -167,11 +167,11 @@ namespace ProjectExplorer.LANRELIA
         #region COLLECTIONS
 
         // Project Collection
-        private ObservableCollection<string> _ps = new ObservableCollection<string> { };
-        private ObservableCollection<Device> _ds = new ObservableCollection<Device> { };
-        private ObservableCollection<string> _cps = new ObservableCollection<string> { };
+        private ObservableCollection<string> _projects = new ObservableCollection<string> { };
+        private ObservableCollection<Device> _devices = new ObservableCollection<Device> { };
+        private ObservableCollection<string> _connectedProviders = new ObservableCollection<string> { };
         private ObservableCollection<EnumProviderTypes> _connectedProviderTypes = new ObservableCollection<EnumProviderTypes> { };
-        private ObservableCollection<string> _bds = new ObservableCollection<string> { };
+        private ObservableCollection<string> _baudrates = new ObservableCollection<string> { };
 
         private ObservableCollection<LogPrintItem> _infoMessages = new ObservableCollection<LogPrintItem>();
 
@@ -186,11 +186,11 @@ namespace ProjectExplorer.LANRELIA
 
         #region Zusatz PDC551
         // wegen binding in XAML kein int? möglich
-        private int _p11 = 2;
+        private int _userRights = 2;
         #endregion
 
-        private string _pDC552_Text = "Load[F5]";
-        private string _progressLoadProject_Text = "Laden";
+        private string _buttonLoadProject_Text = "Load[F5]";
+        private string _progressInfoLoadProject_Text = "Laden";
         private string _pDC552_LabelText = "";
 
         private string _p13 = "-";
@@ -225,8 +225,8 @@ namespace ProjectExplorer.LANRELIA
 
         #endregion
 
-        private ObservableCollection<Par> _p36 = new ObservableCollection<Par>();
-        private ObservableCollection<C504> _p41 = new ObservableCollection<C504>();
+        private ObservableCollection<Par> _collectionHelpDsaPars = new ObservableCollection<Par>();
+        private ObservableCollection<C504> _collectionPlcCommandsToExecute = new ObservableCollection<C504>();
         private ObservableCollection<C507> _p82 = new ObservableCollection<C507>();
         private ObservableCollection<C507> _p83 = new ObservableCollection<C507>();
         private ObservableCollection<C506> _p61 = new ObservableCollection<C506>();
@@ -831,43 +831,43 @@ namespace ProjectExplorer.LANRELIA
             };
             // Each command wraps a handler; the handlers are defined elsewhere in the partial
             // class.
-            PDC531 = new C531(new C531.SEH(F531));
-            PDC532 = new CommandWrite(new CommandWrite.SEH(F532));
-            PDC535 = new C535(new C535.SEH(F535));
-            PDC536 = new C536(new C536.SEH(F536));
-            PDC537 = new C537(new C537.SEH(F537));
+            PDC531 = new C531(new C531.SEH(FCommand_SdoRead));
+            PDC532 = new CommandWrite(new CommandWrite.SEH(FCommand_SdoWrite));
+            PDC535 = new C535(new C535.SEH(FCommand_ConnectionStart));
+            PDC536 = new C536(new C536.SEH(FCommand_ConnectionStop));
+            PDC537 = new C537(new C537.SEH(FCommand_ChangeBaudrate));
             CallScanBus = new CommandScanBus(new CommandScanBus.SEH(CScanBus));
 
-            PDC553 = new C553(new C553.SEH(F553));
+            PDC553 = new C553(new C553.SEH(FCommand_RefreshProjects));
             PDC554 = new C554(new C554.SEH(F554));
             PDC555 = new C555(new C555.SEH(F555));
             PDC556 = new C556(new C556.SEH(F556));
             PDC557 = new C557(new C557.SEH(F557));
             PDC558 = new C558(new C558.SEH(F558));
-            PDC561 = new C561(new C561.SEH(F561));
-            PDC562 = new C562(new C562.SEH(F562));
-            PDC571 = new C571(new C571.SEH(F571));
-            PDC572 = new C572(new C572.SEH(F572));
-            PDC572_RolloNachUnten = new C572(new C572.SEH(F572_RolloNachUnten));
-            PDC572_RolloNachOben = new C572(new C572.SEH(F572_RolloNachOben));
-            PDC572_RolloStop = new C572(new C572.SEH(F572_RolloStop));
+            PDC561 = new C561(new C561.SEH(FCommand_Debug));
+            PDC562 = new C562(new C562.SEH(FCommand_Login));
+            PDC571 = new C571(new C571.SEH(FCommand_PlcCommandExec));
+            PDC572 = new C572(new C572.SEH(FCommand_Window_Start));
+            PDC572_RolloNachUnten = new C572(new C572.SEH(FCommand_RolloNachUnten));
+            PDC572_RolloNachOben = new C572(new C572.SEH(FCommand_RolloNachOben));
+            PDC572_RolloStop = new C572(new C572.SEH(FCommand_RolloStop));
             Command_Rollo_Button0 = new C572(new C572.SEH(FCommand_Rollo_Button0));
             Command_Rollo_Button1 = new C572(new C572.SEH(FCommand_Rollo_Button1));
             Command_Rollo_Button2 = new C572(new C572.SEH(FCommand_Rollo_Button2));
             Command_Rollo_Button3 = new C572(new C572.SEH(FCommand_Rollo_Button3));
             Command_Rollo_Button4 = new C572(new C572.SEH(FCommand_Rollo_Button4));
             Command_Rollo_Button5 = new C572(new C572.SEH(FCommand_Rollo_Button5));
-            PDC572_FensterNachUnten = new C572(new C572.SEH(F572_FensterNachUnten));
-            PDC572_FensterNachOben = new C572(new C572.SEH(F572_FensterNachOben));
-            PDC572_FensterStop = new C572(new C572.SEH(F572_FensterStop));
-            PDC572_FensterHoming = new C572(new C572.SEH(F572_FensterHoming));
+            PDC572_FensterNachUnten = new C572(new C572.SEH(FCommand_FensterNachUnten));
+            PDC572_FensterNachOben = new C572(new C572.SEH(FCommand_FensterNachOben));
+            PDC572_FensterStop = new C572(new C572.SEH(FCommand_FensterStop));
+            PDC572_FensterHoming = new C572(new C572.SEH(FCommand_FensterHoming));
 
-            PDC572_1 = new C572(new C572.SEH(F572_1));
-            PDC573 = new C573(new C573.SEH(F573));
-            PDC573_1 = new C573(new C573.SEH(F573_1));
-            PDC581 = new C581(new C581.SEH(F581));
-            PDC582 = new C582(new C582.SEH(F582));
-            PDC583 = new C582(new C582.SEH(F583));
+            PDC572_1 = new C572(new C572.SEH(FCommand_Window_Runde_Start));
+            PDC573 = new C573(new C573.SEH(FCommand_Window_Pause));
+            PDC573_1 = new C573(new C573.SEH(FCommand_Window_Runde_Pause));
+            PDC581 = new C581(new C581.SEH(FCommand_DeviceOff));
+            PDC582 = new C582(new C582.SEH(FCommand_DeviceResetPos));
+            PDC583 = new C582(new C582.SEH(FCommand_DeviceClearError));
             CallChangeAppGroupName = new RelayCommand
             {
                 ExecuteHandler = x =>
@@ -1221,9 +1221,9 @@ namespace ProjectExplorer.LANRELIA
                                         }
                                     }
                                     A.Title = string.Format("{0}: {1}", _titleSaveAs, SelPjObj.Name);
-                                    if (A.V400 != null)
+                                    if (A.MainWindow != null)
                                     {
-                                        ((System.Windows.Window)A.V400).Title = A.Title;
+                                        ((System.Windows.Window)A.MainWindow).Title = A.Title;
                                     }
                                 }
                                 catch
@@ -2124,19 +2124,19 @@ namespace ProjectExplorer.LANRELIA
 
             // Both workers allow progress and cancellation. Their handlers run on the dispatcher
             // thread, which lets them touch bound collections.
-            p8 = new BackgroundWorker();
-            p8.WorkerReportsProgress = true;
-            p8.WorkerSupportsCancellation = true;
-            p8.DoWork += new DoWorkEventHandler(BackgroundWorkerRunCommand_DoWork);
-            p8.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorkerRunCommand_ProgressChanged);
-            p8.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorkerRunCommand_RunWorkerCompleted);
+            BackgroundWorkerRunCommand = new BackgroundWorker();
+            BackgroundWorkerRunCommand.WorkerReportsProgress = true;
+            BackgroundWorkerRunCommand.WorkerSupportsCancellation = true;
+            BackgroundWorkerRunCommand.DoWork += new DoWorkEventHandler(BackgroundWorkerRunCommand_DoWork);
+            BackgroundWorkerRunCommand.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorkerRunCommand_ProgressChanged);
+            BackgroundWorkerRunCommand.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorkerRunCommand_RunWorkerCompleted);
 
-            p8_1 = new BackgroundWorker();
-            p8_1.WorkerReportsProgress = true;
-            p8_1.WorkerSupportsCancellation = true;
-            p8_1.DoWork += new DoWorkEventHandler(BackgroundWorkerHandCommand_DoWork);
-            p8_1.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorkerHandCommand_ProgressChanged);
-            p8_1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorkerHandCommand_RunWorkerCompleted);
+            BackgroundWorkerHandCommand = new BackgroundWorker();
+            BackgroundWorkerHandCommand.WorkerReportsProgress = true;
+            BackgroundWorkerHandCommand.WorkerSupportsCancellation = true;
+            BackgroundWorkerHandCommand.DoWork += new DoWorkEventHandler(BackgroundWorkerHandCommand_DoWork);
+            BackgroundWorkerHandCommand.ProgressChanged += new ProgressChangedEventHandler(BackgroundWorkerHandCommand_ProgressChanged);
+            BackgroundWorkerHandCommand.RunWorkerCompleted += new RunWorkerCompletedEventHandler(BackgroundWorkerHandCommand_RunWorkerCompleted);
 
             #region chart
 

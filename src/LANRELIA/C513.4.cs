@@ -192,27 +192,27 @@ namespace ProjectExplorer.LANRELIA
 
         #region On Functions
 
-        public void F531(object s, CommandReadArgs e)
+        public void FCommand_SdoRead(object s, CommandReadArgs e)
         {
-            F731(e.RR1);
+            ReadSdo(e.RR1);
         }
         
-        public void F532(object s, CommandWriteArgs e)
+        public void FCommand_SdoWrite(object s, CommandWriteArgs e)
         {
-            F732(e.WR1);
+            WriteSdo(e.WR1);
         }
         
-        public void F535(object s, C635 e)
+        public void FCommand_ConnectionStart(object s, C635 e)
         {
             ConnectionStart(e.S1);
         }
 
-        public void F536(object s, C636 e)
+        public void FCommand_ConnectionStop(object s, C636 e)
         {
             ConnectionStop();
         }
 
-        public void F537(object s, C637 e)
+        public void FCommand_ChangeBaudrate(object s, C637 e)
         {
             ConnectionChangeBaudrate(e.S1);
         }
@@ -223,9 +223,9 @@ namespace ProjectExplorer.LANRELIA
         }
 
 
-        public void F553(object s, C653 e)
+        public void FCommand_RefreshProjects(object s, C653 e)
         {
-            F753();
+            RefreshProjects();
         }
 
         public void F554(object s, C654 e)
@@ -257,24 +257,24 @@ namespace ProjectExplorer.LANRELIA
 
         #region Menu Command Login
 
-        public void F561(object s, C661 e)
+        public void FCommand_Debug(object s, C661 e)
         {
             IsDebug = !IsDebug;
         }
 
-        public void F562(object s, C662 e)
+        public void FCommand_Login(object s, C662 e)
         {
             Login();
         }
 
         #endregion
 
-        public void F571(object s, C671 e)
+        public void FCommand_PlcCommandExec(object s, C671 e)
         {
-            PlcComamandExec();
+            PlcCommandExec();
         }
 
-        public void F572(object s, C672 e)
+        public void FCommand_Window_Start(object s, C672 e)
         {
             FensterSerialNumber = FensterSerialNumber.Trim();
             if (FensterSerialNumber.Length < 5)
@@ -294,7 +294,7 @@ namespace ProjectExplorer.LANRELIA
         /// Roller command values written to 0x5116 sub 1: 3 here, 4 for up, 1 for stop. The SDO
         /// result is not checked and no message is shown on failure.
         /// </summary>
-        public void F572_RolloNachUnten(object s, C672 e)
+        public void FCommand_RolloNachUnten(object s, C672 e)
         {
             PowerOnClearError();
 
@@ -302,47 +302,41 @@ namespace ProjectExplorer.LANRELIA
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5116, 0x01, 3);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void F572_RolloNachOben(object s, C672 e)
+        public void FCommand_RolloNachOben(object s, C672 e)
         {
             PowerOnClearError();
 
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5116, 0x01, 4);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void F572_RolloStop(object s, C672 e)
+        public void FCommand_RolloStop(object s, C672 e)
         {
             PowerOnClearError();
 
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5116, 0x01, 1);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        //FCommand_Rollo_Button0
         public void FCommand_Rollo_Button0(object s, C672 e)
         {
             FCommand_Rollo_Button0Async();
         }
-        //FCommand_Rollo_Button1
         public void FCommand_Rollo_Button1(object s, C672 e)
         {
             FCommand_Rollo_Button1Async();
         }
-        //FCommand_Rollo_Button2
         public void FCommand_Rollo_Button2(object s, C672 e)
         {
             FCommand_Rollo_Button2Async();
         }
-        //FCommand_Rollo_Button3
         public void FCommand_Rollo_Button3(object s, C672 e)
         {
             FCommand_Rollo_Button3Async();
         }
-        //FCommand_Rollo_Button4
         public void FCommand_Rollo_Button4(object s, C672 e)
         {
 
             FCommand_Rollo_Button4Async();
         }       
-        //FCommand_Rollo_Button5
         public void FCommand_Rollo_Button5(object s, C672 e)
         {
             FCommand_Rollo_Button5Async();
@@ -354,25 +348,25 @@ namespace ProjectExplorer.LANRELIA
         /// Window command values written to 0x5110 sub 1: 3 down, 4 up, 1 stop, 2 homing. Each
         /// first runs PowerOnClearError, so each press takes at least 900 ms.
         /// </summary>
-        public void F572_FensterNachUnten(object s, C672 e)
+        public void FCommand_FensterNachUnten(object s, C672 e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 3);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void F572_FensterNachOben(object s, C672 e)
+        public void FCommand_FensterNachOben(object s, C672 e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 4);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void F572_FensterStop(object s, C672 e)
+        public void FCommand_FensterStop(object s, C672 e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 1);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void F572_FensterHoming(object s, C672 e)
+        public void FCommand_FensterHoming(object s, C672 e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 2);
@@ -399,52 +393,47 @@ namespace ProjectExplorer.LANRELIA
             Thread.Sleep(100);
         }
 
-        public void F572_1(object s, C672 e)
+        public void FCommand_Window_Runde_Start(object s, C672 e)
         {
             HandCommandsRun();
         }
 
-        //FCommand_Window_Pause
-        public void F573(object s, C673 e)
+        public void FCommand_Window_Pause(object s, C673 e)
         {
             PlcCommandsStop();
         }
 
 
-        //FCommand_Window_Runde_Pause
-        public void F573_1(object s, C673 e)
+        public void FCommand_Window_Runde_Pause(object s, C673 e)
         {
             HandCommandsStop();
         }
 
         
 
-        //FCommand_DeviceOff
-        public void F581(object s, C681 e)
+        public void FCommand_DeviceOff(object s, C681 e)
         {
             DeviceDisable(e.A);
         }
 
-        //FCommand_DeviceResetPos
-        public void F582(object s, C682 e)
+        public void FCommand_DeviceResetPos(object s, C682 e)
         {
             DeviceResetPosition(e.A);
         }
 
-        //FCommand_DeviceClearError
-        public void F583(object s, C682 e)
+        public void FCommand_DeviceClearError(object s, C682 e)
         {
             DeviceResetErrorRegister(e.A);
         }
 
         #region Command Functions
 
-        public SdoRes F731(SdoRdReq r)
+        public SdoRes ReadSdo(SdoRdReq r)
         {
             return ConnControl.SdoRd(r);     
         }
 
-        public SdoRes F732(SdoWrReq r)
+        public SdoRes WriteSdo(SdoWrReq r)
         {
             return ConnControl.SdoWr(r);
         }
@@ -746,7 +735,7 @@ namespace ProjectExplorer.LANRELIA
         }
 
 
-        public bool F753()
+        public bool RefreshProjects()
         {
             // The project list is refreshed only when Projects already exists; a null Projects
             // stays null.
@@ -833,18 +822,18 @@ namespace ProjectExplorer.LANRELIA
         }
 
 
-        public bool PlcComamandExec()
+        public bool PlcCommandExec()
         {
             try
             {
        
                 int mtype = 0;
                 bool founded = false;
-                // The loop does not break, so if several entries match P09 the last one's S3 is
+                // The loop does not break, so if several entries match SelectedPlcCommand the last one's S3 is
                 // used.
                 foreach (C502 m in P25)
                 {
-                    if(P09 == m.S1)
+                    if(SelectedPlcCommand == m.S1)
                     {
                         mtype = m.S3;
                         founded = true;
@@ -854,17 +843,17 @@ namespace ProjectExplorer.LANRELIA
                 if (founded == false)
                 {
                     Caption = "Error " + MethodBase.GetCurrentMethod().Name;
-                    Message = string.Format("Error [P09] {0} not found!", P09);
+                    Message = string.Format("Error [P09] {0} not found!", SelectedPlcCommand);
                     MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                     return false;
                 }
 
-                var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, P21, P22, mtype, P24);
+                var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, PlcCommandIndex, PlcCommandSubindex, mtype, PlcCommandTimeout);
                 var resSdo = ConnControl.SdoWr(sdoReq);
                 if (resSdo.Error != 0)
                 {
                     Caption = "Error " + MethodBase.GetCurrentMethod().Name;
-                    Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", resSdo.Error, SelectedDevice.DeviceNodeId, P21, P22, mtype);
+                    Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", resSdo.Error, SelectedDevice.DeviceNodeId, PlcCommandIndex, PlcCommandSubindex, mtype);
                     MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                     return false;
                 }
@@ -883,7 +872,7 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// Befehl ausführen
         /// </summary>
-        public bool F771(string s1)
+        public bool PlcCommandExec(string s1)
         {
             try
             {
@@ -910,11 +899,11 @@ namespace ProjectExplorer.LANRELIA
                 if (!IsPlcCommandsRunning)
                 {
                     IsPlcCommandsRunning = true;
-                    p8.RunWorkerAsync();
+                    BackgroundWorkerRunCommand.RunWorkerAsync();
                 }
                 else
                 {
-                    p8.CancelAsync();
+                    BackgroundWorkerRunCommand.CancelAsync();
                     PlcCommandsRunWrLoop.Clear();
 
                 }
@@ -941,7 +930,7 @@ namespace ProjectExplorer.LANRELIA
             {
                 if (IsPlcCommandsRunning)
                 {
-                    p8.CancelAsync();
+                    BackgroundWorkerRunCommand.CancelAsync();
                 }
 
                 return true;
@@ -976,11 +965,11 @@ namespace ProjectExplorer.LANRELIA
                 if (!IsHandCommandsRunning)
                 {
                     IsHandCommandsRunning = true;
-                    p8_1.RunWorkerAsync();
+                    BackgroundWorkerHandCommand.RunWorkerAsync();
                 }
                 else
                 {
-                    p8_1.CancelAsync();
+                    BackgroundWorkerHandCommand.CancelAsync();
                     HandCommandsRunWrLoop.Clear();
                 }
 
@@ -1001,7 +990,7 @@ namespace ProjectExplorer.LANRELIA
             {
                 if (IsHandCommandsRunning)
                 {
-                    p8_1.CancelAsync();
+                    BackgroundWorkerHandCommand.CancelAsync();
                 }
 
                 return true;
@@ -1027,15 +1016,15 @@ namespace ProjectExplorer.LANRELIA
                 IsTraceStartRequested = false;
                 IsTraceStarted = false;
 
-                if ((p8_1 != null ) && (p8_1.IsBusy))
+                if ((BackgroundWorkerHandCommand != null ) && (BackgroundWorkerHandCommand.IsBusy))
                 {
-                    p8_1.CancelAsync();
+                    BackgroundWorkerHandCommand.CancelAsync();
                     HandCommandsRunWrLoop.Clear();
                 }
 
-                if (p8 != null && p8.IsBusy)
+                if (BackgroundWorkerRunCommand != null && BackgroundWorkerRunCommand.IsBusy)
                 {
-                    p8.CancelAsync();
+                    BackgroundWorkerRunCommand.CancelAsync();
                 }
 
                 int deviceNodeId = a;

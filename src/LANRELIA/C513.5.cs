@@ -156,7 +156,7 @@ namespace ProjectExplorer.LANRELIA
                 return false;
             }
         }
-        private bool F784(int bitNumber)
+        private bool ToggleDigitalOutput(int bitNumber)
         {
             try
             {

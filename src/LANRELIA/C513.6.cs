@@ -501,7 +501,7 @@ namespace ProjectExplorer.LANRELIA
         private void ReadPlcStatus(Int32 nodeId)
         {
             // Nothing is read while a project is loading or when no project or mode object is
-            // selected; A.P16 and A.P17 then keep their previous values.
+            // selected; A.ActualPlcCommand and A.ActualPlcStatus then keep their previous values.
             if (IsProjectLoading == false)
             {
                 if (SelPjObj!=null)
@@ -522,17 +522,17 @@ namespace ProjectExplorer.LANRELIA
                             Message = String.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}", s.Error, nodeId, SelPjObj.ProgModeObj.MyCmd.VarIndex, SelPjObj.ProgModeObj.MyCmd.VarSubindex);
                             // On failure a placeholder entry with value 0 is shown instead of a
                             // real command.
-                            A.P16 = new C502("error", "Error!", 0);
+                            A.ActualPlcCommand = new C502("error", "Error!", 0);
                         }
                         else
                         {
                             // The loop does not stop at the first match, so the last entry with an
-                            // equal S3 wins; with no match A.P16 keeps its old value.
+                            // equal S3 wins; with no match A.ActualPlcCommand keeps its old value.
                             foreach (C502 cvar in SelPjObj.ProgModeObj.ProgModeCmdVars.ColModeVarsC502)
                             {
                                 if (s.Value == cvar.S3)
                                 {
-                                    A.P16 = cvar;
+                                    A.ActualPlcCommand = cvar;
                                 }
                             }
                         }
@@ -544,17 +544,17 @@ namespace ProjectExplorer.LANRELIA
                         {
                             Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
                             Message = String.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}", s.Error, nodeId, SelPjObj.ProgModeObj.MyStatus.VarIndex, SelPjObj.ProgModeObj.MyStatus.VarSubindex);
-                            A.P17 = new C502("error", "Error!", 0);
+                            A.ActualPlcStatus = new C502("error", "Error!", 0);
                         }
                         else
                         {
                             // Same matching rule as for the commands: last match wins, no match
-                            // leaves A.P17 unchanged.
+                            // leaves A.ActualPlcStatus unchanged.
                             foreach (C502 svar in SelPjObj.ProgModeObj.ProgModeStaVars.ColModeVarsC502)
                             {
                                 if (s.Value == svar.S3)
                                 {
-                                    A.P17 = svar;
+                                    A.ActualPlcStatus = svar;
                                 }
                             }
                         }
@@ -587,7 +587,7 @@ namespace ProjectExplorer.LANRELIA
                         {
                             // Progress 0 marks the start of each pass; 99 after the loop marks the
                             // end of the whole run.
-                            p8.ReportProgress(0);
+                            BackgroundWorkerRunCommand.ReportProgress(0);
                             switch (TestMovingModeAuto)
                             {
                                 case EnumTestMovingMode.Continuous:
@@ -668,7 +668,7 @@ namespace ProjectExplorer.LANRELIA
                                             if (sresult.Error != 0)
                                             {
                                                 Caption = "Fehler Write Plc Commands Loop...";
-                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, P21, P22);
+                                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}", sresult.Error, nodeId, PlcCommandIndex, PlcCommandSubindex);
                                                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                                                 mpmvar.S4 = false;
                                                 e.Cancel = true;
@@ -709,7 +709,7 @@ namespace ProjectExplorer.LANRELIA
                         while (CanPlcCommandsLoop == true);
                         // Reached only when the loop ends through the test mode, not on cancel or
                         // error.
-                        p8.ReportProgress(99);
+                        BackgroundWorkerRunCommand.ReportProgress(99);
                     }
                 }
             }
@@ -742,7 +742,7 @@ namespace ProjectExplorer.LANRELIA
                         TestMovingModeHandDurationActual = 0;
                         do 
                         {
-                            p8_1.ReportProgress(0);
+                            BackgroundWorkerHandCommand.ReportProgress(0);
                             switch (TestMovingModeHand)
                             {
                                 case EnumTestMovingMode.Continuous:
@@ -925,7 +925,7 @@ namespace ProjectExplorer.LANRELIA
                         }
                         while (CanHandCommandsLoop == true);
                         // Reached only when the loop ends through the test mode.
-                        p8_1.ReportProgress(99);
+                        BackgroundWorkerHandCommand.ReportProgress(99);
                     }
                 }
             }

@@ -16,7 +16,7 @@ namespace ProjectExplorer.LANRELIA
         /// A parse failure, an exception or a read error sets "0". Nothing happens while a project
         /// is loading. The method always returns true.
         /// </summary>
-        private bool F831_1(ObservableCollection<C503> s0)
+        private bool ReadActualCollVarsC503(ObservableCollection<C503> s0)
         {
             if (IsProjectLoading == false)
             {
@@ -329,7 +329,7 @@ namespace ProjectExplorer.LANRELIA
                             }
 
                             // Stop bw loop until reset...
-                            p8.CancelAsync();
+                            BackgroundWorkerRunCommand.CancelAsync();
 
                             break;
                         }

@@ -72,9 +72,9 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        public object V400;
-        internal System.ComponentModel.BackgroundWorker p8;
-        internal System.ComponentModel.BackgroundWorker p8_1;
+        public object MainWindow;
+        internal System.ComponentModel.BackgroundWorker BackgroundWorkerRunCommand;
+        internal System.ComponentModel.BackgroundWorker BackgroundWorkerHandCommand;
         public string FensterSerialNumber
         {
             get
@@ -90,50 +90,50 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        private bool _p04;
+        private bool _isProjectLoading;
         public bool IsProjectLoading
         {
             get
             {
-                return _p04;
+                return _isProjectLoading;
             }
             set
             {
-                if (value != _p04)
+                if (value != _isProjectLoading)
                 {
-                    _p04 = value;
+                    _isProjectLoading = value;
                     NotifyPropertyChanged();
                 }
             }
         }
-        private bool _p05;
+        private bool _isBusScanning;
         public bool IsBusScanning
         {
             get
             {
-                return _p05;
+                return _isBusScanning;
             }
             set
             {
-                if (value != _p05)
+                if (value != _isBusScanning)
                 {
-                    _p05 = value;
+                    _isBusScanning = value;
                     NotifyPropertyChanged();
                 }
             }
         }
-        private bool _p06;
+        private bool _isDebug;
         public bool IsDebug
         {
             get
             {
-                return _p06;
+                return _isDebug;
             }
             set
             {
-                if (value != _p06)
+                if (value != _isDebug)
                 {
-                    _p06 = value;
+                    _isDebug = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -148,10 +148,10 @@ namespace ProjectExplorer.LANRELIA
         /// movement runs.
         /// </summary>
         public DispatcherTimer TimerReadActualValues;
-        private int _p21;
-        private short _p22;
+        private int _plcCommandIndex;
+        private short _plcCommandSubindex;
         private int _p23;
-        private int _p24;
+        private int _plcCommandTimeout;
         private int _p31;
         private short _p32;
         private int _p33;
@@ -401,8 +401,8 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        private string _p09;
-        private string _p12;
+        private string _selectedPlcCommand;
+        private string _userPassword;
         /// <summary>
         /// The Windows Forms chart is exposed through a WPF view model, so the view has to host it
         /// in a Windows Forms host. Swapping the chart instance notifies the view.
@@ -1006,18 +1006,18 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        private int _pltm;
+        private int _progressLoadToMotor;
         public int ProgressLoadToMotor
         {
             get
             {
-                return _pltm;
+                return _progressLoadToMotor;
             }
             set
             {
-                if (value != _pltm)
+                if (value != _progressLoadToMotor)
                 {
-                    _pltm = value;
+                    _progressLoadToMotor = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1026,13 +1026,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _pltmBack;
+                return _progressLoadToMotorBackground;
             }
             set
             {
-                if (value != _pltmBack)
+                if (value != _progressLoadToMotorBackground)
                 {
-                    _pltmBack = value;
+                    _progressLoadToMotorBackground = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1053,17 +1053,17 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        public string P09
+        public string SelectedPlcCommand
         {
             get
             {
-                return _p09;
+                return _selectedPlcCommand;
             }
             set
             {
-                if (value != _p09)
+                if (value != _selectedPlcCommand)
                 {
-                    _p09 = value;
+                    _selectedPlcCommand = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1092,13 +1092,13 @@ namespace ProjectExplorer.LANRELIA
             get
             {
 
-                return _ps;
+                return _projects;
             }
             set
             {
-                if (value != _ps)
+                if (value != _projects)
                 {
-                    _ps = value;
+                    _projects = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1110,14 +1110,14 @@ namespace ProjectExplorer.LANRELIA
             get
             {
 
-                return _ds;
+                return _devices;
 
             }
             set
             {
-                if (value != _ds)
+                if (value != _devices)
                 {
-                    _ds = value;
+                    _devices = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1128,13 +1128,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _cps;
+                return _connectedProviders;
             }
             set
             {
-                if (value != _cps)
+                if (value != _connectedProviders)
                 {
-                    _cps = value;
+                    _connectedProviders = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1159,13 +1159,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _bds;
+                return _baudrates;
             }
             set
             {
-                if (value != _bds)
+                if (value != _baudrates)
                 {
-                    _bds = value;
+                    _baudrates = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1193,13 +1193,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _p11;
+                return _userRights;
             }
             set
             {
-                if (value != _p11)
+                if (value != _userRights)
                 {
-                    _p11 = value;
+                    _userRights = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1212,13 +1212,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _p12;
+                return _userPassword;
             }
             set
             {
-                if (value != _p12)
+                if (value != _userPassword)
                 {
-                    _p12 = value;
+                    _userPassword = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1227,13 +1227,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _pDC552_Text;
+                return _buttonLoadProject_Text;
             }
             set
             {
-                if (value != _pDC552_Text)
+                if (value != _buttonLoadProject_Text)
                 {
-                    _pDC552_Text = value;
+                    _buttonLoadProject_Text = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1242,13 +1242,13 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return _progressLoadProject_Text;
+                return _progressInfoLoadProject_Text;
             }
             set
             {
-                if (value != _progressLoadProject_Text)
+                if (value != _progressInfoLoadProject_Text)
                 {
-                    _progressLoadProject_Text = value;
+                    _progressInfoLoadProject_Text = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1283,69 +1283,69 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        private C502 _p16;
-        public C502 P16
+        private C502 _actualPlcCommand;
+        public C502 ActualPlcCommand
         {
             get
             {
-                return _p16;
+                return _actualPlcCommand;
             }
             set
             {
-                if (value != _p16)
+                if (value != _actualPlcCommand)
                 {
-                    _p16 = value;
+                    _actualPlcCommand = value;
                     NotifyPropertyChanged();
                 }
             }
         }
-        private C502 _p17;
-        public C502 P17
+        private C502 _actualPlcStatus;
+        public C502 ActualPlcStatus
         {
             get
             {
-                return _p17;
+                return _actualPlcStatus;
             }
             set
             {
-                if (value != _p17)
+                if (value != _actualPlcStatus)
                 {
-                    _p17 = value;
+                    _actualPlcStatus = value;
                     NotifyPropertyChanged();
                 }
             }
         }
-        private System.Windows.Input.Cursor _p18;
+        private System.Windows.Input.Cursor _appCursor;
         public System.Windows.Input.Cursor AppCursor
         {
             get
             {
-                return _p18;
+                return _appCursor;
             }
             set
             {
-                if (value != _p18)
+                if (value != _appCursor)
                 {
-                    _p18 = value;
+                    _appCursor = value;
                     NotifyPropertyChanged();
                 }
             }
         }
 
-        Device _sd;
+        Device _selectedDevice;
         public Device SelectedDevice
         {
             get
             {
-                return _sd;
+                return _selectedDevice;
             }
             set
             {
                 // The selection is compared by reference, so assigning an equal but separate
                 // Device instance still counts as a change.
-                if (value != _sd)
+                if (value != _selectedDevice)
                 {
-                    _sd = value;
+                    _selectedDevice = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1366,18 +1366,18 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        private string _sp;
+        private string _selectedProject;
         public string SelectedProject
         {
             get
             {
-                return _sp;
+                return _selectedProject;
             }
             set
             {
-                if (value != _sp)
+                if (value != _selectedProject)
                 {
-                    _sp = value;
+                    _selectedProject = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1415,11 +1415,11 @@ namespace ProjectExplorer.LANRELIA
                     // name instead.
                     A.Title = string.Format("{0}: {1}", t, value.Name);
                     
-                    // The window title is only copied when V400 has been set. V400 is cast to a
+                    // The window title is only copied when MainWindow has been set. MainWindow is cast to a
                     // WPF Window, so any other object type throws and ends up in the catch block.
-                    if (A.V400 != null)
+                    if (A.MainWindow != null)
                     {
-                        ((System.Windows.Window)A.V400).Title = A.Title;
+                        ((System.Windows.Window)A.MainWindow).Title = A.Title;
 
                     }
                 }
@@ -1451,38 +1451,38 @@ namespace ProjectExplorer.LANRELIA
         public void SetPlcCommandsFromProgMode(ProgMode progMode)
         {
             P25 = progMode.ProgModeCmdVars.ColModeVarsC502;
-            P21 = progMode.MyCmd.VarIndex;
-            P22 = System.Convert.ToInt16(progMode.MyCmd.VarSubindex);
-            P24 = progMode.MyCmd.VarTimeout;
+            PlcCommandIndex = progMode.MyCmd.VarIndex;
+            PlcCommandSubindex = System.Convert.ToInt16(progMode.MyCmd.VarSubindex);
+            PlcCommandTimeout = progMode.MyCmd.VarTimeout;
         }
-        private string _scp;
+        private string _selectedProvider;
         public string SelectedProvider
         {
             get
             {
-                return _scp;
+                return _selectedProvider;
             }
             set
             {
-                if (value != _scp)
+                if (value != _selectedProvider)
                 {
-                    _scp = value;
+                    _selectedProvider = value;
                     NotifyPropertyChanged();
                 }
             }
         }
-        private string _sbd;
+        private string _selectedBaudrate;
         public string SelectedBaudrate
         {
             get
             {
-                return _sbd;
+                return _selectedBaudrate;
             }
             set
             {
-                if (value != _sbd)
+                if (value != _selectedBaudrate)
                 {
-                    _sbd = value;
+                    _selectedBaudrate = value;
                     NotifyPropertyChanged();
                 }
             }
@@ -1526,7 +1526,7 @@ namespace ProjectExplorer.LANRELIA
         /// </summary>
         public ICollectionView _groupedAppVars;
         public ICollectionView _groupedDevVars;
-        private int _p37;
+        private int _collectionHelpDsaParsCounter;
         private int _p73;
         private int _p73_1;
         private int _p74;
