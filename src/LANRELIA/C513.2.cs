@@ -69,8 +69,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._plcCommandIndex;
-				if (value != p)
+				if (value != this._plcCommandIndex)
 				{
 					this._plcCommandIndex = value;
 					base.NotifyPropertyChanged("PlcCommandIndex");
@@ -90,8 +89,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				short p = this._plcCommandSubindex;
-				if (value != p)
+				if (value != this._plcCommandSubindex)
 				{
 					this._plcCommandSubindex = value;
 					base.NotifyPropertyChanged("PlcCommandSubindex");
@@ -107,8 +105,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._p23;
-				if (value != p)
+				if (value != this._p23)
 				{
 					this._p23 = value;
 					base.NotifyPropertyChanged("P23");
@@ -124,8 +121,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._plcCommandTimeout;
-				if (value != p)
+				if (value != this._plcCommandTimeout)
 				{
 					this._plcCommandTimeout = value;
 					base.NotifyPropertyChanged("PlcCommandTimeout");
@@ -145,8 +141,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C502> p = this._p25;
-				if (value != p)
+				if (value != this._p25)
 				{
 					this._p25 = value;
 					base.NotifyPropertyChanged("P25");
@@ -167,8 +162,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<Par> p = this._collectionHelpDsaPars;
-				if (value != p)
+				if (value != this._collectionHelpDsaPars)
 				{
 					this._collectionHelpDsaPars = value;
 					base.NotifyPropertyChanged("CollectionHelpDsaPars");
@@ -184,8 +178,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._collectionHelpDsaParsCounter;
-				if (value != p)
+				if (value != this._collectionHelpDsaParsCounter)
 				{
 					this._collectionHelpDsaParsCounter = value;
 					base.NotifyPropertyChanged("CollectionHelpDsaParsCounter");
@@ -201,8 +194,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C504> p = this._collectionPlcCommandsToExecute;
-				if (value != p)
+				if (value != this._collectionPlcCommandsToExecute)
 				{
 					this._collectionPlcCommandsToExecute = value;
 					base.NotifyPropertyChanged("CollectionPlcCommandsToExecute");
@@ -218,8 +210,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C507> p = this._p82;
-				if (value != p)
+				if (value != this._p82)
 				{
 					this._p82 = value;
 					base.NotifyPropertyChanged("P82");
@@ -235,8 +226,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C507> p = this._p83;
-				if (value != p)
+				if (value != this._p83)
 				{
 					this._p83 = value;
 					base.NotifyPropertyChanged("P83");
@@ -252,8 +242,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C506> p = this._p61;
-				if (value != p)
+				if (value != this._p61)
 				{
 					this._p61 = value;
 					base.NotifyPropertyChanged("P61");
@@ -269,10 +258,9 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ICollectionView p = this._groupedAppVars;
 				// The comparison is by reference, because ICollectionView does not overload the
 				// equality operator.
-				if (value != p)
+				if (value != this._groupedAppVars)
 				{
 					this._groupedAppVars = value;
 				}
@@ -291,8 +279,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ICollectionView p = this._groupedDevVars;
-				if (value != p)
+				if (value != this._groupedDevVars)
 				{
 					this._groupedDevVars = value;
 					base.NotifyPropertyChanged("GroupedDevVars");
@@ -308,8 +295,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C506> p = this._p62;
-				if (value != p)
+				if (value != this._p62)
 				{
 					this._p62 = value;
 					base.NotifyPropertyChanged("P62");
@@ -325,8 +311,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C506> p = this._p63;
-				if (value != p)
+				if (value != this._p63)
 				{
 					this._p63 = value;
 					base.NotifyPropertyChanged("P63");
@@ -342,8 +327,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<C503> p = this._p64;
-				if (value != p)
+				if (value != this._p64)
 				{
 					this._p64 = value;
 					base.NotifyPropertyChanged("P64");
@@ -363,8 +347,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._p70;
-				if (value != p)
+				if (value != this._p70)
 				{
 					this._p70 = value;
 					base.NotifyPropertyChanged("P70");
@@ -380,8 +363,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._p71;
-				if (value != p)
+				if (value != this._p71)
 				{
 					this._p71 = value;
 					base.NotifyPropertyChanged("P71");
@@ -397,8 +379,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._p73;
-				if (value != p)
+				if (value != this._p73)
 				{
 					this._p73 = value;
 					base.NotifyPropertyChanged("P73");
@@ -414,8 +395,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._p73_1;
-				if (value != p)
+				if (value != this._p73_1)
 				{
 					this._p73_1 = value;
 					base.NotifyPropertyChanged("P73_1");
@@ -431,8 +411,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._p74;
-				if (value != p)
+				if (value != this._p74)
 				{
 					this._p74 = value;
 					base.NotifyPropertyChanged("P74");
@@ -452,8 +431,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				DateTime p = this._p75;
-				if (DateTime.Compare(value, p) != 0)
+				if (DateTime.Compare(value, this._p75) != 0)
 				{
 					this._p75 = value;
 					base.NotifyPropertyChanged("P75");
@@ -469,8 +447,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._xmlConnId;
-				if (value != p)
+				if (value != this._xmlConnId)
 				{
 					this._xmlConnId = value;
 					base.NotifyPropertyChanged("XmlConnId");
@@ -486,8 +463,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._xmlConnProv;
-				if (value != p)
+				if (value != this._xmlConnProv)
 				{
 					this._xmlConnProv = value;
 					base.NotifyPropertyChanged("XmlConnProv");
@@ -503,8 +479,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._xmlConnPort;
-				if (value != p)
+				if (value != this._xmlConnPort)
 				{
 					this._xmlConnPort = value;
 					base.NotifyPropertyChanged("XmlConnPort");
@@ -520,8 +495,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._xmlConnBaud;
-				if (value != p)
+				if (value != this._xmlConnBaud)
 				{
 					this._xmlConnBaud = value;
 					base.NotifyPropertyChanged("XmlConnBaud");
@@ -537,8 +511,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._htmlToDisplay;
-				if (value != p)
+				if (value != this._htmlToDisplay)
 				{
 					this._htmlToDisplay = value;
 					base.NotifyPropertyChanged("HtmlToDisplay");
@@ -554,8 +527,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._selectedProjectDevVars;
-				if (value != p)
+				if (value != this._selectedProjectDevVars)
 				{
 					this._selectedProjectDevVars = value;
 					base.NotifyPropertyChanged("SelectedProjectDevVars");
@@ -574,8 +546,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				DateTime p = this._selectedProjectDevVarsDate;
-				if (DateTime.Compare(value, p) != 0)
+				if (DateTime.Compare(value, this._selectedProjectDevVarsDate) != 0)
 				{
 					this._selectedProjectDevVarsDate = value;
 					base.NotifyPropertyChanged("SelectedProjectDevVarsDate");
@@ -591,8 +562,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._selectedComboBoxDevVars;
-				if (value != p)
+				if (value != this._selectedComboBoxDevVars)
 				{
 					this._selectedComboBoxDevVars = value;
 					base.NotifyPropertyChanged("SelectedComboBoxDevVars");
@@ -608,8 +578,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				ObservableCollection<string> p = this._collectionSelectedComboBoxDevVars;
-				if (value != p)
+				if (value != this._collectionSelectedComboBoxDevVars)
 				{
 					this._collectionSelectedComboBoxDevVars = value;
 					base.NotifyPropertyChanged("CollectionSelectedComboBoxDevVars");
@@ -629,8 +598,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._selectedIndexDevVars;
-				if (value != p)
+				if (value != this._selectedIndexDevVars)
 				{
 					this._selectedIndexDevVars = value;
 					base.NotifyPropertyChanged("SelectedIndexDevVars");
@@ -650,8 +618,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				bool p = this._isProjectInitialising;
-				if (value != p)
+				if (value != this._isProjectInitialising)
 				{
 					this._isProjectInitialising = value;
 					base.NotifyPropertyChanged("IsProjectInitialising");
@@ -671,8 +638,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				bool p = this._wasProjectChanged;
-				if (value != p)
+				if (value != this._wasProjectChanged)
 				{
 					this._wasProjectChanged = value;
 					base.NotifyPropertyChanged("WasProjectChanged");
@@ -712,8 +678,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				double p = this._angleVelocityRotate;
-				if (value != p)
+				if (value != this._angleVelocityRotate)
 				{
 					this._angleVelocityRotate = value;
 					base.NotifyPropertyChanged("AngleVelocityRotate");
@@ -743,8 +708,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._pjNameNew;
-				if (value != p)
+				if (value != this._pjNameNew)
 				{
 					this._pjNameNew = value;
 					base.NotifyPropertyChanged("PjNameNew");
@@ -792,8 +756,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._licenceHardwareID;
-				if (value != p)
+				if (value != this._licenceHardwareID)
 				{
 					this._licenceHardwareID = value;
 					base.NotifyPropertyChanged("LicenceHardwareID");
@@ -815,8 +778,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				string p = this._actualLanguage;
-				if (value != p)
+				if (value != this._actualLanguage)
 				{
 					this._actualLanguage = value;
 					base.NotifyPropertyChanged("ActualLanguage");
@@ -874,8 +836,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._selIndexTabControlActualValues;
-				if (value != p)
+				if (value != this._selIndexTabControlActualValues)
 				{
 					this._selIndexTabControlActualValues = value;
 					base.NotifyPropertyChanged("SelIndexTabControlActualValues");
@@ -891,8 +852,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._selIndexTabControlMode;
-				if (value != p)
+				if (value != this._selIndexTabControlMode)
 				{
 					this._selIndexTabControlMode = value;
 					base.NotifyPropertyChanged("SelIndexTabControlMode");
@@ -916,8 +876,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._selIndexTabControlMonitor;
-				if (value != p)
+				if (value != this._selIndexTabControlMonitor)
 				{
 					this._selIndexTabControlMonitor = value;
 					base.NotifyPropertyChanged("SelIndexTabControlMonitor");
@@ -933,8 +892,7 @@ namespace ProjectExplorer.LANRELIA
 			}
 			set
 			{
-				int p = this._selIndexTabControlHelp;
-				if (value != p)
+				if (value != this._selIndexTabControlHelp)
 				{
 					this._selIndexTabControlHelp = value;
 					base.NotifyPropertyChanged("SelIndexTabControlHelp");

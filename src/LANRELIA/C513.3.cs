@@ -51,10 +51,10 @@ namespace ProjectExplorer.LANRELIA
         // timer watch interval 
         private int TimerWatchInterval = 400;
 
-        private string p6 = "Projects";
-        private string p7 = "pex";
-        private string p9 = "Motors";
-        private string p10 = "Help";
+        private string _dirNameProjects = "Projects";
+        private string _projectFileExtension = "pex";
+        private string _dirNameMotors = "Motors";
+        private string _dirNameHelp = "Help";
         private ObservableCollection<C502> _p25 = new ObservableCollection<C502>();
         private ObservableCollection<C502> _p35 = new ObservableCollection<C502>();
 
@@ -234,17 +234,9 @@ namespace ProjectExplorer.LANRELIA
         private ObservableCollection<C506> _p63 = new ObservableCollection<C506>();
         private ObservableCollection<C503> _p64 = new ObservableCollection<C503>();
 
-        #region V110
-
         private string _p70 = "";
         private string _p71 = "";
-
-        #endregion
-
-        #region V150
-
         private DateTime _p75 = System.DateTime.Now;
-        #endregion
 
         private string _xmlConnId = string.Empty;
         private string _xmlConnProv = string.Empty;

@@ -805,11 +805,11 @@ namespace ProjectExplorer.LANRELIA
         {
             List<string> lst = new List<string>();
 
-            string path = string.Format("{0}\\{1}\\", Environment.CurrentDirectory, p6);
+            string path = string.Format("{0}\\{1}\\", Environment.CurrentDirectory, _dirNameProjects);
 
             if (Directory.Exists(path))
             {
-                string[] files = Directory.GetFiles(path, "*." + p7);
+                string[] files = Directory.GetFiles(path, "*." + _projectFileExtension);
                 foreach (string file in files)
                 {
                     lst.Add(file);
