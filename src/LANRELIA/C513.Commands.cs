@@ -58,9 +58,9 @@ namespace ProjectExplorer.LANRELIA
             {
                 string chmFilePath = fi.FullName;
                 string destinationPath = chmFilePath + "_files";
-                using (ProjectExplorer.DEC.CompoundStorage cs1 = new ProjectExplorer.DEC.CompoundStorage(chmFilePath, destinationPath))
+                using (ProjectExplorer.DEC.CompoundStorage storage = new ProjectExplorer.DEC.CompoundStorage(chmFilePath, destinationPath))
                 {
-                    cs1.Save();
+                    storage.Save();
                 }
 
                 if (Directory.Exists(destinationPath))
@@ -542,12 +542,12 @@ namespace ProjectExplorer.LANRELIA
                             // Devices is cleared on each pass, so after a full miss it holds just
                             // the placeholder from the last rate tried.
                             Devices.Clear();
-                            string res1 = "";
+                            string foundNodeIds = "";
                             foreach (var m in nodes)
                             {
                                 {
                                     Devices.Add(m);
-                                    res1 += m.DeviceNodeId + ", ";
+                                    foundNodeIds += m.DeviceNodeId + ", ";
                                 }
                             }
 
@@ -555,10 +555,10 @@ namespace ProjectExplorer.LANRELIA
                             {
                                 if (showMessageBox == true)
                                 {
-                                    // res1 ends in ", " for each node; Remove drops the last two
+                                    // foundNodeIds ends in ", " for each node; Remove drops the last two
                                     // characters. This is only reached when Devices.Count > 0, so
-                                    // res1 is never empty here.
-                                    MessageBox.Show("Baudrate " + SelectedBaudrate + "kBaud:\n" + "CAN-Geräte gefunden: [" + res1.Remove(res1.Length - 2, 2) + "].", "Info...", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                    // foundNodeIds is never empty here.
+                                    MessageBox.Show("Baudrate " + SelectedBaudrate + "kBaud:\n" + "CAN-Geräte gefunden: [" + foundNodeIds.Remove(foundNodeIds.Length - 2, 2) + "].", "Info...", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 }
                                 Devices[0].IsDeviceActive = true;                                
                                 SelectedDevice = Devices[0];
@@ -596,12 +596,12 @@ namespace ProjectExplorer.LANRELIA
                         var nodes = new List<Device>();
                         bool res = ConnControl.ScanBus(out nodes);
                         Devices.Clear();
-                        string res1 = "";
+                        string foundNodeIds = "";
                         foreach (var m in nodes)
                         {
                             {
                                 Devices.Add(m);
-                                res1 += m.DeviceNodeId + ", ";
+                                foundNodeIds += m.DeviceNodeId + ", ";
                             }
                         }
 
@@ -609,7 +609,7 @@ namespace ProjectExplorer.LANRELIA
                         {
                             if (showMessageBox == true)
                             {
-                            MessageBox.Show("Baudrate " + SelectedBaudrate + "kBaud:\n" + "CAN-Geräte gefunden: [" + res1.Remove(res1.Length - 2, 2) + "].", "Info...", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            MessageBox.Show("Baudrate " + SelectedBaudrate + "kBaud:\n" + "CAN-Geräte gefunden: [" + foundNodeIds.Remove(foundNodeIds.Length - 2, 2) + "].", "Info...", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         }
                             Devices[0].IsDeviceActive = true;
 
@@ -657,40 +657,40 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// Writes to the selected node, traces every attempt and shows a box on a nonzero SDO
         /// error. This overload and WriteSdo(nodeId, ...) differ by parameter types, so an int
-        /// literal for a2 selects the five-int-argument overload; watch casts when calling.
+        /// literal for subIndex selects the five-int-argument overload; watch casts when calling.
         /// </summary>
-        public bool WriteSdo(int a1, short a2, long a3, int a4)
+        public bool WriteSdo(int index, short subIndex, long value, int timeout)
         {
-            var sdoRes = ConnControl.SdoWr(new SdoWrReq(SelectedDevice.DeviceNodeId, a1, a2, a3, a4));
+            var sdoRes = ConnControl.SdoWr(new SdoWrReq(SelectedDevice.DeviceNodeId, index, subIndex, value, timeout));
             Caption = "Info " + MethodBase.GetCurrentMethod().Name;
-            Message = string.Format("Error={0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, SelectedDevice.DeviceNodeId, string.Format("0x{0:X4}", a1), a2, a3);
+            Message = string.Format("Error={0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, SelectedDevice.DeviceNodeId, string.Format("0x{0:X4}", index), subIndex, value);
             Trace.WriteLine(string.Format("   --- {0}: {1}", Caption, Message));
             if (sdoRes.Error != 0)
             {
                 Caption = "Error " + MethodBase.GetCurrentMethod().Name;
-                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, SelectedDevice.DeviceNodeId, string.Format("0x{0:X4}", a1), a2, a3);
+                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, SelectedDevice.DeviceNodeId, string.Format("0x{0:X4}", index), subIndex, value);
                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
             return true;
         }
 
-        public bool WriteSdoWithNodeId(int a0, int a1, short a2, long a3, int a4)
+        public bool WriteSdoWithNodeId(int nodeId, int index, short subIndex, long value, int timeout)
         {
-            // Node IDs outside 1..127 fall back to the selected device's node ID. Example: a0 = 0
+            // Node IDs outside 1..127 fall back to the selected device's node ID. Example: nodeId = 0
             // or 200 uses SelectedDevice.DeviceNodeId.
-            if (a0 < 1 | a0 > 127)
+            if (nodeId < 1 | nodeId > 127)
             {
-                a0 = SelectedDevice.DeviceNodeId;
+                nodeId = SelectedDevice.DeviceNodeId;
             }
-            var sdoRes = ConnControl.SdoWr(new SdoWrReq(a0, a1, a2, a3, a4));
+            var sdoRes = ConnControl.SdoWr(new SdoWrReq(nodeId, index, subIndex, value, timeout));
             Caption = "Info " + MethodBase.GetCurrentMethod().Name;
-            Message = string.Format("Error={0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, a0, string.Format("0x{0:X4}", a1), a2, a3);
+            Message = string.Format("Error={0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, nodeId, string.Format("0x{0:X4}", index), subIndex, value);
             Trace.WriteLine(string.Format("   --- {0}: {1}", Caption, Message));
             if (sdoRes.Error != 0)
             {
                 Caption = "Error " + MethodBase.GetCurrentMethod().Name;
-                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, a0, string.Format("0x{0:X4}", a1), a2, a3);
+                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, nodeId, string.Format("0x{0:X4}", index), subIndex, value);
                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
@@ -700,15 +700,15 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// Same as above for an explicit node, without trace output.
         /// </summary>
-        public bool WriteSdo(int nodeId, int a1, short a2, long a3, int a4)
+        public bool WriteSdo(int nodeId, int index, short subIndex, long value, int timeout)
         {
-            var sdoRes = ConnControl.SdoWr(new SdoWrReq(nodeId, a1, a2, a3, a4));
+            var sdoRes = ConnControl.SdoWr(new SdoWrReq(nodeId, index, subIndex, value, timeout));
             
             
             if (sdoRes.Error != 0)
             {
                 Caption = "Error Sdo-Write";
-                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, nodeId, string.Format("0x{0:X4}", a1), a2, a3);
+                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Value={4}", sdoRes.Error, nodeId, string.Format("0x{0:X4}", index), subIndex, value);
                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
@@ -716,18 +716,18 @@ namespace ProjectExplorer.LANRELIA
         }
 
         /// <summary>
-        /// a4 receives the read value even when Error is nonzero, so callers must check the return
+        /// value receives the read value even when Error is nonzero, so callers must check the return
         /// value before using it.
         /// </summary>
-        public bool ReadSdo(int nodeId, int a1, short a2, int a3, out long a4)
+        public bool ReadSdo(int nodeId, int index, short subIndex, int timeout, out long value)
         {
-            a4=0;
-            var sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, a1, a2, a3));
-            a4 = sdoRes.Value;
+            value=0;
+            var sdoRes = ConnControl.SdoRd(new SdoRdReq(nodeId, index, subIndex, timeout));
+            value = sdoRes.Value;
             if (sdoRes.Error != 0)
             {
                 Caption = "Error Sdo-Read";
-                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Timeout={4}", sdoRes.Error, nodeId, string.Format("0x{0:X4}", a1), a2, a3);
+                Message = string.Format("Error {0}: NodeId={1}, Index={2}, Subindex={3}, Timeout={4}", sdoRes.Error, nodeId, string.Format("0x{0:X4}", index), subIndex, timeout);
                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return false;
             }
@@ -872,7 +872,7 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// Befehl ausführen
         /// </summary>
-        public bool PlcCommandExec(string s1)
+        public bool PlcCommandExec(string plcCommand)
         {
             try
             {

@@ -757,13 +757,13 @@ namespace ProjectExplorer.LANRELIA
                     // SelectedDevice is dereferenced without a check, and CanExecute is always
                     // true, so this needs a selected device.
                     SdoWrReq _wr = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5108, 0x02, 0x0001);
-                    SdoRes _rd01 = ConnControl.SdoWr(_wr);
-                    if (_rd01.Error != 0)
+                    SdoRes wrRes = ConnControl.SdoWr(_wr);
+                    if (wrRes.Error != 0)
                     {
                         Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
                         // The format shows the index as four hex digits, e.g. 0x5108. Subindex and
                         // value are shown in decimal.
-                        Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", _rd01.Error, SelectedDevice.DeviceNodeId, 0x5108, 0x02, 0x0001);
+                        Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", wrRes.Error, SelectedDevice.DeviceNodeId, 0x5108, 0x02, 0x0001);
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
@@ -777,11 +777,11 @@ namespace ProjectExplorer.LANRELIA
                 ExecuteHandler = x =>
                 {
                     SdoWrReq _wr = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0001);
-                    SdoRes _rd01 = ConnControl.SdoWr(_wr);
-                    if (_rd01.Error != 0)
+                    SdoRes wrRes = ConnControl.SdoWr(_wr);
+                    if (wrRes.Error != 0)
                     {
                         Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-                        Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", _rd01.Error, SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0001);
+                        Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", wrRes.Error, SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0001);
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },
@@ -795,11 +795,11 @@ namespace ProjectExplorer.LANRELIA
                 ExecuteHandler = x =>
                 {
                     SdoWrReq _wr = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0000);
-                    SdoRes _rd01 = ConnControl.SdoWr(_wr);
-                    if (_rd01.Error != 0)
+                    SdoRes wrRes = ConnControl.SdoWr(_wr);
+                    if (wrRes.Error != 0)
                     {
                         Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-                        Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", _rd01.Error, SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0000);
+                        Message = string.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}, Value={4}", wrRes.Error, SelectedDevice.DeviceNodeId, 0x5108, 0x01, 0x0000);
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 },

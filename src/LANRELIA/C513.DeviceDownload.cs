@@ -24,14 +24,14 @@ namespace ProjectExplorer.LANRELIA
             {
                 List<C509> lsModeVarsC509 = new List<C509>();
 
-                foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509)
+                foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509)
                 {
-                    if (mc509.VarGroup == devVarGroupNameOld)
+                    if (modeVar.VarGroup == devVarGroupNameOld)
                     {
-                        mc509.VarGroup = devVarGroupNameNew;
+                        modeVar.VarGroup = devVarGroupNameNew;
                     }
 
-                    lsModeVarsC509.Add(mc509);
+                    lsModeVarsC509.Add(modeVar);
                 }
 
                 SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509 = new System.Collections.ObjectModel.ObservableCollection<C509>(lsModeVarsC509);
@@ -168,15 +168,15 @@ namespace ProjectExplorer.LANRELIA
                             {
                                 throw new Exception("Error: SdoWr(0x5000, 0, 0x90)!");
                             }
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeMpuVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeMpuVars.ColModeVarsC509)
                             {
                                 // Convert.ToInt16 throws on a subindex outside the Int16 range;
                                 // that lands in the catch below and aborts the load.
-                                if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, 600))
+                                if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, 600))
                                 {
                                     throw new Exception(
                                                          String.Format("MpuVar: Index=0x{0:X4}, Subindex={1}, Value={2}"
-                                                         , mc509.VarIndex, mc509.VarSubindex, mc509.VarValue)
+                                                         , modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue)
                                                        );
                                 }
                             }
@@ -193,13 +193,13 @@ namespace ProjectExplorer.LANRELIA
                         // simply writes nothing.
                         if (SelPjObj.ProgModeObj.ProgModeIntVars != null)
                         {
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeIntVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeIntVars.ColModeVarsC509)
                             {
-                                if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, mc509.VarTimeout))
+                                if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, modeVar.VarTimeout))
                                 {
                                     throw new Exception(
                                         String.Format("IntVar: Index=0x{0:X4}, Subindex={1}, Value={2}"
-                                        , mc509.VarIndex, mc509.VarSubindex, mc509.VarValue)
+                                        , modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue)
                                         );
                                 }
                             }
@@ -210,13 +210,13 @@ namespace ProjectExplorer.LANRELIA
                         ProgressInfoLoadProject_Text = "Laden 3/6...";
                         if (SelPjObj.ProgModeObj.ProgModeInpVars != null)
                         {
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeInpVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeInpVars.ColModeVarsC509)
                             {
-                                if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, mc509.VarTimeout))
+                                if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, modeVar.VarTimeout))
                                 {
                                     throw new Exception(
                                         String.Format("InpVar: Index=0x{0:X4}, Subindex={1}, Value={2}"
-                                        , mc509.VarIndex, mc509.VarSubindex, mc509.VarValue)
+                                        , modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue)
                                         );
                                 }
                             }
@@ -227,13 +227,13 @@ namespace ProjectExplorer.LANRELIA
                         ProgressInfoLoadProject_Text = "Laden 4/6...";
                         if (SelPjObj.ProgModeObj.ProgModeAppVars != null)
                         {
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeAppVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeAppVars.ColModeVarsC509)
                             {
-                                if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, mc509.VarTimeout))
+                                if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, modeVar.VarTimeout))
                                 {
                                     throw new Exception(
                                         String.Format("AppVar: Index=0x{0:X4}, Subindex={1}, Value={2}"
-                                        , mc509.VarIndex, mc509.VarSubindex, mc509.VarValue)
+                                        , modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue)
                                         );
                                 }
                             }
@@ -244,13 +244,13 @@ namespace ProjectExplorer.LANRELIA
                         ProgressInfoLoadProject_Text = "Laden 5/6...";
                         if (SelPjObj.ProgModeObj.ProgModeDevVars != null)
                         {
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509)
                             {
-                                if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, mc509.VarTimeout))
+                                if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, modeVar.VarTimeout))
                                 {
                                     throw new Exception(
                                         String.Format("DevVar: Index=0x{0:X4}, Subindex={1}, Value={2}"
-                                        , mc509.VarIndex, mc509.VarSubindex, mc509.VarValue)
+                                        , modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue)
                                         );
                                 }
                             }
@@ -261,15 +261,15 @@ namespace ProjectExplorer.LANRELIA
                         ProgressInfoLoadProject_Text = "Laden 6/6...";
                         if (SelPjObj.ProgModeObj.ProgModeMulVars != null)
                         {
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeMulVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeMulVars.ColModeVarsC509)
                             {
                                 // Only this group addresses a node given per variable, so one
                                 // project can also set parameters on other nodes.
-                                if (false == WriteSdoWithNodeId(mc509.VarId, mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, mc509.VarTimeout))
+                                if (false == WriteSdoWithNodeId(modeVar.VarId, modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, modeVar.VarTimeout))
                                 {
                                     throw new Exception(
                                         String.Format("MulVar: NodeId={0}, Index=0x{1:X4}, Subindex={2}, Value={3}"
-                                        , mc509.VarId, mc509.VarIndex, mc509.VarSubindex, mc509.VarValue)
+                                        , modeVar.VarId, modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue)
                                         );
                                 }
                             }
@@ -280,25 +280,25 @@ namespace ProjectExplorer.LANRELIA
                         ProgressInfoLoadProject_Text = "Laden 7/7...";
                         if (SelPjObj.ProgModeObj.ProgModeProgVars != null)
                         {
-                            foreach (C509 mc509 in SelPjObj.ProgModeObj.ProgModeProgVars.ColModeVarsC509)
+                            foreach (C509 modeVar in SelPjObj.ProgModeObj.ProgModeProgVars.ColModeVarsC509)
                             {
                                 // Date and time stamp entries are always written with 1 instead of
                                 // their stored value.
-                                switch (mc509.VarName) 
+                                switch (modeVar.VarName) 
                                 {
                                     case "DateStamp":
-                                            if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), 1, mc509.VarTimeout))
-                                                throw new Exception(  String.Format("ProgVar: Index=0x{0:X4}, Subindex={1}, Value={2}" , mc509.VarIndex, mc509.VarSubindex, 1 ) );
+                                            if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), 1, modeVar.VarTimeout))
+                                                throw new Exception(  String.Format("ProgVar: Index=0x{0:X4}, Subindex={1}, Value={2}" , modeVar.VarIndex, modeVar.VarSubindex, 1 ) );
                                             continue;  // weiter zum nächsten Eintrag in der Schleife 
 
                                     case "TimeStamp":
-                                            if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), 1, mc509.VarTimeout))
-                                                    throw new Exception( String.Format("ProgVar: Index=0x{0:X4}, Subindex={1}, Value={2}", mc509.VarIndex, mc509.VarSubindex,1 ));
+                                            if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), 1, modeVar.VarTimeout))
+                                                    throw new Exception( String.Format("ProgVar: Index=0x{0:X4}, Subindex={1}, Value={2}", modeVar.VarIndex, modeVar.VarSubindex,1 ));
                                     continue;  // weiter zum nächsten Eintrag in der Schleife 
 
                                     default: // alle anderen Fälle         
-                                        if (false == WriteSdo(mc509.VarIndex, System.Convert.ToInt16(mc509.VarSubindex), mc509.VarValue, mc509.VarTimeout))
-                                                throw new Exception(                                               String.Format("ProgVar: Index=0x{0:X4}, Subindex={1}, Value={2}" ,mc509.VarIndex, mc509.VarSubindex, mc509.VarValue  ) );
+                                        if (false == WriteSdo(modeVar.VarIndex, System.Convert.ToInt16(modeVar.VarSubindex), modeVar.VarValue, modeVar.VarTimeout))
+                                                throw new Exception(                                               String.Format("ProgVar: Index=0x{0:X4}, Subindex={1}, Value={2}" ,modeVar.VarIndex, modeVar.VarSubindex, modeVar.VarValue  ) );
                                         continue;  // weiter zum nächsten Eintrag in der Schleife 
 
                                 } // end switch (var.VarName) 

@@ -16,11 +16,11 @@ namespace ProjectExplorer.LANRELIA
         /// A parse failure, an exception or a read error sets "0". Nothing happens while a project
         /// is loading. The method always returns true.
         /// </summary>
-        private bool ReadActualCollVarsC503(ObservableCollection<C503> s0)
+        private bool ReadActualCollVarsC503(ObservableCollection<C503> vars)
         {
             if (IsProjectLoading == false)
             {
-                foreach (C503 iteminfo in s0)
+                foreach (C503 iteminfo in vars)
                 {
                     try
                     {
@@ -57,12 +57,12 @@ namespace ProjectExplorer.LANRELIA
         /// or a failed read gives 0. A VarId from 1 to 127 is used as the node id; any other value
         /// means the selected device.
         /// </summary>
-        private bool ReadActualCollVarsC509(ObservableCollection<C509> s0)
+        private bool ReadActualCollVarsC509(ObservableCollection<C509> vars)
         {
             if (IsProjectLoading == false)
             {
                 int counter = 0;
-                foreach (C509 iteminfo in s0)
+                foreach (C509 iteminfo in vars)
                 {
                     if (iteminfo.VarIsActive)
                     {
@@ -465,7 +465,7 @@ namespace ProjectExplorer.LANRELIA
         /// then runs and empties the queued write and read requests. Any exception makes it return
         /// false, and the loop ignores that return value.
         /// </summary>
-        private bool TraceVars(ObservableCollection<C509> s0, List<System.Windows.Forms.DataVisualization.Charting.Series> series)
+        private bool TraceVars(ObservableCollection<C509> vars, List<System.Windows.Forms.DataVisualization.Charting.Series> series)
         {
             try
             {
@@ -498,7 +498,7 @@ namespace ProjectExplorer.LANRELIA
                     }
 
                     int counter = 0;
-                    foreach (C509 iteminfo in s0)
+                    foreach (C509 iteminfo in vars)
                     {
                         if (iteminfo.VarIsActive)
                         {
