@@ -351,25 +351,25 @@ namespace ProjectExplorer.LANRELIA
         public void FCommand_FensterNachUnten(object s, C672 e)
         {
             PowerOnClearError();
-            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 3);
+            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 3);
             var res = ConnControl.SdoWr(sdoReq);
         }
         public void FCommand_FensterNachOben(object s, C672 e)
         {
             PowerOnClearError();
-            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 4);
+            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 4);
             var res = ConnControl.SdoWr(sdoReq);
         }
         public void FCommand_FensterStop(object s, C672 e)
         {
             PowerOnClearError();
-            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 1);
+            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 1);
             var res = ConnControl.SdoWr(sdoReq);
         }
         public void FCommand_FensterHoming(object s, C672 e)
         {
             PowerOnClearError();
-            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, (short)0x01, 2);
+            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 2);
             var res = ConnControl.SdoWr(sdoReq);
         }
 
@@ -383,12 +383,12 @@ namespace ProjectExplorer.LANRELIA
         {
             if (SelectedDevice == null)
                 return;
-            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x511F, (short)0x02, 1);
+            var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x511F, 0x02, 1);
             var res = ConnControl.SdoWr(sdoReq);
             // The following write to 0x3000 is sent only after this pause; removing or shortening
             // it changes the timing the device sees between the two writes.
             Thread.Sleep(800);
-            var sdoReq1 = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x3000, (short)0x00, 1);
+            var sdoReq1 = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x3000, 0x00, 1);
             var res1 = ConnControl.SdoWr(sdoReq1);
             Thread.Sleep(100);
         }

@@ -2136,10 +2136,10 @@ namespace ProjectExplorer.LANRELIA
             // ChartTrace
             // 
             TestChart1.Name = "ChartTrace";
-            TestChart1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(211)))), ((int)(((byte)(223)))), ((int)(((byte)(240)))));
+            TestChart1.BackColor = System.Drawing.Color.FromArgb(((byte)(211)), ((byte)(223)), ((byte)(240)));
             TestChart1.BackGradientStyle = System.Windows.Forms.DataVisualization.Charting.GradientStyle.TopBottom;
             TestChart1.BackSecondaryColor = System.Drawing.Color.White;
-            TestChart1.BorderlineColor = System.Drawing.Color.FromArgb(((int)(((byte)(26)))), ((int)(((byte)(59)))), ((int)(((byte)(105)))));
+            TestChart1.BorderlineColor = System.Drawing.Color.FromArgb(((byte)(26)), ((byte)(59)), ((byte)(105)));
             TestChart1.BorderlineDashStyle = System.Windows.Forms.DataVisualization.Charting.ChartDashStyle.Solid;
             TestChart1.BorderlineWidth = 1;
             TestChart1.BorderSkin.SkinStyle = System.Windows.Forms.DataVisualization.Charting.BorderSkinStyle.Emboss;
@@ -2162,7 +2162,7 @@ namespace ProjectExplorer.LANRELIA
             // Grid lines are drawn every 100 units of the X axis, whatever unit the trace points
             // use.
             _ChartArea_Input.AxisX.MajorGrid.Interval = 100;
-            _ChartArea_Input.AxisX.ScrollBar.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
+            _ChartArea_Input.AxisX.ScrollBar.LineColor = System.Drawing.Color.FromArgb(((byte)(64)), ((byte)(64)), ((byte)(64)));
             _ChartArea_Input.AxisX.IsMarginVisible = false;
             _ChartArea_Input.AxisX.ScaleView.Zoomable = true;
             _ChartArea_Input.AxisX.ScrollBar.Enabled = true;
@@ -2173,15 +2173,15 @@ namespace ProjectExplorer.LANRELIA
             _ChartArea_Input.AxisY.IsLabelAutoFit = false;
             _ChartArea_Input.AxisY.IsStartedFromZero = false;
             _ChartArea_Input.AxisY.LabelStyle.Font = new System.Drawing.Font("Trebuchet MS", 8.25F, System.Drawing.FontStyle.Bold);
-            _ChartArea_Input.AxisY.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(30)))), ((int)(((byte)(30)))), ((int)(((byte)(30)))), ((int)(((byte)(30)))));
-            _ChartArea_Input.AxisY.MajorGrid.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
-            _ChartArea_Input.AxisY.ScrollBar.LineColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
+            _ChartArea_Input.AxisY.LineColor = System.Drawing.Color.FromArgb(((byte)(30)), ((byte)(30)), ((byte)(30)), ((byte)(30)));
+            _ChartArea_Input.AxisY.MajorGrid.LineColor = System.Drawing.Color.FromArgb(((byte)(64)), ((byte)(64)), ((byte)(64)), ((byte)(64)));
+            _ChartArea_Input.AxisY.ScrollBar.LineColor = System.Drawing.Color.FromArgb(((byte)(64)), ((byte)(64)), ((byte)(64)));
             _ChartArea_Input.AxisY.MajorTickMark.Enabled = true;
             _ChartArea_Input.AxisY.MinorTickMark.Enabled = true;
-            _ChartArea_Input.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(165)))), ((int)(((byte)(191)))), ((int)(((byte)(228)))));
+            _ChartArea_Input.BackColor = System.Drawing.Color.FromArgb(((byte)(64)), ((byte)(165)), ((byte)(191)), ((byte)(228)));
             _ChartArea_Input.BackGradientStyle = System.Windows.Forms.DataVisualization.Charting.GradientStyle.TopBottom;
             _ChartArea_Input.BackSecondaryColor = System.Drawing.Color.White;
-            _ChartArea_Input.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
+            _ChartArea_Input.BorderColor = System.Drawing.Color.FromArgb(((byte)(64)), ((byte)(64)), ((byte)(64)), ((byte)(64)));
             _ChartArea_Input.ShadowColor = System.Drawing.Color.Transparent;
             _ChartArea_Input.AxisY.ScaleView.Zoomable = true;
             _ChartArea_Input.AxisY.ScrollBar.Enabled = true;

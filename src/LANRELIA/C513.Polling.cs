@@ -17,7 +17,7 @@ namespace ProjectExplorer.LANRELIA
         {
             try
             {
-                int node = (int)nodeId;
+                int node = nodeId;
                 int index = 8192;
                 short subindex = 1;
                 int value = 0x6E657277;
@@ -38,7 +38,7 @@ namespace ProjectExplorer.LANRELIA
 
                 subindex = 2;
                 // newNodeId is sent as it is, with no range check on this side.
-                value = (int)newNodeId; 
+                value = newNodeId; 
                 // This write passes 2000 as a fifth argument, and the first write leaves it out.
                 wrReqBasics = new FCP.SdoWrReq(node, index, subindex, value, 2000);
                 resBasics = ConnControl.SdoWr(wrReqBasics);
@@ -67,7 +67,7 @@ namespace ProjectExplorer.LANRELIA
             try
             {
                 // The node id is taken as it is, with no range check on this side.
-                int node = (int)nodeId; 
+                int node = nodeId; 
                 int index = 8192;
                 short subindex = 1;
                 int value = 0x6E657277;
@@ -123,7 +123,7 @@ namespace ProjectExplorer.LANRELIA
         {
             try
             {
-                int node = (int)nodeId;
+                int node = nodeId;
                 int index = 8201;
                 short subindex = 1;
                 int value = 0x6E657277;
@@ -163,11 +163,11 @@ namespace ProjectExplorer.LANRELIA
                 // This throws and ends in the catch below if no device is selected or no device
                 // information has been read yet, because DeviceDeviceInformation is set to null
                 // whenever a device is not connected.
-                int reg = (int)SelectedDevice.DeviceDeviceInformation.RegisterDigitalOutputs;
+                int reg = SelectedDevice.DeviceDeviceInformation.RegisterDigitalOutputs;
                 // This flips one bit of the last read output register, so bit 0 toggles output 0.
                 // The whole byte goes back, which keeps the other outputs as they were last read.
                 reg ^= 1 << bitNumber;    //einstellen.
-                bool ret = DeviceSetOutputsByte((int)SelectedDevice.DeviceNodeId, reg);
+                bool ret = DeviceSetOutputsByte(SelectedDevice.DeviceNodeId, reg);
                 // The method returns what DeviceSetOutputsByte returned, and false when an
                 // exception is caught.
                 return ret;

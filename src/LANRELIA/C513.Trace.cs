@@ -195,7 +195,7 @@ namespace ProjectExplorer.LANRELIA
                             chartscale1.Color = System.Drawing.Color.Transparent;
                             chartscale1.BorderWidth = 0;
                             chartscale1.Points.AddXY(0, 0);
-                            chartscale1.Points.AddXY((double)TraceInterval, 0);
+                            chartscale1.Points.AddXY(TraceInterval, 0);
 
                             TestChart1.Series.Add(chartscale1);
                         }
@@ -363,7 +363,7 @@ namespace ProjectExplorer.LANRELIA
                             chartscale1.Color = System.Drawing.Color.Transparent;
                             chartscale1.BorderWidth = 0;
                             chartscale1.Points.AddXY(0, 0);
-                            chartscale1.Points.AddXY((double)TraceInterval, 0);
+                            chartscale1.Points.AddXY(TraceInterval, 0);
 
                             TestChart1.Series.Add(chartscale1);
                         }
@@ -540,7 +540,7 @@ namespace ProjectExplorer.LANRELIA
 
                                     if (tuple.Item1 > -1 && series.Count > tuple.Item1)
                                     {
-                                        series[tuple.Item1].Points.AddXY((double)tuple.Item2, (double)tuple.Item3);
+                                        series[tuple.Item1].Points.AddXY(tuple.Item2, tuple.Item3);
                                     }
 
                                 };
