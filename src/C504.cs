@@ -16,7 +16,7 @@ namespace ProjectExplorer
         private string _s3 = "";
         private bool _s4;
         private bool _s5;
-        private int _varid;
+        private int _varId;
 
         public string S1
         {
@@ -88,12 +88,12 @@ namespace ProjectExplorer
         }
         public int VarId
         {
-            get { return _varid; }
+            get { return _varId; }
             set
             {
-                if (value != _varid)
+                if (value != _varId)
                 {
-                    _varid = value;
+                    _varId = value;
                     NotifyPropertyChanged("VarId");
                     if (!LANRELIA.C513.A.IsProjectInitialising)
                         LANRELIA.C513.A.WasProjectChanged = true;

@@ -9,21 +9,21 @@ namespace ProjectExplorer
 	/// </summary>
 	public class DeviceInformation : ViewModelBase
 	{
-		int _i01;
-		int _i02;
-		int _i03;
-		int _i03_1;
-		int _i04;
-		int _i05;
-		int _i06;
-		int _i07;
-		int _i08;
-		int _i09;
-		int _i10;
-		int _i11;
-		int _i12;
-		int _i13;
-		int _i14;
+		int _registerStatus;
+		int _registerError;
+		int _registerAnalogInput0;
+		int _registerAnalogInput1;
+		int _registerDigitalInputs;
+		int _registerDigitalOutputs;
+		int _position;
+		int _velocity;
+		int _deviceInformationCurrent;
+		int _electronicVoltage;
+		int _powerVoltage;
+		int _posWindowError;
+		int _powerEnabled;
+		int _temperature;
+		int _deviceMode;
 		//neu 29.01.2016 start
 		int _hallStatus;
 		int _encoderStatus;
@@ -35,87 +35,87 @@ namespace ProjectExplorer
 		/// </summary>
 		public int _mpuPrgCount;
 		//neu 29.01.2016 stop
-		string _i02_1 = "Ok";
+		string _errorName = "Ok";
 
 		public int RegisterStatus
 		{
-			get { return _i01; }
-			set { if (value != _i01) { _i01 = value; NotifyPropertyChanged("RegisterStatus"); } }
+			get { return _registerStatus; }
+			set { if (value != _registerStatus) { _registerStatus = value; NotifyPropertyChanged("RegisterStatus"); } }
 		}
 		public int RegisterError
 		{
-			get { return _i02; }
-			set { if (value != _i02) { _i02 = value; NotifyPropertyChanged("RegisterError"); } }
+			get { return _registerError; }
+			set { if (value != _registerError) { _registerError = value; NotifyPropertyChanged("RegisterError"); } }
 		}
 		public string ErrorName
 		{
-			get { return _i02_1; }
-			set { if (value != _i02_1) { _i02_1 = value; NotifyPropertyChanged("ErrorName"); } }
+			get { return _errorName; }
+			set { if (value != _errorName) { _errorName = value; NotifyPropertyChanged("ErrorName"); } }
 		}
 		public int RegisterAnalogInput0
 		{
-			get { return _i03; }
-			set { if (value != _i03) { _i03 = value; NotifyPropertyChanged("RegisterAnalogInput0"); } }
+			get { return _registerAnalogInput0; }
+			set { if (value != _registerAnalogInput0) { _registerAnalogInput0 = value; NotifyPropertyChanged("RegisterAnalogInput0"); } }
 		}
 		public int RegisterAnalogInput1
 		{
-			get { return _i03_1; }
-			set { if (value != _i03_1) { _i03_1 = value; NotifyPropertyChanged("RegisterAnalogInput1"); } }
+			get { return _registerAnalogInput1; }
+			set { if (value != _registerAnalogInput1) { _registerAnalogInput1 = value; NotifyPropertyChanged("RegisterAnalogInput1"); } }
 		}
 		public int RegisterDigitalInputs
 		{
-			get { return _i04; }
-			set { if (value != _i04) { _i04 = value; NotifyPropertyChanged("RegisterDigitalInputs"); } }
+			get { return _registerDigitalInputs; }
+			set { if (value != _registerDigitalInputs) { _registerDigitalInputs = value; NotifyPropertyChanged("RegisterDigitalInputs"); } }
 		}
 		public int RegisterDigitalOutputs
 		{
-			get { return _i05; }
-			set { if (value != _i05) { _i05 = value; NotifyPropertyChanged("RegisterDigitalOutputs"); } }
+			get { return _registerDigitalOutputs; }
+			set { if (value != _registerDigitalOutputs) { _registerDigitalOutputs = value; NotifyPropertyChanged("RegisterDigitalOutputs"); } }
 		}
 		public int Position
 		{
-			get { return _i06; }
-			set { if (value != _i06) { _i06 = value; NotifyPropertyChanged("Position"); } }
+			get { return _position; }
+			set { if (value != _position) { _position = value; NotifyPropertyChanged("Position"); } }
 		}
 		public int Velocity
 		{
-			get { return _i07; }
-			set { if (value != _i07) { _i07 = value; NotifyPropertyChanged("Velocity"); } }
+			get { return _velocity; }
+			set { if (value != _velocity) { _velocity = value; NotifyPropertyChanged("Velocity"); } }
 		}
 		public int DeviceInformationCurrent
 		{
-			get { return _i08; }
-			set { if (value != _i08) { _i08 = value; NotifyPropertyChanged("DeviceInformationCurrent"); } }
+			get { return _deviceInformationCurrent; }
+			set { if (value != _deviceInformationCurrent) { _deviceInformationCurrent = value; NotifyPropertyChanged("DeviceInformationCurrent"); } }
 		}
 		public int ElectronicVoltage
 		{
-			get { return _i09; }
-			set { if (value != _i09) { _i09 = value; NotifyPropertyChanged("ElectronicVoltage"); } }
+			get { return _electronicVoltage; }
+			set { if (value != _electronicVoltage) { _electronicVoltage = value; NotifyPropertyChanged("ElectronicVoltage"); } }
 		}
 		public int PowerVoltage
 		{
-			get { return _i10; }
-			set { if (value != _i10) { _i10 = value; NotifyPropertyChanged("PowerVoltage"); } }
+			get { return _powerVoltage; }
+			set { if (value != _powerVoltage) { _powerVoltage = value; NotifyPropertyChanged("PowerVoltage"); } }
 		}
 		public int PosWindowError
 		{
-			get { return _i11; }
-			set { if (value != _i11) { _i11 = value; NotifyPropertyChanged("PosWindowError"); } }
+			get { return _posWindowError; }
+			set { if (value != _posWindowError) { _posWindowError = value; NotifyPropertyChanged("PosWindowError"); } }
 		}
 		public int PowerEnabled
 		{
-			get { return _i12; }
-			set { if (value != _i12) { _i12 = value; NotifyPropertyChanged("PowerEnabled"); } }
+			get { return _powerEnabled; }
+			set { if (value != _powerEnabled) { _powerEnabled = value; NotifyPropertyChanged("PowerEnabled"); } }
 		}
 		public int Temperature
 		{
-			get { return _i13; }
-			set { if (value != _i13) { _i13 = value; NotifyPropertyChanged("Temperature"); } }
+			get { return _temperature; }
+			set { if (value != _temperature) { _temperature = value; NotifyPropertyChanged("Temperature"); } }
 		}
 		public int DeviceMode
 		{
-			get { return _i14; }
-			set { if (value != _i14) { _i14 = value; NotifyPropertyChanged("DeviceMode"); } }
+			get { return _deviceMode; }
+			set { if (value != _deviceMode) { _deviceMode = value; NotifyPropertyChanged("DeviceMode"); } }
 		}
 
 		//neu 29.01.2016 start

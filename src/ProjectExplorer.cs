@@ -21,18 +21,18 @@ namespace ProjectExplorer
   {
     C509 copy;
 
-    private bool _s1 = true;
+    private bool _varIsActive = true;
     public bool VarIsActive
     {
       get
       {
-        return _s1;
+        return _varIsActive;
       }
       set
       {
-        if (value != _s1)
+        if (value != _varIsActive)
         {
-          _s1 = value;
+          _varIsActive = value;
           this.NotifyPropertyChanged("VarIsActive");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -40,18 +40,18 @@ namespace ProjectExplorer
       }
     }
 
-    private string _s2 = "";
+    private string _varName = "";
     public string VarName
     {
       get
       {
-        return _s2;
+        return _varName;
       }
       set
       {
-        if (value != _s2)
+        if (value != _varName)
         {
-          _s2 = value;
+          _varName = value;
           this.NotifyPropertyChanged("VarName");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -59,18 +59,18 @@ namespace ProjectExplorer
       }
     }
 
-    private string _s3 = "";
+    private string _varDescr = "";
     public string VarDescr
     {
       get
       {
-        return _s3;
+        return _varDescr;
       }
       set
       {
-        if (value != _s3)
+        if (value != _varDescr)
         {
-          _s3 = value;
+          _varDescr = value;
           this.NotifyPropertyChanged("VarDescr");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -78,18 +78,18 @@ namespace ProjectExplorer
       }
     }
 
-    private int _s4 = 12576;
+    private int _varIndex = 12576;
     public int VarIndex
     {
       get
       {
-        return _s4;
+        return _varIndex;
       }
       set
       {
-        if (value != _s4)
+        if (value != _varIndex)
         {
-          _s4 = value;
+          _varIndex = value;
           this.NotifyPropertyChanged("VarIndex");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -97,18 +97,18 @@ namespace ProjectExplorer
       }
     }
 
-    private int _s5 = 0;
+    private int _varSubindex = 0;
     public int VarSubindex
     {
       get
       {
-        return _s5;
+        return _varSubindex;
       }
       set
       {
-        if (value != _s5)
+        if (value != _varSubindex)
         {
-          _s5 = value;
+          _varSubindex = value;
           this.NotifyPropertyChanged("VarSubindex");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -116,7 +116,7 @@ namespace ProjectExplorer
       }
     }
 
-    private long _s6 = 0;
+    private long _varValue = 0;
     /// <summary>
     /// Unlike the other editable properties, changing VarValue never sets WasProjectChanged.
     /// </summary>
@@ -124,30 +124,30 @@ namespace ProjectExplorer
     {
       get
       {
-        return _s6;
+        return _varValue;
       }
       set
       {
-        if (value != _s6)
+        if (value != _varValue)
         {
-          _s6 = value;
+          _varValue = value;
           this.NotifyPropertyChanged("VarValue");
         }
       }
     }
 
-    private long _s7 = 0;
+    private long _varValueWrite = 0;
     public long VarValueWrite
     {
       get
       {
-        return _s7;
+        return _varValueWrite;
       }
       set
       {
-        if (value != _s7)
+        if (value != _varValueWrite)
         {
-          _s7 = value;
+          _varValueWrite = value;
           this.NotifyPropertyChanged("VarValueWrite");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -155,18 +155,18 @@ namespace ProjectExplorer
       }
     }
 
-    private int _s8 = 65535;
+    private int _varTimeout = 65535;
     public int VarTimeout
     {
       get
       {
-        return _s8;
+        return _varTimeout;
       }
       set
       {
-        if (value != _s8)
+        if (value != _varTimeout)
         {
-          _s8 = value;
+          _varTimeout = value;
           this.NotifyPropertyChanged("VarTimeout");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -174,18 +174,18 @@ namespace ProjectExplorer
       }
     }
 
-    private int _s9 = 0;
+    private int _varMin = 0;
     public int VarMin
     {
       get
       {
-        return _s9;
+        return _varMin;
       }
       set
       {
-        if (value != _s9)
+        if (value != _varMin)
         {
-          _s9 = value;
+          _varMin = value;
           this.NotifyPropertyChanged("VarMin");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -193,18 +193,18 @@ namespace ProjectExplorer
       }
     }
 
-    private int _s10 = 0;
+    private int _varMax = 0;
     public int VarMax
     {
       get
       {
-        return _s10;
+        return _varMax;
       }
       set
       {
-        if (value != _s10)
+        if (value != _varMax)
         {
-          _s10 = value;
+          _varMax = value;
           this.NotifyPropertyChanged("VarMax");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -212,18 +212,18 @@ namespace ProjectExplorer
       }
     }
 
-    private string _s11 = string.Empty;
+    private string _varGroup = string.Empty;
     public string VarGroup
     {
       get
       {
-        return _s11;
+        return _varGroup;
       }
       set
       {
-        if (value != _s11)
+        if (value != _varGroup)
         {
-          _s11 = value;
+          _varGroup = value;
           this.NotifyPropertyChanged("VarGroup");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -231,18 +231,18 @@ namespace ProjectExplorer
       }
     }
 
-    private bool _s12 = true;
+    private bool _varVisible = true;
     public bool VarVisible
     {
       get
       {
-        return _s12;
+        return _varVisible;
       }
       set
       {
-        if (value != _s12)
+        if (value != _varVisible)
         {
-          _s12 = value;
+          _varVisible = value;
           this.NotifyPropertyChanged("VarVisible");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -250,18 +250,18 @@ namespace ProjectExplorer
       }
     }
 
-    private string _s13 = string.Empty;
+    private string _varType = string.Empty;
     public string VarType
     {
       get
       {
-        return _s13;
+        return _varType;
       }
       set
       {
-        if (value != _s13)
+        if (value != _varType)
         {
-          _s13 = value;
+          _varType = value;
           this.NotifyPropertyChanged("VarType");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;
@@ -269,18 +269,18 @@ namespace ProjectExplorer
       }
     }
 
-    private int _s14 = 0;
+    private int _varId = 0;
     public int VarId
     {
       get
       {
-        return _s14;
+        return _varId;
       }
       set
       {
-        if (value != _s14)
+        if (value != _varId)
         {
-          _s14 = value;
+          _varId = value;
           this.NotifyPropertyChanged("VarId");
           if (C513.A.IsProjectInitialising == false)
             C513.A.WasProjectChanged = true;

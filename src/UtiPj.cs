@@ -65,9 +65,9 @@ namespace ProjectExplorer
                 catch (Exception ex)
                 {
                     // A null info or name also ends here, after the dialog.
-                    V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-                    V502 = ex.Message;
-                    MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                    Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
+                    Message = ex.Message;
+                    MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     return null;
                 }
             }

@@ -8,8 +8,8 @@ namespace ProjectExplorer.FUC
 {
     public partial class UC519 : System.Windows.Controls.UserControl
     {
-        string V501 = String.Empty;
-        string V502 = String.Empty;
+        string Caption = String.Empty;
+        string Message = String.Empty;
         public UC519()
         {
             InitializeComponent();
@@ -192,13 +192,13 @@ namespace ProjectExplorer.FUC
                             SdoRes wrResult = C513.A.ConnControl.SdoWr(wrSdoCmd);
                             if (wrResult.Error != 0)
                             {
-                                V501 = String.Format("Fehler Write Plc Command...");
-                                V502 = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}",
+                                Caption = String.Format("Fehler Write Plc Command...");
+                                Message = String.Format("Error {0}: NodeId={1}, Index=0x{2:X4}, Subindex={3}",
                                                                     new object[] {  wrResult.Error, // {0}
                                                                                     nodeId, // {1}
                                                                                     C513.A.SelPjObj.ProgModeObj.MyCmd.VarIndex, // {2}
                                                                                     C513.A.SelPjObj.ProgModeObj.MyCmd.VarSubindex}); // {3}
-                                System.Windows.MessageBox.Show(V502, V501, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                                System.Windows.MessageBox.Show(Message, Caption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                                 // The first failed write stops the loop, so later matching
                                 // commands are not sent.
                                 break;
@@ -212,16 +212,16 @@ namespace ProjectExplorer.FUC
                 }
                 else
                 {
-                    V501 = String.Format("Fehler ");
-                    V502 = String.Format("Keine Verbindung mit einem CAN-Gerät!");
-                    System.Windows.MessageBox.Show(V502, V501, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                    Caption = String.Format("Fehler ");
+                    Message = String.Format("Keine Verbindung mit einem CAN-Gerät!");
+                    System.Windows.MessageBox.Show(Message, Caption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
             }
             else
             {
-                V501 = String.Format("Fehler");
-                V502 = String.Format("Automatikbetrieb läuft noch!");
-                System.Windows.MessageBox.Show(V502, V501, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                Caption = String.Format("Fehler");
+                Message = String.Format("Automatikbetrieb läuft noch!");
+                System.Windows.MessageBox.Show(Message, Caption, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
             }
         }
 

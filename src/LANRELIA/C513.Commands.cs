@@ -25,11 +25,11 @@ namespace ProjectExplorer.LANRELIA
         async Task<bool> LoadPjToControllerAsync()
         {
             // CalculatePI runs on a pool thread, so it must not touch UI-bound state.
-            bool scucess = await Task.Run(() =>
+            bool success = await Task.Run(() =>
             {
                 return CalculatePI();
             });
-            return scucess;
+            return success;
         }
 
         bool CalculatePI()

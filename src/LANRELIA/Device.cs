@@ -12,52 +12,52 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// The i01.
         /// </summary>
-        private int _i01;
+        private int _deviceNodeId;
 
         /// <summary>
         /// The b04.
         /// </summary>
-        private bool _b04;
+        private bool _isDeviceActive;
 
         /// <summary>
         /// The b05.
         /// </summary>
-        private bool _b05;
+        private bool _isDeviceScanned;
 
         /// <summary>
         /// The i 10.
         /// </summary>
-        private int _i10;
+        private int _deviceNumberAnalogInput;
 
         /// <summary>
         /// The i 11.
         /// </summary>
-        private int _i11;
+        private int _deviceNumverDigitalInputs;
 
         /// <summary>
         /// The i 12.
         /// </summary>
-        private int _i12;
+        private int _deviceNumberDigitalOutputs;
 
         /// <summary>
         /// The m13.
         /// </summary>
-        private Image _m13;
+        private Image _deviceImage;
 
         /// <summary>
         /// The di.
         /// </summary>
-        private DeviceInformation _dI;
+        private DeviceInformation _deviceDeviceInformation;
 
         /// <summary>
         /// The p51.
         /// </summary>
-        private bool _p51;
+        private bool _isDeviceConnected;
 
         /// <summary>
         /// The p52.
         /// </summary>
-        private bool _p52;
+        private bool _isDeviceEnabled;
 
         /// <summary>
         /// Gets or sets the device node id.
@@ -66,16 +66,16 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._i01;
+                return this._deviceNodeId;
             }
 
             set
             {
                 // The check makes repeated assignments of the same number silent. Two-way bindings
                 // writing back an unchanged value therefore cause no refresh loop.
-                if (value != this._i01)
+                if (value != this._deviceNodeId)
                 {
-                    this._i01 = value;
+                    this._deviceNodeId = value;
                     // The string passed must match the property name exactly, or bound views will
                     // not refresh. Renaming a property without updating its string breaks its
                     // binding silently.
@@ -91,7 +91,7 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._s02;
+                return this._deviceName;
             }
 
             set
@@ -99,9 +99,9 @@ namespace ProjectExplorer.LANRELIA
                 // The comparison uses string value equality, so assigning equal text from a
                 // different instance raises no notification. Null and "" count as different: this
                 // field starts as "", so assigning null stores null and announces the change.
-                if (value != this._s02)
+                if (value != this._deviceName)
                 {
-                    this._s02 = value;
+                    this._deviceName = value;
                     this.NotifyPropertyChanged("DeviceName");
                 }
             }
@@ -114,14 +114,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._s03;
+                return this._deviceDescription;
             }
 
             set
             {
-                if (value != this._s03)
+                if (value != this._deviceDescription)
                 {
-                    this._s03 = value;
+                    this._deviceDescription = value;
                     this.NotifyPropertyChanged("DeviceDescription");
                 }
             }
@@ -134,16 +134,16 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._b04;
+                return this._isDeviceActive;
             }
 
             set
             {
                 // Only a real flip of the flag raises a notification, so setting true on an
                 // already active device announces nothing.
-                if (value != this._b04)
+                if (value != this._isDeviceActive)
                 {
-                    this._b04 = value;
+                    this._isDeviceActive = value;
                     this.NotifyPropertyChanged("IsDeviceActive");
                 }
             }
@@ -156,14 +156,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._b05;
+                return this._isDeviceScanned;
             }
 
             set
             {
-                if (value != this._b05)
+                if (value != this._isDeviceScanned)
                 {
-                    this._b05 = value;
+                    this._isDeviceScanned = value;
                     this.NotifyPropertyChanged("IsDeviceScanned");
                 }
             }
@@ -176,14 +176,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._s06;
+                return this._deviceHwVersion;
             }
 
             set
             {
-                if (value != this._s06)
+                if (value != this._deviceHwVersion)
                 {
-                    this._s06 = value;
+                    this._deviceHwVersion = value;
                     this.NotifyPropertyChanged("DeviceHwVersion");
                 }
             }
@@ -196,14 +196,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._s07;
+                return this._deviceDsaVersion;
             }
 
             set
             {
-                if (value != this._s07)
+                if (value != this._deviceDsaVersion)
                 {
-                    this._s07 = value;
+                    this._deviceDsaVersion = value;
                     this.NotifyPropertyChanged("DeviceDsaVersion");
                 }
             }
@@ -216,14 +216,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._s08;
+                return this._deviceCanVersion;
             }
 
             set
             {
-                if (value != this._s08)
+                if (value != this._deviceCanVersion)
                 {
-                    this._s08 = value;
+                    this._deviceCanVersion = value;
                     this.NotifyPropertyChanged("DeviceCanVersion");
                 }
             }
@@ -236,14 +236,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._s09;
+                return this._deviceSpecialInfo;
             }
 
             set
             {
-                if (value != this._s09)
+                if (value != this._deviceSpecialInfo)
                 {
-                    this._s09 = value;
+                    this._deviceSpecialInfo = value;
                     this.NotifyPropertyChanged("DeviceSpecialInfo");
                 }
             }
@@ -256,16 +256,16 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._i10;
+                return this._deviceNumberAnalogInput;
             }
 
             set
             {
                 // Counts are taken as plain ints with no lower or upper bound. A negative or zero
                 // count is stored and announced like any other value.
-                if (value != this._i10)
+                if (value != this._deviceNumberAnalogInput)
                 {
-                    this._i10 = value;
+                    this._deviceNumberAnalogInput = value;
                     this.NotifyPropertyChanged("DeviceNumberAnalogInput");
                 }
             }
@@ -278,14 +278,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._i11;
+                return this._deviceNumverDigitalInputs;
             }
 
             set
             {
-                if (value != this._i11)
+                if (value != this._deviceNumverDigitalInputs)
                 {
-                    this._i11 = value;
+                    this._deviceNumverDigitalInputs = value;
                     // This name string keeps the property's own spelling, "Numver". Correcting
                     // only one of the two breaks bindings to this property.
                     this.NotifyPropertyChanged("DeviceNumverDigitalInputs");
@@ -300,14 +300,14 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._i12;
+                return this._deviceNumberDigitalOutputs;
             }
 
             set
             {
-                if (value != this._i12)
+                if (value != this._deviceNumberDigitalOutputs)
                 {
-                    this._i12 = value;
+                    this._deviceNumberDigitalOutputs = value;
                     this.NotifyPropertyChanged("DeviceNumberDigitalOutputs");
                 }
             }
@@ -320,7 +320,7 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._m13;
+                return this._deviceImage;
             }
 
             set
@@ -329,11 +329,11 @@ namespace ProjectExplorer.LANRELIA
                 // references. A different Image object with identical pixels still counts as a
                 // change and is announced. Changing the picture inside the same object is not
                 // detected here.
-                if (value != this._m13)
+                if (value != this._deviceImage)
                 {
                     // Null is accepted here too, and the field starts as null when the constructor
                     // gets no image.
-                    this._m13 = value;
+                    this._deviceImage = value;
                     this.NotifyPropertyChanged("DeviceImage");
                 }
             }
@@ -346,7 +346,7 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._dI;
+                return this._deviceDeviceInformation;
             }
 
             set
@@ -354,11 +354,11 @@ namespace ProjectExplorer.LANRELIA
                 // Whether this is a reference or value comparison depends on DeviceInformation.
                 // Edits made inside the object already held here do not pass through this setter
                 // and raise no notification for this property.
-                if (value != this._dI)
+                if (value != this._deviceDeviceInformation)
                 {
                     // Assigning null is allowed and raises a notification if a value was held
                     // before. Views reading this property must cope with null.
-                    this._dI = value;
+                    this._deviceDeviceInformation = value;
                     this.NotifyPropertyChanged("DeviceDeviceInformation");
                 }
             }
@@ -371,16 +371,16 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._p51;
+                return this._isDeviceConnected;
             }
 
             set
             {
                 // The connected flag has its own field and is not tied to the active or enabled
                 // flags by anything in this class. Each is raised only for its own change.
-                if (value != this._p51)
+                if (value != this._isDeviceConnected)
                 {
-                    this._p51 = value;
+                    this._isDeviceConnected = value;
                     this.NotifyPropertyChanged("IsDeviceConnected");
                 }
             }
@@ -393,16 +393,16 @@ namespace ProjectExplorer.LANRELIA
         {
             get
             {
-                return this._p52;
+                return this._isDeviceEnabled;
             }
 
             set
             {
                 // As with the other flags, listeners hear about this only when the stored value
                 // actually changes.
-                if (value != this._p52)
+                if (value != this._isDeviceEnabled)
                 {
-                    this._p52 = value;
+                    this._isDeviceEnabled = value;
                     this.NotifyPropertyChanged("IsDeviceEnabled");
                 }
             }
@@ -411,32 +411,32 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// The s0 2.
         /// </summary>
-        private string _s02 = "";
+        private string _deviceName = "";
 
         /// <summary>
         /// The s0 3.
         /// </summary>
-        private string _s03 = "";
+        private string _deviceDescription = "";
 
         /// <summary>
         /// The s0 6.
         /// </summary>
-        private string _s06 = "";
+        private string _deviceHwVersion = "";
 
         /// <summary>
         /// The s0 7.
         /// </summary>
-        private string _s07 = "";
+        private string _deviceDsaVersion = "";
 
         /// <summary>
         /// The s0 8.
         /// </summary>
-        private string _s08 = "";
+        private string _deviceCanVersion = "";
 
         /// <summary>
         /// The s0 9.
         /// </summary>
-        private string _s09 = "";
+        private string _deviceSpecialInfo = "";
 
         #endregion
 

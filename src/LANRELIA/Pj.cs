@@ -228,9 +228,9 @@ namespace ProjectExplorer.LANRELIA
 
 
 
-        string V500 = "";
-        string V501 = "";
-        string V502 = "";
+        string MessageType = "";
+        string Caption = "";
+        string Message = "";
 
         public Pj()
         {
@@ -263,9 +263,9 @@ namespace ProjectExplorer.LANRELIA
             {
                 // The caption names the running method, so the message box shows which operation
                 // failed.
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = e.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = e.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }

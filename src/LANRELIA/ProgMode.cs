@@ -292,9 +292,9 @@ namespace ProjectExplorer.LANRELIA
 
 
 
-        string V500 = "";
-        string V501 = "";
-        string V502 = "";
+        string MessageType = "";
+        string Caption = "";
+        string Message = "";
 
         /// <summary>
         /// Resets the mode to defaults by copying each register value from a fresh instance, so the
@@ -369,9 +369,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception e)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = e.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = e.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }

@@ -43,11 +43,11 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                // The error caption and message are kept in the shared V501 and V502 fields before
+                // The error caption and message are kept in the shared Caption and Message fields before
                 // the dialog is shown, so later code can read the last error.
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }
@@ -77,9 +77,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }
@@ -172,9 +172,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }
@@ -222,9 +222,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }
@@ -304,9 +304,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
         }
@@ -377,9 +377,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
         }
@@ -447,9 +447,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
         }
@@ -554,9 +554,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
         }
@@ -665,9 +665,9 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                 return null;
             }
         }
@@ -738,11 +738,11 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception ex)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = ex.Message;
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = ex.Message;
                 // This one uses the Hand icon while the others use Error; in WPF both map to the
                 // same stop icon.
-                MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return null;
             }
         }

@@ -80,10 +80,10 @@ namespace ProjectExplorer.LANRELIA
       {
         // Any failure is shown to the user in a message box instead of being rethrown. Callers
         // only see the false return value.
-        V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-        V502 = ex.Message + "\n";
-        V502 += "Fehler beim Lesen der Settings-Information!";
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+        Message = ex.Message + "\n";
+        Message += "Fehler beim Lesen der Settings-Information!";
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -109,10 +109,10 @@ namespace ProjectExplorer.LANRELIA
       }
       catch (Exception ex)
       {
-        V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-        V502 = ex.Message + "\n";
-        V502 += "Fehler beim Lesen der ProgMode-Information!";
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+        Message = ex.Message + "\n";
+        Message += "Fehler beim Lesen der ProgMode-Information!";
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -154,10 +154,10 @@ namespace ProjectExplorer.LANRELIA
       }
       catch (Exception ex)
       {
-        V501 = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
-        V502 = ex.Message + "\n";
-        V502 += "Fehler beim Lesen der Settings-Information!";
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
+        Message = ex.Message + "\n";
+        Message += "Fehler beim Lesen der Settings-Information!";
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -400,19 +400,19 @@ namespace ProjectExplorer.LANRELIA
         }
         else
         {
-          V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-          V502 = string.Format("Die Datei {0} ist nicht vorhanden!", fullFilePath);
-          MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+          Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+          Message = string.Format("Die Datei {0} ist nicht vorhanden!", fullFilePath);
+          MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
           return false;
         }
       }
 
       catch (Exception ex)
       {
-        V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-        V502 = ex.Message + "\n";
-        V502 = V502 + "Fehler beim Lesen der Datei: " + fullFilePath;
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+        Message = ex.Message + "\n";
+        Message = Message + "Fehler beim Lesen der Datei: " + fullFilePath;
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -510,19 +510,19 @@ namespace ProjectExplorer.LANRELIA
         }
         else
         {
-          V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-          V502 = string.Format("Die Datei {0} ist nicht vorhanden!", fullFilePath);
-          MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+          Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+          Message = string.Format("Die Datei {0} ist nicht vorhanden!", fullFilePath);
+          MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
           return false;
         }
       }
 
       catch (Exception ex)
       {
-        V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-        V502 = ex.Message + "\n";
-        V502 = V502 + "Fehler beim Lesen der Datei: " + fullFilePath;
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+        Message = ex.Message + "\n";
+        Message = Message + "Fehler beim Lesen der Datei: " + fullFilePath;
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -563,19 +563,19 @@ namespace ProjectExplorer.LANRELIA
         }
         else
         {
-          V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-          V502 = string.Format("Die Datei {0} ist nicht vorhanden!", fullFilePath);
-          MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+          Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+          Message = string.Format("Die Datei {0} ist nicht vorhanden!", fullFilePath);
+          MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
           return false;
         }
       }
 
       catch (Exception ex)
       {
-        V501 = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
-        V502 = ex.Message + "\n";
-        V502 = V502 + "Fehler beim Lesen der Datei: " + fullFilePath;
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
+        Message = ex.Message + "\n";
+        Message = Message + "Fehler beim Lesen der Datei: " + fullFilePath;
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -799,21 +799,21 @@ namespace ProjectExplorer.LANRELIA
         }
         else
         {
-          V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-          V502 = string.Format("Der String {0} ist leer!", "");
-          MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+          Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+          Message = string.Format("Der String {0} ist leer!", "");
+          MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
           return false;
         }
       }
 
       catch (Exception ex)
       {
-        V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-        V502 = ex.Message + "\n";
+        Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+        Message = ex.Message + "\n";
         // The whole XML text is put into the message, so large inputs produce a very long message
         // box.
-        V502 = V502 + "Fehler beim Lesen der Datei: " + xmlString;
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Message = Message + "Fehler beim Lesen der Datei: " + xmlString;
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }
@@ -896,19 +896,19 @@ namespace ProjectExplorer.LANRELIA
         }
         else
         {
-          V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-          V502 = string.Format("Der String ist leer!", "");
-          MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+          Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+          Message = string.Format("Der String ist leer!", "");
+          MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
           return false;
         }
       }
 
       catch (Exception ex)
       {
-        V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-        V502 = ex.Message + "\n";
-        V502 = V502 + "Fehler beim Lesen der Datei: " + xmlString;
-        MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Error);
+        Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+        Message = ex.Message + "\n";
+        Message = Message + "Fehler beim Lesen der Datei: " + xmlString;
+        MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
         return false;
       }
     }

@@ -74,10 +74,10 @@ namespace ProjectExplorer.LANRELIA
             {
                 // The dialog title uses the name of the running method, so the message shows which
                 // reader failed.
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + fullFilePath;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + fullFilePath;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -136,10 +136,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + fullFilePath;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + fullFilePath;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -200,10 +200,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + fullFilePath;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + fullFilePath;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -280,10 +280,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + fullFilePath;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + fullFilePath;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -337,10 +337,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + fullFilePath;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + fullFilePath;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -390,12 +390,12 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
                 // The error message appends the whole XML text, so the message box can become very
                 // large.
-                V502 += "Fehler beim Lesen der Datei: " + xmlString;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Message += "Fehler beim Lesen der Datei: " + xmlString;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -449,10 +449,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + xmlString;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + xmlString;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -509,10 +509,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + xmlString;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + xmlString;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -580,10 +580,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + xmlString;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + xmlString;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -634,10 +634,10 @@ namespace ProjectExplorer.LANRELIA
             }
             catch (Exception exc)
             {
-                V501 = "Error " + MethodBase.GetCurrentMethod().Name;
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + xmlString;
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + xmlString;
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -802,11 +802,11 @@ namespace ProjectExplorer.LANRELIA
             catch (Exception exc)
             {
                 // Unlike the other readers, this title uses the localized word for error.
-                V501 = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
-                V502 = exc.Message + "\n";
-                V502 += "Fehler beim Lesen der Datei: " + fullFilePath;
+                Caption = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
+                Message = exc.Message + "\n";
+                Message += "Fehler beim Lesen der Datei: " + fullFilePath;
 
-                _ = MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+                _ = MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 
                 return result;
             }
@@ -848,9 +848,9 @@ namespace ProjectExplorer.LANRELIA
         /// Shared static fields hold the message-box title and text, so concurrent readers would
         /// overwrite each other's messages.
         /// </summary>
-        static string V500 = ""; // Mainheader;
-        static string V501 = ""; // Header;
-        static string V502 = ""; // Content
+        static string MessageType = ""; // Mainheader;
+        static string Caption = ""; // Header;
+        static string Message = ""; // Content
         #endregion
     }
 }

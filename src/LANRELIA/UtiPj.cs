@@ -87,9 +87,9 @@ namespace ProjectExplorer.LANRELIA
                 // instead of a load exception.
                 if (!File.Exists(fullFilePath))
 				{
-					V501 = string.Concat("Error ", System.Reflection.MethodBase.GetCurrentMethod().Name);
-					V502 = string.Format("Die Datei {0} existiert nich!", fullFilePath);
-					MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+					Caption = string.Concat("Error ", System.Reflection.MethodBase.GetCurrentMethod().Name);
+					Message = string.Format("Die Datei {0} existiert nich!", fullFilePath);
+					MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 					return false;
 				}
 				//
@@ -110,9 +110,9 @@ namespace ProjectExplorer.LANRELIA
 				pj.WasClosed = bTf;
                 if (!pj.WasClosed)
                 {
-                    V501 = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
-                    V502 = string.Format("Das Projekt '{0}' wurde am letzten mal nicht richtig geschlossen!", pj.Name);
-                    MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Information);
+                    Caption = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
+                    Message = string.Format("Das Projekt '{0}' wurde am letzten mal nicht richtig geschlossen!", pj.Name);
+                    MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
 				//
 				ProgMode quT = new ProgMode();
@@ -204,9 +204,9 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				V501 = string.Format("{0} {1}", Lang.A.Word_Error, System.Reflection.MethodBase.GetCurrentMethod().Name);
-				V502 = ex.Message;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+				Caption = string.Format("{0} {1}", Lang.A.Word_Error, System.Reflection.MethodBase.GetCurrentMethod().Name);
+				Message = ex.Message;
+				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
 			}
         }
@@ -225,9 +225,9 @@ namespace ProjectExplorer.LANRELIA
                 // Empty or whitespace-only input is rejected before parsing.
                 if (string.IsNullOrWhiteSpace(xmlString))
 				{
-					V501 = string.Concat("Error ", System.Reflection.MethodBase.GetCurrentMethod().Name);
-					V502 = string.Format("Der XML-String {0} ist leer!", xmlString);
-					MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+					Caption = string.Concat("Error ", System.Reflection.MethodBase.GetCurrentMethod().Name);
+					Message = string.Format("Der XML-String {0} ist leer!", xmlString);
+					MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 					return false;
 				}
 				//
@@ -251,9 +251,9 @@ namespace ProjectExplorer.LANRELIA
 				pj.WasClosed = bTf;
                 if (!pj.WasClosed)
                 {
-                    V501 = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
-                    V502 = string.Format("Das Projekt '{0}' wurde am letzten mal nicht richtig geschlossen!", pj.Name);
-                    MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Information);
+                    Caption = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
+                    Message = string.Format("Das Projekt '{0}' wurde am letzten mal nicht richtig geschlossen!", pj.Name);
+                    MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
 				//
 				ProgMode quT = new ProgMode();
@@ -278,9 +278,9 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-				V502 = ex.Message;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+				Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
+				Message = ex.Message;
+				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
 			}
 		}
@@ -595,9 +595,9 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-				V502 = ex.Message;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+				Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
+				Message = ex.Message;
+				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
 			}
 		}
@@ -825,9 +825,9 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-				V502 = ex.Message;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+				Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
+				Message = ex.Message;
+				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
 			}
         }
@@ -870,9 +870,9 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-				V502 = ex.Message;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+				Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
+				Message = ex.Message;
+				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
 			}
 		}
@@ -913,9 +913,9 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				V501 = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
-				V502 = ex.Message;
-				MessageBox.Show(V502, V501, MessageBoxButton.OK, MessageBoxImage.Hand);
+				Caption = "Error " + System.Reflection.MethodBase.GetCurrentMethod().Name;
+				Message = ex.Message;
+				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
 			}
 		}
