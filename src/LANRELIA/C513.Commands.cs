@@ -194,25 +194,25 @@ namespace ProjectExplorer.LANRELIA
 
         public void FCommand_SdoRead(object s, CommandReadArgs e)
         {
-            ReadSdo(e.RR1);
+            ReadSdo(e.ReadRequest);
         }
         
         public void FCommand_SdoWrite(object s, CommandWriteArgs e)
         {
-            WriteSdo(e.WR1);
+            WriteSdo(e.WriteRequest);
         }
         
-        public void FCommand_ConnectionStart(object s, C635 e)
+        public void FCommand_ConnectionStart(object s, CommandConnectionStartArgs e)
         {
             ConnectionStart(e.S1);
         }
 
-        public void FCommand_ConnectionStop(object s, C636 e)
+        public void FCommand_ConnectionStop(object s, CommandConnectionStopArgs e)
         {
             ConnectionStop();
         }
 
-        public void FCommand_ChangeBaudrate(object s, C637 e)
+        public void FCommand_ChangeBaudrate(object s, CommandChangeBaudrateArgs e)
         {
             ConnectionChangeBaudrate(e.S1);
         }
@@ -223,7 +223,7 @@ namespace ProjectExplorer.LANRELIA
         }
 
 
-        public void FCommand_RefreshProjects(object s, C653 e)
+        public void FCommand_RefreshProjects(object s, CommandRefreshProjectsArgs e)
         {
             RefreshProjects();
         }
@@ -257,24 +257,24 @@ namespace ProjectExplorer.LANRELIA
 
         #region Menu Command Login
 
-        public void FCommand_Debug(object s, C661 e)
+        public void FCommand_Debug(object s, CommandDebugArgs e)
         {
             IsDebug = !IsDebug;
         }
 
-        public void FCommand_Login(object s, C662 e)
+        public void FCommand_Login(object s, CommandLoginArgs e)
         {
             Login();
         }
 
         #endregion
 
-        public void FCommand_PlcCommandExec(object s, C671 e)
+        public void FCommand_PlcCommandExec(object s, CommandPlcCommandExecArgs e)
         {
             PlcCommandExec();
         }
 
-        public void FCommand_Window_Start(object s, C672 e)
+        public void FCommand_Window_Start(object s, CommandWindowArgs e)
         {
             FensterSerialNumber = FensterSerialNumber.Trim();
             if (FensterSerialNumber.Length < 5)
@@ -294,7 +294,7 @@ namespace ProjectExplorer.LANRELIA
         /// Roller command values written to 0x5116 sub 1: 3 here, 4 for up, 1 for stop. The SDO
         /// result is not checked and no message is shown on failure.
         /// </summary>
-        public void FCommand_RolloNachUnten(object s, C672 e)
+        public void FCommand_RolloNachUnten(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
 
@@ -302,42 +302,42 @@ namespace ProjectExplorer.LANRELIA
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5116, 0x01, 3);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void FCommand_RolloNachOben(object s, C672 e)
+        public void FCommand_RolloNachOben(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
 
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5116, 0x01, 4);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void FCommand_RolloStop(object s, C672 e)
+        public void FCommand_RolloStop(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
 
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5116, 0x01, 1);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void FCommand_Rollo_Button0(object s, C672 e)
+        public void FCommand_Rollo_Button0(object s, CommandWindowArgs e)
         {
             FCommand_Rollo_Button0Async();
         }
-        public void FCommand_Rollo_Button1(object s, C672 e)
+        public void FCommand_Rollo_Button1(object s, CommandWindowArgs e)
         {
             FCommand_Rollo_Button1Async();
         }
-        public void FCommand_Rollo_Button2(object s, C672 e)
+        public void FCommand_Rollo_Button2(object s, CommandWindowArgs e)
         {
             FCommand_Rollo_Button2Async();
         }
-        public void FCommand_Rollo_Button3(object s, C672 e)
+        public void FCommand_Rollo_Button3(object s, CommandWindowArgs e)
         {
             FCommand_Rollo_Button3Async();
         }
-        public void FCommand_Rollo_Button4(object s, C672 e)
+        public void FCommand_Rollo_Button4(object s, CommandWindowArgs e)
         {
 
             FCommand_Rollo_Button4Async();
         }       
-        public void FCommand_Rollo_Button5(object s, C672 e)
+        public void FCommand_Rollo_Button5(object s, CommandWindowArgs e)
         {
             FCommand_Rollo_Button5Async();
         }
@@ -348,25 +348,25 @@ namespace ProjectExplorer.LANRELIA
         /// Window command values written to 0x5110 sub 1: 3 down, 4 up, 1 stop, 2 homing. Each
         /// first runs PowerOnClearError, so each press takes at least 900 ms.
         /// </summary>
-        public void FCommand_FensterNachUnten(object s, C672 e)
+        public void FCommand_FensterNachUnten(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 3);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void FCommand_FensterNachOben(object s, C672 e)
+        public void FCommand_FensterNachOben(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 4);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void FCommand_FensterStop(object s, C672 e)
+        public void FCommand_FensterStop(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 1);
             var res = ConnControl.SdoWr(sdoReq);
         }
-        public void FCommand_FensterHoming(object s, C672 e)
+        public void FCommand_FensterHoming(object s, CommandWindowArgs e)
         {
             PowerOnClearError();
             var sdoReq = new SdoWrReq(SelectedDevice.DeviceNodeId, 0x5110, 0x01, 2);
@@ -393,37 +393,37 @@ namespace ProjectExplorer.LANRELIA
             Thread.Sleep(100);
         }
 
-        public void FCommand_Window_Runde_Start(object s, C672 e)
+        public void FCommand_Window_Runde_Start(object s, CommandWindowArgs e)
         {
             HandCommandsRun();
         }
 
-        public void FCommand_Window_Pause(object s, C673 e)
+        public void FCommand_Window_Pause(object s, CommandWindowPauseArgs e)
         {
             PlcCommandsStop();
         }
 
 
-        public void FCommand_Window_Runde_Pause(object s, C673 e)
+        public void FCommand_Window_Runde_Pause(object s, CommandWindowPauseArgs e)
         {
             HandCommandsStop();
         }
 
         
 
-        public void FCommand_DeviceOff(object s, C681 e)
+        public void FCommand_DeviceOff(object s, CommandDeviceOffArgs e)
         {
-            DeviceDisable(e.A);
+            DeviceDisable(e.NodeId);
         }
 
-        public void FCommand_DeviceResetPos(object s, C682 e)
+        public void FCommand_DeviceResetPos(object s, CommandDeviceResetArgs e)
         {
-            DeviceResetPosition(e.A);
+            DeviceResetPosition(e.NodeId);
         }
 
-        public void FCommand_DeviceClearError(object s, C682 e)
+        public void FCommand_DeviceClearError(object s, CommandDeviceResetArgs e)
         {
-            DeviceResetErrorRegister(e.A);
+            DeviceResetErrorRegister(e.NodeId);
         }
 
         #region Command Functions

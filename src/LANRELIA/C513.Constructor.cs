@@ -823,43 +823,43 @@ namespace ProjectExplorer.LANRELIA
             };
             // Each command wraps a handler; the handlers are defined elsewhere in the partial
             // class.
-            PDC531 = new C531(new C531.SEH(FCommand_SdoRead));
+            PDC531 = new CommandRead(new CommandRead.SEH(FCommand_SdoRead));
             PDC532 = new CommandWrite(new CommandWrite.SEH(FCommand_SdoWrite));
-            PDC535 = new C535(new C535.SEH(FCommand_ConnectionStart));
-            PDC536 = new C536(new C536.SEH(FCommand_ConnectionStop));
-            PDC537 = new C537(new C537.SEH(FCommand_ChangeBaudrate));
+            PDC535 = new CommandConnectionStart(new CommandConnectionStart.SEH(FCommand_ConnectionStart));
+            PDC536 = new CommandConnectionStop(new CommandConnectionStop.SEH(FCommand_ConnectionStop));
+            PDC537 = new CommandChangeBaudrate(new CommandChangeBaudrate.SEH(FCommand_ChangeBaudrate));
             CallScanBus = new CommandScanBus(new CommandScanBus.SEH(CScanBus));
 
-            PDC553 = new C553(new C553.SEH(FCommand_RefreshProjects));
+            PDC553 = new CommandRefreshProjects(new CommandRefreshProjects.SEH(FCommand_RefreshProjects));
             PDC554 = new C554(new C554.SEH(F554));
             PDC555 = new C555(new C555.SEH(F555));
             PDC556 = new C556(new C556.SEH(F556));
             PDC557 = new C557(new C557.SEH(F557));
             PDC558 = new C558(new C558.SEH(F558));
-            PDC561 = new C561(new C561.SEH(FCommand_Debug));
-            PDC562 = new C562(new C562.SEH(FCommand_Login));
-            PDC571 = new C571(new C571.SEH(FCommand_PlcCommandExec));
-            PDC572 = new C572(new C572.SEH(FCommand_Window_Start));
-            PDC572_RolloNachUnten = new C572(new C572.SEH(FCommand_RolloNachUnten));
-            PDC572_RolloNachOben = new C572(new C572.SEH(FCommand_RolloNachOben));
-            PDC572_RolloStop = new C572(new C572.SEH(FCommand_RolloStop));
-            Command_Rollo_Button0 = new C572(new C572.SEH(FCommand_Rollo_Button0));
-            Command_Rollo_Button1 = new C572(new C572.SEH(FCommand_Rollo_Button1));
-            Command_Rollo_Button2 = new C572(new C572.SEH(FCommand_Rollo_Button2));
-            Command_Rollo_Button3 = new C572(new C572.SEH(FCommand_Rollo_Button3));
-            Command_Rollo_Button4 = new C572(new C572.SEH(FCommand_Rollo_Button4));
-            Command_Rollo_Button5 = new C572(new C572.SEH(FCommand_Rollo_Button5));
-            PDC572_FensterNachUnten = new C572(new C572.SEH(FCommand_FensterNachUnten));
-            PDC572_FensterNachOben = new C572(new C572.SEH(FCommand_FensterNachOben));
-            PDC572_FensterStop = new C572(new C572.SEH(FCommand_FensterStop));
-            PDC572_FensterHoming = new C572(new C572.SEH(FCommand_FensterHoming));
+            PDC561 = new CommandDebug(new CommandDebug.SEH(FCommand_Debug));
+            PDC562 = new CommandLogin(new CommandLogin.SEH(FCommand_Login));
+            PDC571 = new CommandPlcCommandExec(new CommandPlcCommandExec.SEH(FCommand_PlcCommandExec));
+            PDC572 = new CommandWindow(new CommandWindow.SEH(FCommand_Window_Start));
+            PDC572_RolloNachUnten = new CommandWindow(new CommandWindow.SEH(FCommand_RolloNachUnten));
+            PDC572_RolloNachOben = new CommandWindow(new CommandWindow.SEH(FCommand_RolloNachOben));
+            PDC572_RolloStop = new CommandWindow(new CommandWindow.SEH(FCommand_RolloStop));
+            Command_Rollo_Button0 = new CommandWindow(new CommandWindow.SEH(FCommand_Rollo_Button0));
+            Command_Rollo_Button1 = new CommandWindow(new CommandWindow.SEH(FCommand_Rollo_Button1));
+            Command_Rollo_Button2 = new CommandWindow(new CommandWindow.SEH(FCommand_Rollo_Button2));
+            Command_Rollo_Button3 = new CommandWindow(new CommandWindow.SEH(FCommand_Rollo_Button3));
+            Command_Rollo_Button4 = new CommandWindow(new CommandWindow.SEH(FCommand_Rollo_Button4));
+            Command_Rollo_Button5 = new CommandWindow(new CommandWindow.SEH(FCommand_Rollo_Button5));
+            PDC572_FensterNachUnten = new CommandWindow(new CommandWindow.SEH(FCommand_FensterNachUnten));
+            PDC572_FensterNachOben = new CommandWindow(new CommandWindow.SEH(FCommand_FensterNachOben));
+            PDC572_FensterStop = new CommandWindow(new CommandWindow.SEH(FCommand_FensterStop));
+            PDC572_FensterHoming = new CommandWindow(new CommandWindow.SEH(FCommand_FensterHoming));
 
-            PDC572_1 = new C572(new C572.SEH(FCommand_Window_Runde_Start));
-            PDC573 = new C573(new C573.SEH(FCommand_Window_Pause));
-            PDC573_1 = new C573(new C573.SEH(FCommand_Window_Runde_Pause));
-            PDC581 = new C581(new C581.SEH(FCommand_DeviceOff));
-            PDC582 = new C582(new C582.SEH(FCommand_DeviceResetPos));
-            PDC583 = new C582(new C582.SEH(FCommand_DeviceClearError));
+            PDC572_1 = new CommandWindow(new CommandWindow.SEH(FCommand_Window_Runde_Start));
+            PDC573 = new CommandWindowPause(new CommandWindowPause.SEH(FCommand_Window_Pause));
+            PDC573_1 = new CommandWindowPause(new CommandWindowPause.SEH(FCommand_Window_Runde_Pause));
+            PDC581 = new CommandDeviceOff(new CommandDeviceOff.SEH(FCommand_DeviceOff));
+            PDC582 = new CommandDeviceReset(new CommandDeviceReset.SEH(FCommand_DeviceResetPos));
+            PDC583 = new CommandDeviceReset(new CommandDeviceReset.SEH(FCommand_DeviceClearError));
             CallChangeAppGroupName = new RelayCommand
             {
                 ExecuteHandler = x =>

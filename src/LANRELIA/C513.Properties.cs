@@ -15,37 +15,37 @@ namespace ProjectExplorer.LANRELIA
 		/// Auto-properties raise no change notification. Replacing a command object after the view
 		/// has bound to it leaves the view holding the old one.
 		/// </summary>
-		public C572 Command_Rollo_Button0 { get; set; }
+		public CommandWindow Command_Rollo_Button0 { get; set; }
 
-		public C572 Command_Rollo_Button1 { get; set; }
+		public CommandWindow Command_Rollo_Button1 { get; set; }
 
-		public C572 Command_Rollo_Button2 { get; set; }
+		public CommandWindow Command_Rollo_Button2 { get; set; }
 
-		public C572 Command_Rollo_Button3 { get; set; }
+		public CommandWindow Command_Rollo_Button3 { get; set; }
 
-		public C572 Command_Rollo_Button4 { get; set; }
+		public CommandWindow Command_Rollo_Button4 { get; set; }
 
-		public C572 Command_Rollo_Button5 { get; set; }
+		public CommandWindow Command_Rollo_Button5 { get; set; }
 
-		public C572 PDC572_FensterNachUnten { get; set; }
+		public CommandWindow PDC572_FensterNachUnten { get; set; }
 
-		public C572 PDC572_FensterNachOben { get; set; }
+		public CommandWindow PDC572_FensterNachOben { get; set; }
 
-		public C572 PDC572_FensterStop { get; set; }
+		public CommandWindow PDC572_FensterStop { get; set; }
 
-		public C572 PDC572_FensterHoming { get; set; }
+		public CommandWindow PDC572_FensterHoming { get; set; }
 
-		public C572 PDC572_1 { get; set; }
+		public CommandWindow PDC572_1 { get; set; }
 
-		public C573 PDC573 { get; set; }
+		public CommandWindowPause PDC573 { get; set; }
 
-		public C573 PDC573_1 { get; set; }
+		public CommandWindowPause PDC573_1 { get; set; }
 
-		public C581 PDC581 { get; set; }
+		public CommandDeviceOff PDC581 { get; set; }
 
-		public C582 PDC582 { get; set; }
+		public CommandDeviceReset PDC582 { get; set; }
 
-		public C582 PDC583 { get; set; }
+		public CommandDeviceReset PDC583 { get; set; }
 
 		/// <summary>
 		/// The private setter means these commands can be assigned only from within C513, including

@@ -1658,12 +1658,12 @@ namespace ProjectExplorer.LANRELIA
 
         public ProjectExplorer.PELLAREN.RelayCommand PDC514 { get; private set; }
         public ProjectExplorer.PELLAREN.RelayCommand PDC515 { get; private set; }
-        public C531 PDC531 { get; set; }
+        public CommandRead PDC531 { get; set; }
         public CommandWrite PDC532 { get; set; }
 
-        public C535 PDC535 { get; set; }
-        public C536 PDC536 { get; set; }
-        public C537 PDC537 { get; set; }
+        public CommandConnectionStart PDC535 { get; set; }
+        public CommandConnectionStop PDC536 { get; set; }
+        public CommandChangeBaudrate PDC537 { get; set; }
        
         /// <summary>
         /// Commands are exposed with public setters, so the view model or a caller can swap them at
@@ -1672,18 +1672,18 @@ namespace ProjectExplorer.LANRELIA
         /// </summary>
         public CommandScanBus CallScanBus { get; set; }
         
-        public C553 PDC553 { get; set; }
+        public CommandRefreshProjects PDC553 { get; set; }
         public C554 PDC554 { get; set; }
         public C555 PDC555 { get; set; }
         public C556 PDC556 { get; set; }
         public C557 PDC557 { get; set; }
         public C558 PDC558 { get; set; }
-        public C561 PDC561 { get; set; }
-        public C562 PDC562 { get; set; }
-        public C571 PDC571 { get; set; }
-        public C572 PDC572 { get; set; }
-        public C572 PDC572_RolloNachUnten { get; set; }
-        public C572 PDC572_RolloNachOben { get; set; }
-        public C572 PDC572_RolloStop { get; set; }
+        public CommandDebug PDC561 { get; set; }
+        public CommandLogin PDC562 { get; set; }
+        public CommandPlcCommandExec PDC571 { get; set; }
+        public CommandWindow PDC572 { get; set; }
+        public CommandWindow PDC572_RolloNachUnten { get; set; }
+        public CommandWindow PDC572_RolloNachOben { get; set; }
+        public CommandWindow PDC572_RolloStop { get; set; }
     }
 }

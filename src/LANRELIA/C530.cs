@@ -46,11 +46,11 @@ namespace ProjectExplorer.LANRELIA
     /// A non-null parameter must be an SdoRdReq or the cast throws; null is passed on as a null
     /// request.
     /// </summary>
-    public class C531 : ICommand
+    public class CommandRead : ICommand
     {
-        private C531.SEH _eh;
+        private CommandRead.SEH _eh;
 
-        public C531(SEH eh)
+        public CommandRead(SEH eh)
         {
             this._eh = eh;
         }

@@ -9,54 +9,24 @@ namespace ProjectExplorer.LANRELIA
     {
         #region Properties
 
-        /// <summary>
-        /// The i01.
-        /// </summary>
         private int _deviceNodeId;
 
-        /// <summary>
-        /// The b04.
-        /// </summary>
         private bool _isDeviceActive;
 
-        /// <summary>
-        /// The b05.
-        /// </summary>
         private bool _isDeviceScanned;
 
-        /// <summary>
-        /// The i 10.
-        /// </summary>
         private int _deviceNumberAnalogInput;
 
-        /// <summary>
-        /// The i 11.
-        /// </summary>
         private int _deviceNumverDigitalInputs;
 
-        /// <summary>
-        /// The i 12.
-        /// </summary>
         private int _deviceNumberDigitalOutputs;
 
-        /// <summary>
-        /// The m13.
-        /// </summary>
         private Image _deviceImage;
 
-        /// <summary>
-        /// The di.
-        /// </summary>
         private DeviceInformation _deviceDeviceInformation;
 
-        /// <summary>
-        /// The p51.
-        /// </summary>
         private bool _isDeviceConnected;
 
-        /// <summary>
-        /// The p52.
-        /// </summary>
         private bool _isDeviceEnabled;
 
         /// <summary>
@@ -408,34 +378,16 @@ namespace ProjectExplorer.LANRELIA
             }
         }
 
-        /// <summary>
-        /// The s0 2.
-        /// </summary>
         private string _deviceName = "";
 
-        /// <summary>
-        /// The s0 3.
-        /// </summary>
         private string _deviceDescription = "";
 
-        /// <summary>
-        /// The s0 6.
-        /// </summary>
         private string _deviceHwVersion = "";
 
-        /// <summary>
-        /// The s0 7.
-        /// </summary>
         private string _deviceDsaVersion = "";
 
-        /// <summary>
-        /// The s0 8.
-        /// </summary>
         private string _deviceCanVersion = "";
 
-        /// <summary>
-        /// The s0 9.
-        /// </summary>
         private string _deviceSpecialInfo = "";
 
         #endregion

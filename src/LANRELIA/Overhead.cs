@@ -15,9 +15,9 @@ namespace ProjectExplorer.LANRELIA {
     /// the args that way.
     /// </summary>
     public class CommandReadArgs : EventArgs {
-        public FCP.SdoRdReq RR1 { get; set; }
-        public CommandReadArgs(FCP.SdoRdReq rr1) {
-            RR1 = rr1;
+        public FCP.SdoRdReq ReadRequest { get; set; }
+        public CommandReadArgs(FCP.SdoRdReq readRequest) {
+            ReadRequest = readRequest;
         }
     }
     /// <summary>
@@ -35,7 +35,7 @@ namespace ProjectExplorer.LANRELIA {
         public event EventHandler CanExecuteChanged;
         /// <summary>
         /// A non-null parameter must be an FCP.SdoWrReq or the cast throws InvalidCastException
-        /// before the handler runs; a null parameter reaches the handler as a null WR1.
+        /// before the handler runs; a null parameter reaches the handler as a null WriteRequest.
         /// </summary>
         public void Execute(object parameter) {
             if(parameter != null)
@@ -50,9 +50,9 @@ namespace ProjectExplorer.LANRELIA {
         public delegate void SEH(object sender, CommandWriteArgs e);
     }
     public class CommandWriteArgs : EventArgs {
-        public FCP.SdoWrReq WR1 { get; set; }
-        public CommandWriteArgs(FCP.SdoWrReq wr1) {
-            WR1 = wr1;
+        public FCP.SdoWrReq WriteRequest { get; set; }
+        public CommandWriteArgs(FCP.SdoWrReq writeRequest) {
+            WriteRequest = writeRequest;
         }
     }
     /// <summary>

@@ -6,11 +6,11 @@ namespace ProjectExplorer.LANRELIA
     /// <summary>
     /// Connection start: the parameter (a port name) reaches the handler as S1, null as an empty string.
     /// </summary>
-    public class C535 : ICommand
+    public class CommandConnectionStart : ICommand
     {
-        public delegate void SEH(object sender, C635 e);
+        public delegate void SEH(object sender, CommandConnectionStartArgs e);
         private readonly SEH _eh;
-        public C535(SEH eh)
+        public CommandConnectionStart(SEH eh)
         {
             _eh = eh;
         }
@@ -24,15 +24,15 @@ namespace ProjectExplorer.LANRELIA
 
         public void Execute(object parameter)
         {
-            _eh(this, new C635(parameter is null ? "" : (string)parameter));
+            _eh(this, new CommandConnectionStartArgs(parameter is null ? "" : (string)parameter));
         }
     }
 
-    public class C635 : EventArgs
+    public class CommandConnectionStartArgs : EventArgs
     {
         public string S1 { get; set; }
 
-        public C635(string s1)
+        public CommandConnectionStartArgs(string s1)
         {
             S1 = s1;
         }
@@ -41,11 +41,11 @@ namespace ProjectExplorer.LANRELIA
     /// <summary>
     /// Baud rate change: the parameter reaches the handler as S1, null as an empty string.
     /// </summary>
-    public class C537 : ICommand
+    public class CommandChangeBaudrate : ICommand
     {
-        public delegate void SEH(object sender, C637 e);
+        public delegate void SEH(object sender, CommandChangeBaudrateArgs e);
         private readonly SEH _eh;
-        public C537(SEH eh)
+        public CommandChangeBaudrate(SEH eh)
         {
             _eh = eh;
         }
@@ -59,15 +59,15 @@ namespace ProjectExplorer.LANRELIA
 
         public void Execute(object parameter)
         {
-            _eh(this, new C637(parameter is null ? "" : (string)parameter));
+            _eh(this, new CommandChangeBaudrateArgs(parameter is null ? "" : (string)parameter));
         }
     }
 
-    public class C637 : EventArgs
+    public class CommandChangeBaudrateArgs : EventArgs
     {
         public string S1 { get; set; }
 
-        public C637(string s1)
+        public CommandChangeBaudrateArgs(string s1)
         {
             S1 = s1;
         }

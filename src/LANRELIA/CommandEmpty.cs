@@ -5,7 +5,7 @@ namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
     /// Same pattern as C558: always executable, and calls the handler with new empty args of type
-    /// T, whatever the parameter is. C536, C553-C557, C561 and C562 are commands of this kind.
+    /// T, whatever the parameter is. CommandConnectionStop, CommandRefreshProjects-C557, CommandDebug and CommandLogin are commands of this kind.
     /// </summary>
     public class CommandEmpty<T> : ICommand where T : EventArgs, new()
     {
@@ -29,21 +29,21 @@ namespace ProjectExplorer.LANRELIA
         }
     }
 
-    public class C536 : CommandEmpty<C636>
+    public class CommandConnectionStop : CommandEmpty<CommandConnectionStopArgs>
     {
-        public C536(SEH eh) : base(eh) { }
+        public CommandConnectionStop(SEH eh) : base(eh) { }
     }
 
-    public class C636 : EventArgs
+    public class CommandConnectionStopArgs : EventArgs
     {
     }
 
-    public class C553 : CommandEmpty<C653>
+    public class CommandRefreshProjects : CommandEmpty<CommandRefreshProjectsArgs>
     {
-        public C553(SEH eh) : base(eh) { }
+        public CommandRefreshProjects(SEH eh) : base(eh) { }
     }
 
-    public class C653 : EventArgs
+    public class CommandRefreshProjectsArgs : EventArgs
     {
     }
 
@@ -83,21 +83,21 @@ namespace ProjectExplorer.LANRELIA
     {
     }
 
-    public class C561 : CommandEmpty<C661>
+    public class CommandDebug : CommandEmpty<CommandDebugArgs>
     {
-        public C561(SEH eh) : base(eh) { }
+        public CommandDebug(SEH eh) : base(eh) { }
     }
 
-    public class C661 : EventArgs
+    public class CommandDebugArgs : EventArgs
     {
     }
 
-    public class C562 : CommandEmpty<C662>
+    public class CommandLogin : CommandEmpty<CommandLoginArgs>
     {
-        public C562(SEH eh) : base(eh) { }
+        public CommandLogin(SEH eh) : base(eh) { }
     }
 
-    public class C662 : EventArgs
+    public class CommandLoginArgs : EventArgs
     {
     }
 }

@@ -5,15 +5,15 @@ using System.Windows.Input;
 namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
-    /// A command that passes its parameter on as an int in C681. A null parameter becomes 0.
+    /// A command that passes its parameter on as an int in CommandDeviceOffArgs. A null parameter becomes 0.
     /// </summary>
-    public class C581 : ICommand
+    public class CommandDeviceOff : ICommand
     {
-        public delegate void SEH(object sender, C681 e);
+        public delegate void SEH(object sender, CommandDeviceOffArgs e);
 
         private readonly SEH _eh;
 
-        public C581(SEH eh)
+        public CommandDeviceOff(SEH eh)
         {
             _eh = eh;
         }
@@ -32,25 +32,25 @@ namespace ProjectExplorer.LANRELIA
             {
                 // Only a boxed int casts here. A string parameter such as "1" from XAML throws
                 // InvalidCastException.
-                _eh(this, new C681((int)parameter));
+                _eh(this, new CommandDeviceOffArgs((int)parameter));
             }
             else
             {
-                _eh(this, new C681(0));
+                _eh(this, new CommandDeviceOffArgs(0));
             }
         }
     }
 
     /// <summary>
-    /// This is the same pattern as C581, but it passes the int parameter in C682, with 0 for null.
+    /// This is the same pattern as CommandDeviceOff, but it passes the int parameter in CommandDeviceResetArgs, with 0 for null.
     /// </summary>
-    public class C582 : ICommand
+    public class CommandDeviceReset : ICommand
     {
-        public delegate void SEH(object sender, C682 e);
+        public delegate void SEH(object sender, CommandDeviceResetArgs e);
 
         private readonly SEH _eh;
 
-        public C582(SEH eh)
+        public CommandDeviceReset(SEH eh)
         {
             _eh = eh;
         }
@@ -67,12 +67,12 @@ namespace ProjectExplorer.LANRELIA
         {
             if (!(parameter is null))
             {
-                // As in C581, only a boxed int parameter avoids InvalidCastException.
-                _eh(this, new C682((int)parameter));
+                // As in CommandDeviceOff, only a boxed int parameter avoids InvalidCastException.
+                _eh(this, new CommandDeviceResetArgs((int)parameter));
             }
             else
             {
-                _eh(this, new C682(0));
+                _eh(this, new CommandDeviceResetArgs(0));
             }
         }
     }

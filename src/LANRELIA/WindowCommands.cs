@@ -6,13 +6,13 @@ namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
     /// A command that is always executable. It forwards every execution to the handler with an
-    /// empty C671.
+    /// empty CommandPlcCommandExecArgs.
     /// </summary>
-    public class C571 : ICommand
+    public class CommandPlcCommandExec : ICommand
     {
-        public delegate void SEH(object sender, C671 e);
+        public delegate void SEH(object sender, CommandPlcCommandExecArgs e);
         private readonly SEH _eh;
-        public C571(SEH eh)
+        public CommandPlcCommandExec(SEH eh)
         {
             _eh = eh;
         }
@@ -28,23 +28,23 @@ namespace ProjectExplorer.LANRELIA
         {
             if (!(parameter is null))
             {
-                _eh(this, new C671());
+                _eh(this, new CommandPlcCommandExecArgs());
             }
             else
             {
-                _eh(this, new C671());
+                _eh(this, new CommandPlcCommandExecArgs());
             }
         }
     }
 
     /// <summary>
-    /// This is the same pattern as C571, but the handler receives an empty C672.
+    /// This is the same pattern as CommandPlcCommandExec, but the handler receives an empty CommandWindowArgs.
     /// </summary>
-    public class C572 : ICommand
+    public class CommandWindow : ICommand
     {
-        public delegate void SEH(object sender, C672 e);
+        public delegate void SEH(object sender, CommandWindowArgs e);
         private readonly SEH _eh;
-        public C572(SEH eh)
+        public CommandWindow(SEH eh)
         {
             _eh = eh;
         }
@@ -60,22 +60,22 @@ namespace ProjectExplorer.LANRELIA
         {
             if (!(parameter is null))
             {
-                _eh(this, new C672());
+                _eh(this, new CommandWindowArgs());
             }
             else
             {
-                _eh(this, new C672());
+                _eh(this, new CommandWindowArgs());
             }
         }
     }
     /// <summary>
-    /// This is the same pattern as C571, but the handler receives an empty C673.
+    /// This is the same pattern as CommandPlcCommandExec, but the handler receives an empty CommandWindowPauseArgs.
     /// </summary>
-    public class C573 : ICommand
+    public class CommandWindowPause : ICommand
     {
-        public delegate void SEH(object sender, C673 e);
+        public delegate void SEH(object sender, CommandWindowPauseArgs e);
         private readonly SEH _eh;
-        public C573(SEH eh)
+        public CommandWindowPause(SEH eh)
         {
             _eh = eh;
         }
@@ -91,11 +91,11 @@ namespace ProjectExplorer.LANRELIA
         {
             if (!(parameter is null))
             {
-                _eh(this, new C673());
+                _eh(this, new CommandWindowPauseArgs());
             }
             else
             {
-                _eh(this, new C673());
+                _eh(this, new CommandWindowPauseArgs());
             }
         }
     }
