@@ -59,7 +59,7 @@ namespace ProjectExplorer.LANRELIA
             {
                 // Comparing as object uses reference equality, so a different instance with equal
                 // content still raises the notification, and setting the same instance does not.
-                if ((object)value != (object)this._Device)
+                if (value != _Device)
                 {
                     this._Device = value;
 

@@ -210,7 +210,7 @@ namespace ProjectExplorer.LANRELIA
                             tw.WriteLine("{0}", ser.Name);
                             tw.WriteLine("{0,10}; {1,10}", "Time[ms]", "Value");
                             foreach (var dataPoint in ser.Points)
-                                tw.WriteLine("{0,10}; {1,10}", (double) dataPoint.XValue, dataPoint.YValues[0]);
+                                tw.WriteLine("{0,10}; {1,10}", dataPoint.XValue, dataPoint.YValues[0]);
                             tw.WriteLine("{0}", string.Empty);
                         }
                         index++;

@@ -80,7 +80,7 @@ namespace ProjectExplorer.LANRELIA
 			pj = new Pj();
             try
             {
-                bool bTf;
+                bool wasClosed;
                 string sTf = string.Empty;
                 DateTime dtTf = DateTime.Now;
                 // The existence check comes first so a missing file gives a readable message
@@ -106,8 +106,8 @@ namespace ProjectExplorer.LANRELIA
 				XmlNode prjRootNode = xmlDoc.SelectSingleNode("/Project");
                 // The wasClosed attribute on the root is read here. When it is not true, the user
                 // is told the project was not closed properly last time.
-                var x1 = RdProjectInfo(prjRootNode, out bTf);
-				pj.WasClosed = bTf;
+                var isInfoRead = RdProjectInfo(prjRootNode, out wasClosed);
+				pj.WasClosed = wasClosed;
                 if (!pj.WasClosed)
                 {
                     Caption = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
@@ -115,13 +115,13 @@ namespace ProjectExplorer.LANRELIA
                     MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
 				//
-				ProgMode quT = new ProgMode();
+				ProgMode progMode = new ProgMode();
 				// Each section is read separately from the same file. A section that fails to read
 				// leaves the default object in place and does not abort the load.
-				var x2 = RdProgModeFromXml(fullFilePath, "/Project/ProgMode", out quT);
-				if (x2)
+				var isProgModeRead = RdProgModeFromXml(fullFilePath, "/Project/ProgMode", out progMode);
+				if (isProgModeRead)
 				{
-					pj.ProgModeObj = quT;
+					pj.ProgModeObj = progMode;
 					pj.ProgModeObj.IsActive = false;
 					// ProgMode is marked active only when MpuVars exists and holds at least one
 					// entry. An empty or missing MpuVars leaves it inactive.
@@ -129,16 +129,16 @@ namespace ProjectExplorer.LANRELIA
 						pj.ProgModeObj.IsActive = true;
 				}
 				//
-				CanMode quV = new CanMode();
-				var x3 = RdCanModeFromXml(fullFilePath, "/Project/CanMode", out quV);
-				if (x3)
+				CanMode canMode = new CanMode();
+				var isCanModeRead = RdCanModeFromXml(fullFilePath, "/Project/CanMode", out canMode);
+				if (isCanModeRead)
 				{
-					pj.CanModeObj = quV;
+					pj.CanModeObj = canMode;
 				}
 				//
 				PjGui pjGui = new PjGui();
-				var x4 = RdPjGuiFromXml(fullFilePath, "/Project/Gui", out pjGui);
-				if (x4)
+				var isGuiRead = RdPjGuiFromXml(fullFilePath, "/Project/Gui", out pjGui);
+				if (isGuiRead)
 				{
 					pj.PjGuiObj = pjGui;
 				}
@@ -219,7 +219,7 @@ namespace ProjectExplorer.LANRELIA
 			pj = new Pj();
             try
             {
-                bool bTf;
+                bool wasClosed;
                 string sTf = string.Empty;
                 DateTime dtTf = DateTime.Now;
                 // Empty or whitespace-only input is rejected before parsing.
@@ -247,8 +247,8 @@ namespace ProjectExplorer.LANRELIA
 				xmlDoc.LoadXml(xmlString);
 				//
 				XmlNode prjRootNode = xmlDoc.SelectSingleNode("/Project");
-                var x1 = RdProjectInfo(prjRootNode, out bTf);
-				pj.WasClosed = bTf;
+                var isInfoRead = RdProjectInfo(prjRootNode, out wasClosed);
+				pj.WasClosed = wasClosed;
                 if (!pj.WasClosed)
                 {
                     Caption = string.Concat("Information ", System.Reflection.MethodBase.GetCurrentMethod().Name);
@@ -256,23 +256,23 @@ namespace ProjectExplorer.LANRELIA
                     MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
 				//
-				ProgMode quT = new ProgMode();
+				ProgMode progMode = new ProgMode();
 				// The sections are read from the trimmed string, the same text that was parsed
 				// above.
-				var x2 = RdProgModeFromXmlString(xmlString, "/Project/ProgMode", out quT);
-				if (x2)
+				var isProgModeRead = RdProgModeFromXmlString(xmlString, "/Project/ProgMode", out progMode);
+				if (isProgModeRead)
 				{
-					pj.ProgModeObj = quT;
+					pj.ProgModeObj = progMode;
 					pj.ProgModeObj.IsActive = false;
 					if (pj.ProgModeObj.ProgModeMpuVars != null && pj.ProgModeObj.ProgModeMpuVars.ColModeVarsC509.Count > 0)
 						pj.ProgModeObj.IsActive = true;
 				}
 				//
-				CanMode quV = new CanMode();
-				var x3 = RdCanModeFromXmlString(xmlString, "/Project/CanMode", out quV);
-				if (x3)
+				CanMode canMode = new CanMode();
+				var isCanModeRead = RdCanModeFromXmlString(xmlString, "/Project/CanMode", out canMode);
+				if (isCanModeRead)
 				{
-					pj.CanModeObj = quV;
+					pj.CanModeObj = canMode;
 				}
 				return true;
             }
