@@ -204,7 +204,7 @@ namespace ProjectExplorer.LANRELIA
         
         public void FCommand_ConnectionStart(object s, CommandConnectionStartArgs e)
         {
-            ConnectionStart(e.S1);
+            ConnectionStart(e.Provider);
         }
 
         public void FCommand_ConnectionStop(object s, CommandConnectionStopArgs e)
@@ -214,7 +214,7 @@ namespace ProjectExplorer.LANRELIA
 
         public void FCommand_ChangeBaudrate(object s, CommandChangeBaudrateArgs e)
         {
-            ConnectionChangeBaudrate(e.S1);
+            ConnectionChangeBaudrate(e.Baudrate);
         }
 
         public void CScanBus(object s, CommandScanBusArgs e)

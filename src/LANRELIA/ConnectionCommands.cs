@@ -4,7 +4,7 @@ using System.Windows.Input;
 namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
-    /// Connection start: the parameter (a port name) reaches the handler as S1, null as an empty string.
+    /// Connection start: the parameter (a port name) reaches the handler as Provider, null as an empty string.
     /// </summary>
     public class CommandConnectionStart : ICommand
     {
@@ -30,16 +30,16 @@ namespace ProjectExplorer.LANRELIA
 
     public class CommandConnectionStartArgs : EventArgs
     {
-        public string S1 { get; set; }
+        public string Provider { get; set; }
 
-        public CommandConnectionStartArgs(string s1)
+        public CommandConnectionStartArgs(string provider)
         {
-            S1 = s1;
+            Provider = provider;
         }
     }
 
     /// <summary>
-    /// Baud rate change: the parameter reaches the handler as S1, null as an empty string.
+    /// Baud rate change: the parameter reaches the handler as Baudrate, null as an empty string.
     /// </summary>
     public class CommandChangeBaudrate : ICommand
     {
@@ -65,11 +65,11 @@ namespace ProjectExplorer.LANRELIA
 
     public class CommandChangeBaudrateArgs : EventArgs
     {
-        public string S1 { get; set; }
+        public string Baudrate { get; set; }
 
-        public CommandChangeBaudrateArgs(string s1)
+        public CommandChangeBaudrateArgs(string baudrate)
         {
-            S1 = s1;
+            Baudrate = baudrate;
         }
     }
 }

@@ -81,8 +81,6 @@ namespace ProjectExplorer.LANRELIA
             try
             {
                 bool wasClosed;
-                string sTf = string.Empty;
-                DateTime dtTf = DateTime.Now;
                 // The existence check comes first so a missing file gives a readable message
                 // instead of a load exception.
                 if (!File.Exists(fullFilePath))
@@ -220,8 +218,6 @@ namespace ProjectExplorer.LANRELIA
             try
             {
                 bool wasClosed;
-                string sTf = string.Empty;
-                DateTime dtTf = DateTime.Now;
                 // Empty or whitespace-only input is rejected before parsing.
                 if (string.IsNullOrWhiteSpace(xmlString))
 				{
@@ -290,8 +286,6 @@ namespace ProjectExplorer.LANRELIA
         /// </summary>
         public static bool ProjectExportToXml(string fullFilePath, Pj pj)
         {
-            string sTf = string.Empty;
-            DateTime dtTf = DateTime.Now;
 			//
 			string LeadSpacer1 = string.Empty;
 			string LeadSpacer2 = string.Empty;
@@ -607,8 +601,6 @@ namespace ProjectExplorer.LANRELIA
         /// </summary>
         public static bool ProgModeExport(ProgMode progMode, string fullFilePath)
         {
-            string sTf = string.Empty;
-            DateTime dtTf = DateTime.Now;
 			//
 			string LeadSpacer1 = string.Empty;
 			string LeadSpacer2 = string.Empty;
