@@ -110,17 +110,17 @@ namespace ProjectExplorer
 			//	Move the window to the last position.
 			try
 			{
-				int h1 = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-				int v1 = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+				int screenWidth = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+				int screenHeight = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 				
-				int h2 = Properties.Settings.Default.PosX;
-				int v2 = Properties.Settings.Default.PosY;
+				int posX = Properties.Settings.Default.PosX;
+				int posY = Properties.Settings.Default.PosY;
 				
 				// Only an upper bound is checked against the primary screen. For example, on a
 				// 1920-wide screen a saved PosX of 2000 is ignored, but negative values are still
 				// applied.
-				if (h2 < h1) Left = h2;
-				if (v2 < v1) Top = v2;
+				if (posX < screenWidth) Left = posX;
+				if (posY < screenHeight) Top = posY;
 			}
 			catch (Exception)
 			{
@@ -129,16 +129,16 @@ namespace ProjectExplorer
 			//	Set the window to the last size.
 			try
 			{
-				int h1 = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-				int v1 = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+				int screenWidth = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+				int screenHeight = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 				
-				int h2 = Properties.Settings.Default.WindowWidth;
-				int v2 = Properties.Settings.Default.WindowHigh;
+				int width = Properties.Settings.Default.WindowWidth;
+				int height = Properties.Settings.Default.WindowHigh;
 				
 				// Each size is applied only if it is over 100 and no larger than the primary
 				// screen. For example, a saved 1200x50 sets only the width.
-				if ((h2 <= h1) && (h2 > 100)) this.Width = h2;
-				if ((v2 <= v1) && (v2 > 100)) this.Height = v2;
+				if ((width <= screenWidth) && (width > 100)) this.Width = width;
+				if ((height <= screenHeight) && (height > 100)) this.Height = height;
 			}
 			catch (Exception)
 			{
@@ -202,22 +202,22 @@ namespace ProjectExplorer
 		/// Stamps a trace line with the current time. The overloads build a LogPrintItem and write it to
 		/// Trace.
 		/// </summary>
-		public void F510(string s1, string s2, string s3)
+		public void WriteTrace(string messageType, string caption, string message)
 		{
-			DateTime dt1 = DateTime.Now;
-			F510(s1, s2, s3, dt1);
+			DateTime timeStamp = DateTime.Now;
+			WriteTrace(messageType, caption, message, timeStamp);
 		}
 		
 		
-		private void F510(string s1, string s2, string s3, DateTime dt1)
+		private void WriteTrace(string messageType, string caption, string message, DateTime timeStamp)
 		{
-			LogPrintItem c500 = new LogPrintItem(s1, s2, s3, dt1);
-			F510(c500);
+			LogPrintItem infoMessage = new LogPrintItem(messageType, caption, message, timeStamp);
+			WriteTrace(infoMessage);
 		}
 		
-		private void F510(LogPrintItem c500)
+		private void WriteTrace(LogPrintItem infoMessage)
 		{
-			Trace.WriteLine(string.Format("   --- {0} --- [   Tm.exe] {1}: {2}", c500.TSS, c500.S2, c500.S3));
+			Trace.WriteLine(string.Format("   --- {0} --- [   Tm.exe] {1}: {2}", infoMessage.TSS, infoMessage.S2, infoMessage.S3));
 		}
 
 		private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -373,10 +373,10 @@ namespace ProjectExplorer
 			}
 
 			string header1 = "";
-			var z1 = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
-			if (z1.Length > 0)
+			var descriptionAttributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
+			if (descriptionAttributes.Length > 0)
 			{
-				AssemblyDescriptionAttribute titleAttribute = (AssemblyDescriptionAttribute)z1[0];
+				AssemblyDescriptionAttribute titleAttribute = (AssemblyDescriptionAttribute)descriptionAttributes[0];
 				if (titleAttribute.Description != "") header1 = titleAttribute.Description;
 			}
 
@@ -414,20 +414,20 @@ namespace ProjectExplorer
 		}	// private void E599()
 
 		// ComboBox
-		private void F511(object o, SelectionChangedEventArgs e)
+		private void DeviceSelectionChanged(object o, SelectionChangedEventArgs e)
 		{
 			// AddedItems is empty when the selection is cleared; only a non-empty change is
 			// forwarded.
 			if (e.AddedItems.Count > 0)
 			{
 				Device d = (Device)e.AddedItems[0];
-				F512(d);
+				DeviceSelected(d);
 			}
-		}	// private void F511()
+		}	// private void DeviceSelectionChanged()
 
-		private void F512(Device d)
+		private void DeviceSelected(Device d)
 		{
-		}	// private void F512()
+		}	// private void DeviceSelected()
 
 		private void y1(object sender, SelectionChangedEventArgs e)
 		{

@@ -123,7 +123,7 @@ namespace ProjectExplorer.FUC
             }
         }
 
-        private void F1(string s, int index, short subindex)
+        private void NavigateHelp(string s, int index, short subindex)
         {
             try
             {
@@ -205,7 +205,7 @@ namespace ProjectExplorer.FUC
             }
         }
 
-        private void F1_1(string s, int index, short subindex)
+        private void SetHelpToDisplay(string s, int index, short subindex)
         {
             try
             {
@@ -217,7 +217,7 @@ namespace ProjectExplorer.FUC
                     if (File.Exists(System.IO.Path.Combine(filePath, fileName)))
                     {
                         string web = string.Format("mk:@MSITStore:{0}\\{1}::/{2}.htm", filePath, fileName, s);
-                        // Unlike F1, this passes the URL on through HtmlToDisplay instead of
+                        // Unlike NavigateHelp, this passes the URL on through HtmlToDisplay instead of
                         // navigating the browser here.
                         LANRELIA.C513.A.HtmlToDisplay = web;
                     }
@@ -451,7 +451,7 @@ namespace ProjectExplorer.FUC
                     }
                     else if (fileExt == "py")
                     {
-                        ObservableCollection<C509> cc509 = new ObservableCollection<C509>();
+                        ObservableCollection<C509> devVars = new ObservableCollection<C509>();
                         string deviceName = "";
                         using (StreamReader sr = File.OpenText(chosenFile))
                         {
@@ -629,7 +629,7 @@ namespace ProjectExplorer.FUC
                                             // minimum int.MinValue and maximum int.MaxValue, and
                                             // takes the group currently in effect.
                                             C509 c = new C509(true, "", designation, index, subindex, value, 0, maxregister, int.MinValue, int.MaxValue, group, true, "", 0);
-                                            cc509.Add(c);
+                                            devVars.Add(c);
                                         }
                                     }
                                 }
@@ -651,7 +651,7 @@ namespace ProjectExplorer.FUC
                         // The collection must be replaced before the view is rebuilt. The grouped
                         // view wraps the collection that exists at construction time, so building
                         // it first would leave the grid showing the old rows.
-                        LANRELIA.C513.A.SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509 = cc509;
+                        LANRELIA.C513.A.SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509 = devVars;
                         LANRELIA.C513.A.SelPjObj.ProgModeObj.DevVarsGrouped = new System.Windows.Data.ListCollectionView(LANRELIA.C513.A.SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509);
                         // The grid groups its rows by VarGroup. Without this description, the rows
                         // show ungrouped.

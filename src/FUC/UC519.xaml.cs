@@ -180,15 +180,15 @@ namespace ProjectExplorer.FUC
                 {
                     // Every stored command whose S2 equals the selected S1 is written. Each
                     // non-matching command clears S4 on the selected row.
-                    foreach (C502 tmp502 in C513.A.SelPjObj.ProgModeObj.ProgModeCmdVars.ColModeVarsC502)
+                    foreach (C502 plcCommand in C513.A.SelPjObj.ProgModeObj.ProgModeCmdVars.ColModeVarsC502)
                     {
-                        if (ctx.S1 == tmp502.S2)
+                        if (ctx.S1 == plcCommand.S2)
                         {
                             // single write
                             C513.A.PowerOnClearError();
                             // Index, subindex and timeout come from the shared MyCmd entry. Only
                             // the value S3 comes from the matched command.
-                            SdoWrReq wrSdoCmd = new SdoWrReq(nodeId, C513.A.SelPjObj.ProgModeObj.MyCmd.VarIndex, Convert.ToInt16(C513.A.SelPjObj.ProgModeObj.MyCmd.VarSubindex), tmp502.S3, C513.A.SelPjObj.ProgModeObj.MyCmd.VarTimeout);
+                            SdoWrReq wrSdoCmd = new SdoWrReq(nodeId, C513.A.SelPjObj.ProgModeObj.MyCmd.VarIndex, Convert.ToInt16(C513.A.SelPjObj.ProgModeObj.MyCmd.VarSubindex), plcCommand.S3, C513.A.SelPjObj.ProgModeObj.MyCmd.VarTimeout);
                             SdoRes wrResult = C513.A.ConnControl.SdoWr(wrSdoCmd);
                             if (wrResult.Error != 0)
                             {

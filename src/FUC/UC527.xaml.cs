@@ -31,8 +31,8 @@ namespace ProjectExplorer.FUC
             {
                 try
                 {
-                    var s1 = (C509)item;
-                    LANRELIA.C513.A.SetHtml(s1.VarIndex, s1.VarSubindex);
+                    var devVar = (C509)item;
+                    LANRELIA.C513.A.SetHtml(devVar.VarIndex, devVar.VarSubindex);
                 }
                 catch (System.Exception)
                 {

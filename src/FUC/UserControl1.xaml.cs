@@ -36,9 +36,8 @@ namespace ProjectExplorer.FUC
             {
                 try
                 {
-                    var s1 = (C509)item;
-                    var s2 = string.Format("p{0:X4}_{1:X2}", s1.VarIndex, s1.VarSubindex);
-                    LANRELIA.C513.A.SetHtml(s1.VarIndex, s1.VarSubindex);
+                    var devVar = (C509)item;
+                    LANRELIA.C513.A.SetHtml(devVar.VarIndex, devVar.VarSubindex);
                 }
                 catch (System.Exception)
                 {

@@ -35,15 +35,15 @@ namespace ProjectExplorer.FUC {
         /// </summary>
         private void MenuItemChangeNodeId_Click(object sender, RoutedEventArgs e) {
             if(lbd.SelectedIndex > -1) {
-                LANRELIA.Device d1 = ((LANRELIA.Device)lbd.SelectedItem);
-                MessageBox.Show("You are in edit for Name:" + d1.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
+                LANRELIA.Device device = ((LANRELIA.Device)lbd.SelectedItem);
+                MessageBox.Show("You are in edit for Name:" + device.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
                 LANRELIA.C513.A.CallChangeNodeId.Execute(null);
             }
         }
         private void MenuItemChangeBaudrate_Click(object sender, RoutedEventArgs e) {
             if(lbd.SelectedIndex > -1) {
-                LANRELIA.Device d1 = ((LANRELIA.Device)lbd.SelectedItem);
-                MessageBox.Show("You are in edit for Name:" + d1.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
+                LANRELIA.Device device = ((LANRELIA.Device)lbd.SelectedItem);
+                MessageBox.Show("You are in edit for Name:" + device.DeviceNodeId.ToString(), "Device", MessageBoxButton.OK, MessageBoxImage.Information);
                 LANRELIA.C513.A.CallChangeBaudrate.Execute(null);
             }
         }
@@ -59,9 +59,9 @@ namespace ProjectExplorer.FUC {
             if(src == null)
                 return;
             // ItemFromContainer maps the row container back to its bound Device.
-            LANRELIA.Device d1 = (LANRELIA.Device)lbd.ItemContainerGenerator.ItemFromContainer(src);
+            LANRELIA.Device device = (LANRELIA.Device)lbd.ItemContainerGenerator.ItemFromContainer(src);
             if(lbd.Items.Count > 0)
-                lbd.SelectedItem = d1;
+                lbd.SelectedItem = device;
         }
     }
 }
