@@ -110,8 +110,8 @@ namespace ProjectExplorer
 			//	Move the window to the last position.
 			try
 			{
-				int screenWidth = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-				int screenHeight = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+				int screenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+				int screenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 				
 				int posX = Properties.Settings.Default.PosX;
 				int posY = Properties.Settings.Default.PosY;
@@ -129,8 +129,8 @@ namespace ProjectExplorer
 			//	Set the window to the last size.
 			try
 			{
-				int screenWidth = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-				int screenHeight = (int)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
+				int screenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+				int screenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 				
 				int width = Properties.Settings.Default.WindowWidth;
 				int height = Properties.Settings.Default.WindowHigh;
