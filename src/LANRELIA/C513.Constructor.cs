@@ -650,7 +650,7 @@ namespace ProjectExplorer.LANRELIA
                     return false;
                 },
             };
-            PDC510 =
+            CallSetLastSavedTab =
                 new RelayCommand
                 {
                     ExecuteHandler = x =>
@@ -823,14 +823,14 @@ namespace ProjectExplorer.LANRELIA
             };
             // Each command wraps a handler; the handlers are defined elsewhere in the partial
             // class.
-            PDC531 = new CommandRead(new CommandRead.SEH(FCommand_SdoRead));
-            PDC532 = new CommandWrite(new CommandWrite.SEH(FCommand_SdoWrite));
-            PDC535 = new CommandConnectionStart(new CommandConnectionStart.SEH(FCommand_ConnectionStart));
-            PDC536 = new CommandConnectionStop(new CommandConnectionStop.SEH(FCommand_ConnectionStop));
-            PDC537 = new CommandChangeBaudrate(new CommandChangeBaudrate.SEH(FCommand_ChangeBaudrate));
+            CallSdoRead = new CommandRead(new CommandRead.SEH(FCommand_SdoRead));
+            CallSdoWrite = new CommandWrite(new CommandWrite.SEH(FCommand_SdoWrite));
+            CallConnectionStart = new CommandConnectionStart(new CommandConnectionStart.SEH(FCommand_ConnectionStart));
+            CallConnectionStop = new CommandConnectionStop(new CommandConnectionStop.SEH(FCommand_ConnectionStop));
+            CallConnectionChangeBaudrate = new CommandChangeBaudrate(new CommandChangeBaudrate.SEH(FCommand_ChangeBaudrate));
             CallScanBus = new CommandScanBus(new CommandScanBus.SEH(CScanBus));
 
-            PDC553 = new CommandRefreshProjects(new CommandRefreshProjects.SEH(FCommand_RefreshProjects));
+            CallRefreshProjects = new CommandRefreshProjects(new CommandRefreshProjects.SEH(FCommand_RefreshProjects));
             PDC554 = new C554(new C554.SEH(F554));
             PDC555 = new C555(new C555.SEH(F555));
             PDC556 = new C556(new C556.SEH(F556));

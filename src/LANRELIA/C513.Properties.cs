@@ -861,7 +861,7 @@ namespace ProjectExplorer.LANRELIA
 		}
 
 		/// <summary>
-		/// Called by PDC510: selects the mode tab with the given index.
+		/// Called by CallSetLastSavedTab: selects the mode tab with the given index.
 		/// </summary>
 		public void SetLastSavedTab(int index)
 		{

@@ -1652,18 +1652,18 @@ namespace ProjectExplorer.LANRELIA
         private int _selIndexTabControlMode;
         private int _selIndexTabControlMonitor;
         private int _selIndexTabControlHelp;
-        public ProjectExplorer.PELLAREN.RelayCommand PDC510 { get; private set; }
+        public ProjectExplorer.PELLAREN.RelayCommand CallSetLastSavedTab { get; private set; }
         public ProjectExplorer.PELLAREN.RelayCommand CallCommandTraceStart { get; private set; }
         public ProjectExplorer.PELLAREN.RelayCommand CallCommandTraceClearChart { get; private set; }
 
         public ProjectExplorer.PELLAREN.RelayCommand PDC514 { get; private set; }
         public ProjectExplorer.PELLAREN.RelayCommand PDC515 { get; private set; }
-        public CommandRead PDC531 { get; set; }
-        public CommandWrite PDC532 { get; set; }
+        public CommandRead CallSdoRead { get; set; }
+        public CommandWrite CallSdoWrite { get; set; }
 
-        public CommandConnectionStart PDC535 { get; set; }
-        public CommandConnectionStop PDC536 { get; set; }
-        public CommandChangeBaudrate PDC537 { get; set; }
+        public CommandConnectionStart CallConnectionStart { get; set; }
+        public CommandConnectionStop CallConnectionStop { get; set; }
+        public CommandChangeBaudrate CallConnectionChangeBaudrate { get; set; }
        
         /// <summary>
         /// Commands are exposed with public setters, so the view model or a caller can swap them at
@@ -1672,7 +1672,7 @@ namespace ProjectExplorer.LANRELIA
         /// </summary>
         public CommandScanBus CallScanBus { get; set; }
         
-        public CommandRefreshProjects PDC553 { get; set; }
+        public CommandRefreshProjects CallRefreshProjects { get; set; }
         public C554 PDC554 { get; set; }
         public C555 PDC555 { get; set; }
         public C556 PDC556 { get; set; }
