@@ -498,7 +498,7 @@ namespace ProjectExplorer
     /// This is a lazily created singleton guarded by a lock. Its texts stay empty until SetLang is
     /// called.
     /// </summary>
-    public static Lang A
+    public static Lang Instance
     {
       get
       {

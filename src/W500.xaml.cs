@@ -26,7 +26,7 @@ namespace ProjectExplorer
 			// set into C513 and Lang is always "EN", whatever the system culture is.
 			Thread.CurrentThread.CurrentUICulture = new CultureInfo("en");
 			C513.A.ActualLanguage = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToUpper();
-			Lang.A.SetLang("EN");
+			Lang.Instance.SetLang("EN");
 			MessageListener.Instance.ReceiveMessage(string.Format("Initialize component..."));
 			InitializeComponent();
 			// The bindings in the XAML (ConnectedProviders, SelectedProvider, SelectedBaudrate)
@@ -84,7 +84,7 @@ namespace ProjectExplorer
 				// The counter numbers the names of empty projects. For example, with
 				// CntrExportProject 3 the name is the empty-project phrase plus " 3", and the next
 				// empty project gets 4.
-				string rPj = string.Format(@"{0} {1}", Lang.A.Phrase_Empty_Project, C513.A.CntrExportProject);
+				string rPj = string.Format(@"{0} {1}", Lang.Instance.Phrase_Empty_Project, C513.A.CntrExportProject);
 				C513.A.SelPjObj = UtiPj.ProjectEmptyCreate(rPj);
 				C513.A.CntrExportProject++;
 			}
@@ -382,35 +382,35 @@ namespace ProjectExplorer
 
 			string s3 = string.Format("This copy is NOT licensed.");
 			
-			Lang.A.Caption = string.Format("{0} Copyright © information...", caption1);
+			Lang.Instance.Caption = string.Format("{0} Copyright © information...", caption1);
 
-			Lang.A.Message = string.Format("{0} v.{1} {2}", header1, Assembly.GetExecutingAssembly().GetName().Version.ToString(), Environment.NewLine);
-			Lang.A.Message += "Germany" + Environment.NewLine;
-			Lang.A.Message += Environment.NewLine;
-			Lang.A.Message += s3 + Environment.NewLine;
-			Lang.A.Message += Environment.NewLine;
-			Lang.A.Message += "The copyrights, licenses, or other terms or notices" + Environment.NewLine;
-			Lang.A.Message += "indicated below are associated with that software." + Environment.NewLine;
-			Lang.A.Message += "THIS SOFTWARE IS PROVIDED BY THE COPYRIGHT HOLDERS" + Environment.NewLine;
-			Lang.A.Message += "AND CONTRIBUTORS 'AS IS' AND ANY EXPRESS" + Environment.NewLine;
-			Lang.A.Message += "OR IMPLIED WARRANTIES, INCLUDING, BUT NOT LIMITED TO," + Environment.NewLine;
-			Lang.A.Message += "THE IMPLIED WARRANTIES OF MERCHANTABILITY" + Environment.NewLine;
-			Lang.A.Message += "AND FITNESS FOR A PARTICULAR PURPOSE ARE DISCLAIMED." + Environment.NewLine;
-			Lang.A.Message += "IN NO EVENT SHALL THE COPYRIGHT OWNER OR" + Environment.NewLine;
-			Lang.A.Message += "CONTRIBUTORS BE LIABLE FOR ANY DIRECT, INDIRECT," + Environment.NewLine;
-			Lang.A.Message += "INCIDENTAL, SPECIAL, EXEMPLARY, OR CONSEQUENTIAL" + Environment.NewLine;
-			Lang.A.Message += "DAMAGES (INCLUDING, BUT NOT LIMITED TO, " + Environment.NewLine;
-			Lang.A.Message += "PROCUREMENT OF SUBSTITUTE GOODS OR SERVICES;" + Environment.NewLine;
-			Lang.A.Message += "LOSS OF USE, DATA, OR PROFITS; OR BUSINESS " + Environment.NewLine;
-			Lang.A.Message += "INTERRUPTION) HOWEVER CAUSED AND ON ANY THEORY" + Environment.NewLine;
-			Lang.A.Message += "OF LIABILITY, WHETHER IN CONTRACT, STRICT LIABILITY," + Environment.NewLine;
-			Lang.A.Message += "OR TORT (INCLUDING NEGLIGENCE OR OTHERWISE)" + Environment.NewLine;
-			Lang.A.Message += "ARISING IN ANY WAY OUT OF THE USE OF THIS SOFTWARE," + Environment.NewLine;
-			Lang.A.Message += "EVEN IF ADVISED OF THE POSSIBILITY OF SUCH DAMAGE." + Environment.NewLine;
-			Lang.A.Message += "This software is based on Microsoft patterns & practices." + Environment.NewLine;
-			Lang.A.Message += "Composite Application Guidance for Windows Presentation Foundation and Silverlight." + Environment.NewLine;
-			Lang.A.Message += "Portions Copyright © Microsoft Corporation. Microsoft patterns & practices." + Environment.NewLine;
-			MessageBox.Show(Lang.A.Message, Lang.A.Caption, MessageBoxButton.OK, MessageBoxImage.Information);
+			Lang.Instance.Message = string.Format("{0} v.{1} {2}", header1, Assembly.GetExecutingAssembly().GetName().Version.ToString(), Environment.NewLine);
+			Lang.Instance.Message += "Germany" + Environment.NewLine;
+			Lang.Instance.Message += Environment.NewLine;
+			Lang.Instance.Message += s3 + Environment.NewLine;
+			Lang.Instance.Message += Environment.NewLine;
+			Lang.Instance.Message += "The copyrights, licenses, or other terms or notices" + Environment.NewLine;
+			Lang.Instance.Message += "indicated below are associated with that software." + Environment.NewLine;
+			Lang.Instance.Message += "THIS SOFTWARE IS PROVIDED BY THE COPYRIGHT HOLDERS" + Environment.NewLine;
+			Lang.Instance.Message += "AND CONTRIBUTORS 'AS IS' AND ANY EXPRESS" + Environment.NewLine;
+			Lang.Instance.Message += "OR IMPLIED WARRANTIES, INCLUDING, BUT NOT LIMITED TO," + Environment.NewLine;
+			Lang.Instance.Message += "THE IMPLIED WARRANTIES OF MERCHANTABILITY" + Environment.NewLine;
+			Lang.Instance.Message += "AND FITNESS FOR A PARTICULAR PURPOSE ARE DISCLAIMED." + Environment.NewLine;
+			Lang.Instance.Message += "IN NO EVENT SHALL THE COPYRIGHT OWNER OR" + Environment.NewLine;
+			Lang.Instance.Message += "CONTRIBUTORS BE LIABLE FOR ANY DIRECT, INDIRECT," + Environment.NewLine;
+			Lang.Instance.Message += "INCIDENTAL, SPECIAL, EXEMPLARY, OR CONSEQUENTIAL" + Environment.NewLine;
+			Lang.Instance.Message += "DAMAGES (INCLUDING, BUT NOT LIMITED TO, " + Environment.NewLine;
+			Lang.Instance.Message += "PROCUREMENT OF SUBSTITUTE GOODS OR SERVICES;" + Environment.NewLine;
+			Lang.Instance.Message += "LOSS OF USE, DATA, OR PROFITS; OR BUSINESS " + Environment.NewLine;
+			Lang.Instance.Message += "INTERRUPTION) HOWEVER CAUSED AND ON ANY THEORY" + Environment.NewLine;
+			Lang.Instance.Message += "OF LIABILITY, WHETHER IN CONTRACT, STRICT LIABILITY," + Environment.NewLine;
+			Lang.Instance.Message += "OR TORT (INCLUDING NEGLIGENCE OR OTHERWISE)" + Environment.NewLine;
+			Lang.Instance.Message += "ARISING IN ANY WAY OUT OF THE USE OF THIS SOFTWARE," + Environment.NewLine;
+			Lang.Instance.Message += "EVEN IF ADVISED OF THE POSSIBILITY OF SUCH DAMAGE." + Environment.NewLine;
+			Lang.Instance.Message += "This software is based on Microsoft patterns & practices." + Environment.NewLine;
+			Lang.Instance.Message += "Composite Application Guidance for Windows Presentation Foundation and Silverlight." + Environment.NewLine;
+			Lang.Instance.Message += "Portions Copyright © Microsoft Corporation. Microsoft patterns & practices." + Environment.NewLine;
+			MessageBox.Show(Lang.Instance.Message, Lang.Instance.Caption, MessageBoxButton.OK, MessageBoxImage.Information);
 		}	// private void E599()
 
 		// ComboBox
@@ -492,9 +492,9 @@ namespace ProjectExplorer
 			}
 			catch (Exception ex)
 			{
-				Lang.A.Caption = "Error " + MethodBase.GetCurrentMethod().Name;
-				Lang.A.Message = string.Format("{0}", ex.Message);
-				MessageBox.Show(Lang.A.Message, Lang.A.Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+				Lang.Instance.Caption = "Error " + MethodBase.GetCurrentMethod().Name;
+				Lang.Instance.Message = string.Format("{0}", ex.Message);
+				MessageBox.Show(Lang.Instance.Message, Lang.Instance.Caption, MessageBoxButton.OK, MessageBoxImage.Error);
 			}
 		}	// private void y2()
 		
@@ -516,10 +516,10 @@ namespace ProjectExplorer
 					string mypath = Path.Combine(Directory.GetCurrentDirectory(), "Help");
 					if (!Directory.Exists(mypath))
 					{
-						Lang.A.MessageType = Lang.A.Word_Information;
-						Lang.A.Caption = string.Format("{0}...", Lang.A.MessageType);
-						Lang.A.Message = string.Format("{0}", Lang.A.Phrase_HelpFileDoesNotExist);
-						MessageBox.Show(Lang.A.Message, Lang.A.Caption, MessageBoxButton.OK, MessageBoxImage.Information);
+						Lang.Instance.MessageType = Lang.Instance.Word_Information;
+						Lang.Instance.Caption = string.Format("{0}...", Lang.Instance.MessageType);
+						Lang.Instance.Message = string.Format("{0}", Lang.Instance.Phrase_HelpFileDoesNotExist);
+						MessageBox.Show(Lang.Instance.Message, Lang.Instance.Caption, MessageBoxButton.OK, MessageBoxImage.Information);
 						return;
 					}
 

@@ -671,10 +671,10 @@ namespace ProjectExplorer.FUC
                 // Any parse or read error aborts the whole import and is shown in a message box.
                 // Because the collections are assigned only after reading finishes, a failed
                 // Python import leaves the previous list in place.
-                Lang.A.MessageType = Lang.A.Word_Error;
-                Lang.A.Caption = Lang.A.MessageType + "...";
-                Lang.A.Message = ee.Message;
-                MessageBox.Show(Lang.A.Message, Lang.A.Caption, MessageBoxButton.OK, MessageBoxImage.Error);
+                Lang.Instance.MessageType = Lang.Instance.Word_Error;
+                Lang.Instance.Caption = Lang.Instance.MessageType + "...";
+                Lang.Instance.Message = ee.Message;
+                MessageBox.Show(Lang.Instance.Message, Lang.Instance.Caption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
 

@@ -1050,7 +1050,7 @@ namespace ProjectExplorer.LANRELIA
                     string _fileFilter = "Project files (*.pex)|*.pex";
                     // The suggested name uses the counter. It is raised only when the dialog is
                     // confirmed, so repeated cancels offer the same name.
-                    string _fileName = string.Format("{0} {1}", Lang.A.Phrase_Empty_Project, A.CntrExportProject);
+                    string _fileName = string.Format("{0} {1}", Lang.Instance.Phrase_Empty_Project, A.CntrExportProject);
                     string _selectedFilePath = string.Empty;
                     bool _resultDlgOpenSave = UtiPj.ExportFileDialog("Create new project...", _fileExtension, _fileFilter, _fileName, A.DirProjects, out _selectedFilePath);
 
@@ -1290,7 +1290,7 @@ namespace ProjectExplorer.LANRELIA
                                 {
                                     // Only a name is built here; GetFileNameWithoutExtension
                                     // leaves it unchanged since it has no extension.
-                                    _selectedFilePath = string.Format("{0} {1}", Lang.A.Phrase_Empty_Project, A.CntrExportProject);
+                                    _selectedFilePath = string.Format("{0} {1}", Lang.Instance.Phrase_Empty_Project, A.CntrExportProject);
                                     // create a project with
                                     SelPjObj = UtiPj.ProjectEmptyCreate(System.IO.Path.GetFileNameWithoutExtension(_selectedFilePath));
                                     // increment counter;
@@ -1304,7 +1304,7 @@ namespace ProjectExplorer.LANRELIA
                             }
                             catch (Exception ex)
                             {
-                                Caption = Lang.A.Word_Error + " " + MethodBase.GetCurrentMethod().Name;
+                                Caption = Lang.Instance.Word_Error + " " + MethodBase.GetCurrentMethod().Name;
                                 Message = string.Format("Ein Error beim Löschen des Projektes '{0}' ist eingetretten!\n", _fileName);
                                 Message += ex.Message;
                                 MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -1313,7 +1313,7 @@ namespace ProjectExplorer.LANRELIA
                     }
                     else
                     {
-                        Caption = Lang.A.Word_Error + " " + MethodBase.GetCurrentMethod().Name;
+                        Caption = Lang.Instance.Word_Error + " " + MethodBase.GetCurrentMethod().Name;
                         Message = "Selected project is null!";
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
@@ -2091,7 +2091,7 @@ namespace ProjectExplorer.LANRELIA
                     {
                         // The language is switched to German before the licence dialog and is not
                         // switched back afterwards.
-                        Lang.A.SetLang("DE");
+                        Lang.Instance.SetLang("DE");
                         // The hardware ID is the physical address of the first network adapter
                         // that has one.
                         LicenceHardwareID = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()

@@ -802,7 +802,7 @@ namespace ProjectExplorer.LANRELIA
             catch (Exception exc)
             {
                 // Unlike the other readers, this title uses the localized word for error.
-                Caption = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
+                Caption = string.Format("{0} {1}", Lang.Instance.Word_Error, MethodBase.GetCurrentMethod().Name);
                 Message = exc.Message + "\n";
                 Message += "Fehler beim Lesen der Datei: " + fullFilePath;
 

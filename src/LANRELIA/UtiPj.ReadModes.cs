@@ -154,7 +154,7 @@ namespace ProjectExplorer.LANRELIA
       }
       catch (Exception ex)
       {
-        Caption = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
+        Caption = string.Format("{0} {1}", Lang.Instance.Word_Error, MethodBase.GetCurrentMethod().Name);
         Message = ex.Message + "\n";
         Message += "Fehler beim Lesen der Settings-Information!";
         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
@@ -572,7 +572,7 @@ namespace ProjectExplorer.LANRELIA
 
       catch (Exception ex)
       {
-        Caption = string.Format("{0} {1}", Lang.A.Word_Error, MethodBase.GetCurrentMethod().Name);
+        Caption = string.Format("{0} {1}", Lang.Instance.Word_Error, MethodBase.GetCurrentMethod().Name);
         Message = ex.Message + "\n";
         Message = Message + "Fehler beim Lesen der Datei: " + fullFilePath;
         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);

@@ -202,7 +202,7 @@ namespace ProjectExplorer.LANRELIA
             }
 			catch (Exception ex)
 			{
-				Caption = string.Format("{0} {1}", Lang.A.Word_Error, System.Reflection.MethodBase.GetCurrentMethod().Name);
+				Caption = string.Format("{0} {1}", Lang.Instance.Word_Error, System.Reflection.MethodBase.GetCurrentMethod().Name);
 				Message = ex.Message;
 				MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Hand);
 				return false;
