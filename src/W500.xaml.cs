@@ -441,7 +441,7 @@ namespace ProjectExplorer
 				if (e.AddedItems[0].ToString().ToUpper() == "Stop".ToUpper())
 				{
 					C513.A.ConnectionStop();
-					C513.A.ConnControl.ConnStatus = 0;
+					C513.A.ConnControl.ConnStatus = (int)FCP.ConnectionControl.ConnectionStatus.Disconnected;
 					C513.A.ConnectionStatus = C513.A.ConnControl.ConnStatus;
 				}
 				else if (e.AddedItems[0].ToString().Length > 0)
@@ -449,7 +449,7 @@ namespace ProjectExplorer
 					C513.A.ConnectionStart(C513.A.SelectedProvider);
 					// Status 1 is treated as connected. Only then are the baud rate and the timer
 					// for actual values applied.
-					if (C513.A.ConnectionStatus == 1)
+					if (C513.A.ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
 					{
 						C513.A.ConnectionChangeBaudrate(C513.A.SelectedBaudrate);
 						if (C513.A.TimerReadActualValues != null)
@@ -485,7 +485,7 @@ namespace ProjectExplorer
 		{
 			try
 			{
-				if (C513.A.ConnectionStatus == 1)
+				if (C513.A.ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
 				{
 					C513.A.ConnectionChangeBaudrate(C513.A.SelectedBaudrate);
 				}

@@ -77,7 +77,7 @@ namespace ProjectExplorer.FCP
                 string sIpAddr = "";
                 ConnObj        = new Connection_miCanStick_USB(nNetNum, nDevNum, sIpAddr, provider, null);
 
-                ConnStatus = 1;
+                ConnStatus = (int)ConnectionStatus.Connected;
 
                 // Set on both success and failure so that program-mode information is read afresh
                 // after any start attempt.
@@ -94,7 +94,7 @@ namespace ProjectExplorer.FCP
 
                 LANRELIA.C513.A.MustReadActualInfoProgMode = true;
 
-                ConnStatus = 0;
+                ConnStatus = (int)ConnectionStatus.Disconnected;
                 return false;
             }
         }
@@ -113,7 +113,7 @@ namespace ProjectExplorer.FCP
                     ConnObj.Dispose();
                 }
 
-                ConnStatus = 0;
+                ConnStatus = (int)ConnectionStatus.Disconnected;
                 return true;
             }
             catch (Exception ex)
@@ -121,7 +121,7 @@ namespace ProjectExplorer.FCP
                 Caption = "Error " + MethodBase.GetCurrentMethod().Name;
                 Message = ex.Message;
                 System.Windows.MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
-                ConnStatus = 0;
+                ConnStatus = (int)ConnectionStatus.Disconnected;
                 return false;
             }
         }
@@ -135,7 +135,7 @@ namespace ProjectExplorer.FCP
             {
                 if (ConnObj != null)
                 {
-                    if (ConnStatus == 1)
+                    if (ConnStatus == (int)ConnectionStatus.Connected)
                     {
                         if (baudrate != null)
                         {
@@ -418,7 +418,7 @@ namespace ProjectExplorer.FCP
                 // the bus.
                 SdoRes res = new SdoRes(sdordrequest.SeqId, -1, 0, DateTime.Now, 0);
 
-                if (ConnStatus == 1)
+                if (ConnStatus == (int)ConnectionStatus.Connected)
                 {
                     res = SdoRdRequest(sdordrequest);
                 }
@@ -437,7 +437,7 @@ namespace ProjectExplorer.FCP
                 // Same pattern as SdoRd.
                 SdoRes res = new SdoRes(sdowrrequest.SeqId, -1, 0, DateTime.Now, 0);
 
-                if (ConnStatus == 1)
+                if (ConnStatus == (int)ConnectionStatus.Connected)
                 {
                     res = SdoWrRequest(sdowrrequest);
                 }

@@ -176,7 +176,7 @@ namespace ProjectExplorer.LANRELIA
                 TimerReadActualValues.Tick += TimerReadActualValues_Tick;
                 // The actual-value timer is started only if the start above reached status 1;
                 // otherwise it is created but left stopped.
-                if (ConnectionStatus == 1)
+                if (ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
                 {
                     ConnectionChangeBaudrate(SelectedBaudrate);
                     TimerReadActualValues.Start();
@@ -471,7 +471,7 @@ namespace ProjectExplorer.LANRELIA
             {
                 // "-1" is passed as the baud rate only while connected (status 1), before Stop is
                 // called.
-                if (ConnectionStatus == 1)
+                if (ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
                 {
                     ConnectionChangeBaudrate("-1");
                 }
@@ -531,7 +531,7 @@ namespace ProjectExplorer.LANRELIA
                         {
                             // The rate is switched only while connected; if not, every pass scans
                             // at the current rate and only the messages change.
-                            if (ConnectionStatus == 1)
+                            if (ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
                             {
                                 SelectedBaudrate = baudrate;
                                 ConnectionChangeBaudrate(SelectedBaudrate);

@@ -615,7 +615,7 @@ namespace ProjectExplorer.LANRELIA
                 CanExecuteHandler = x =>
                 {
                     // Both PDO commands are enabled only when ConnectionStatus is exactly 1.
-                    if (ConnectionStatus == 1)
+                    if (ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
                     {
                         return true;
                     }
@@ -643,7 +643,7 @@ namespace ProjectExplorer.LANRELIA
                 },
                 CanExecuteHandler = x =>
                 {
-                    if (ConnectionStatus == 1)
+                    if (ConnectionStatus == (int)FCP.ConnectionControl.ConnectionStatus.Connected)
                     {
                         return true;
                     }

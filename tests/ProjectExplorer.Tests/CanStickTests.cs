@@ -31,7 +31,7 @@ namespace ProjectExplorer.Tests
             });
             Conn = new Connection_miCanStick_USB(1, 1, "", _stick.StandardOutput.ReadLine(), null);
             typeof(ConnectionControl).GetProperty("ConnObj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Control, Conn);
-            Control.ConnStatus = 1;
+            Control.ConnStatus = (int)ConnectionControl.ConnectionStatus.Connected;
         }
 
         /// <summary>Stops the stick process, so it reads and answers nothing more.</summary>
