@@ -8,7 +8,7 @@ namespace ProjectExplorer.FCO
     /// Shows int values as uppercase hex with a 0x prefix, e.g. 255 as "0xFF", and parses such text
     /// back.
     /// </summary>
-    public class C415 : IValueConverter
+    public class IntToHexConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
