@@ -198,7 +198,7 @@ namespace ProjectExplorer.LANRELIA
                         device.DeviceCanVersion = "-";
                         device.DeviceSpecialInfo = "-";
                         device.DeviceNumberAnalogInput = 0;
-                        device.DeviceNumverDigitalInputs = 0;
+                        device.DeviceNumberDigitalInputs = 0;
                         device.DeviceNumberDigitalOutputs = 0;
                         device.DeviceImage = null;
                         device.DeviceDeviceInformation = null;
@@ -299,7 +299,7 @@ namespace ProjectExplorer.LANRELIA
                                                 device.DeviceDsaVersion = devDsaVer;
                                                 device.DeviceCanVersion = devCanVer;
                                                 device.DeviceNumberAnalogInput = devAnalogIn;
-                                                device.DeviceNumverDigitalInputs = devDigitalIn;
+                                                device.DeviceNumberDigitalInputs = devDigitalIn;
                                                 device.DeviceNumberDigitalOutputs = devDigitalOut;
                                                 device.DeviceImage = devImage;
                                                 device.IsDeviceScanned = true;
@@ -577,7 +577,7 @@ namespace ProjectExplorer.LANRELIA
                                                     device.DeviceCanVersion = "-";
                                                     device.DeviceSpecialInfo = "-";
                                                     device.DeviceNumberAnalogInput = 0;
-                                                    device.DeviceNumverDigitalInputs = 0;
+                                                    device.DeviceNumberDigitalInputs = 0;
                                                     device.DeviceNumberDigitalOutputs = 0;
                                                     device.DeviceImage = null;
                                                     device.DeviceDeviceInformation = null;
@@ -618,7 +618,7 @@ namespace ProjectExplorer.LANRELIA
                                                 device.DeviceCanVersion = "-";
                                                 device.DeviceSpecialInfo = "-";
                                                 device.DeviceNumberAnalogInput = 0;
-                                                device.DeviceNumverDigitalInputs = 0;
+                                                device.DeviceNumberDigitalInputs = 0;
                                                 device.DeviceNumberDigitalOutputs = 0;
                                                 device.DeviceImage = null;
                                                 device.DeviceDeviceInformation = null;
@@ -658,7 +658,7 @@ namespace ProjectExplorer.LANRELIA
                                             device.DeviceCanVersion = "-";
                                             device.DeviceSpecialInfo = "-";
                                             device.DeviceNumberAnalogInput = 0;
-                                            device.DeviceNumverDigitalInputs = 0;
+                                            device.DeviceNumberDigitalInputs = 0;
                                             device.DeviceNumberDigitalOutputs = 0;
                                             device.DeviceImage = null;
                                             device.DeviceDeviceInformation = null;
@@ -677,7 +677,7 @@ namespace ProjectExplorer.LANRELIA
                                     foreach (Device device in Devices)      
                                     {
                                         device.DeviceNumberAnalogInput = 0;
-                                        device.DeviceNumverDigitalInputs = 0;
+                                        device.DeviceNumberDigitalInputs = 0;
                                         device.DeviceNumberDigitalOutputs = 0;
                                         device.DeviceDeviceInformation = null;
                                     }
@@ -701,7 +701,7 @@ namespace ProjectExplorer.LANRELIA
                                         device.DeviceCanVersion = "-";
                                         device.DeviceSpecialInfo = "-";
                                         device.DeviceNumberAnalogInput = 0;
-                                        device.DeviceNumverDigitalInputs = 0;
+                                        device.DeviceNumberDigitalInputs = 0;
                                         device.DeviceNumberDigitalOutputs = 0;
                                         device.DeviceImage = null;
                                         device.DeviceDeviceInformation = null;

@@ -683,7 +683,7 @@ namespace ProjectExplorer.LANRELIA
         /// Out values start as Broken/empty/zero. The device name details are only filled in when
         /// CheckNodeId reports Connecting. The method returns false only on an exception.
         /// </summary>
-        private bool GetVendorInfo(int nodeId, out ConnectionState deviceConnectionState, out string deviceName, out string deviceDescription, out string hwVersion, out string dsaVersion, out string canVersion, out string specialInfo, out int numbeOfAnalogInputs, out int numbeOfDigitalInputs, out int numbeOfDigitalOutputs, out System.Drawing.Image deviceImage)
+        private bool GetVendorInfo(int nodeId, out ConnectionState deviceConnectionState, out string deviceName, out string deviceDescription, out string hwVersion, out string dsaVersion, out string canVersion, out string specialInfo, out int numberOfAnalogInputs, out int numberOfDigitalInputs, out int numberOfDigitalOutputs, out System.Drawing.Image deviceImage)
         {
             deviceConnectionState = ConnectionState.Broken;
             deviceName = "";
@@ -692,9 +692,9 @@ namespace ProjectExplorer.LANRELIA
             dsaVersion = "";
             canVersion = "";
             specialInfo = "";
-            numbeOfAnalogInputs = 0;
-            numbeOfDigitalInputs = 0;
-            numbeOfDigitalOutputs = 0;
+            numberOfAnalogInputs = 0;
+            numberOfDigitalInputs = 0;
+            numberOfDigitalOutputs = 0;
 
             deviceImage = null;
 
@@ -705,7 +705,7 @@ namespace ProjectExplorer.LANRELIA
                 {
                     if (deviceConnectionState == ConnectionState.Connecting)
                     {
-                        bool resultGetDeviceName = GetDeviceName(hwVersion, out deviceName, out deviceDescription, out specialInfo, out numbeOfAnalogInputs, out numbeOfDigitalInputs, out numbeOfDigitalOutputs, out deviceImage);
+                        bool resultGetDeviceName = GetDeviceName(hwVersion, out deviceName, out deviceDescription, out specialInfo, out numberOfAnalogInputs, out numberOfDigitalInputs, out numberOfDigitalOutputs, out deviceImage);
                     }
                 }
 
@@ -835,15 +835,15 @@ namespace ProjectExplorer.LANRELIA
         /// The hwVersion argument is not used. The first set of defaults is overwritten, so it
         /// always returns "device", 1/7/4 inputs and outputs, and a blank 10x10 image.
         /// </summary>
-        private bool GetDeviceName(string hwVersion, out string deviceName, out string deviceDescription, out string specialInfo, out int numbeOfAnalogInputs, out int numbeOfDigitalInputs, out int numbeOfDigitalOutputs, out System.Drawing.Image deviceImage)
+        private bool GetDeviceName(string hwVersion, out string deviceName, out string deviceDescription, out string specialInfo, out int numberOfAnalogInputs, out int numberOfDigitalInputs, out int numberOfDigitalOutputs, out System.Drawing.Image deviceImage)
         {
             string strType = "device";
             deviceName = strType;
             deviceDescription = "";
             specialInfo = "";
-            numbeOfAnalogInputs = 0;
-            numbeOfDigitalInputs = 0;
-            numbeOfDigitalOutputs = 0;
+            numberOfAnalogInputs = 0;
+            numberOfDigitalInputs = 0;
+            numberOfDigitalOutputs = 0;
             System.Drawing.Bitmap noImage = new System.Drawing.Bitmap(10, 10);
             deviceImage = noImage;
 
@@ -851,9 +851,9 @@ namespace ProjectExplorer.LANRELIA
             deviceName = strType;
             deviceDescription = "";
             specialInfo = "";
-            numbeOfAnalogInputs = 1;
-            numbeOfDigitalInputs = 7;
-            numbeOfDigitalOutputs = 4;
+            numberOfAnalogInputs = 1;
+            numberOfDigitalInputs = 7;
+            numberOfDigitalOutputs = 4;
             System.Drawing.Bitmap image = new System.Drawing.Bitmap(10, 10);
             deviceImage = image;
 

@@ -1037,18 +1037,18 @@ namespace ProjectExplorer.LANRELIA
                 }
             }
         }
-        private bool _isVisableColumnNodeId;
-        public bool IsVisableColumnNodeId
+        private bool _isVisibleColumnNodeId;
+        public bool IsVisibleColumnNodeId
         {
             get
             {
-                return _isVisableColumnNodeId;
+                return _isVisibleColumnNodeId;
             }
             set
             {
-                if (value != _isVisableColumnNodeId)
+                if (value != _isVisibleColumnNodeId)
                 {
-                    _isVisableColumnNodeId = value;
+                    _isVisibleColumnNodeId = value;
                     NotifyPropertyChanged();
                 }
             }

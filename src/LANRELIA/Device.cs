@@ -17,7 +17,7 @@ namespace ProjectExplorer.LANRELIA
 
         private int _deviceNumberAnalogInput;
 
-        private int _deviceNumverDigitalInputs;
+        private int _deviceNumberDigitalInputs;
 
         private int _deviceNumberDigitalOutputs;
 
@@ -244,21 +244,19 @@ namespace ProjectExplorer.LANRELIA
         /// <summary>
         /// Gets or sets the device number of digital inputs.
         /// </summary>
-        public int DeviceNumverDigitalInputs
+        public int DeviceNumberDigitalInputs
         {
             get
             {
-                return this._deviceNumverDigitalInputs;
+                return this._deviceNumberDigitalInputs;
             }
 
             set
             {
-                if (value != this._deviceNumverDigitalInputs)
+                if (value != this._deviceNumberDigitalInputs)
                 {
-                    this._deviceNumverDigitalInputs = value;
-                    // This name string keeps the property's own spelling, "Numver". Correcting
-                    // only one of the two breaks bindings to this property.
-                    this.NotifyPropertyChanged("DeviceNumverDigitalInputs");
+                    this._deviceNumberDigitalInputs = value;
+                    this.NotifyPropertyChanged("DeviceNumberDigitalInputs");
                 }
             }
         }
@@ -422,14 +420,14 @@ namespace ProjectExplorer.LANRELIA
         /// <param name="specialInfo">
         /// The special info.
         /// </param>
-        /// <param name="numbeOfAnalogInputs">
-        /// The numbe of analog inputs.
+        /// <param name="numberOfAnalogInputs">
+        /// The number of analog inputs.
         /// </param>
-        /// <param name="numbeOfDigitalInputs">
-        /// The numbe of digital inputs.
+        /// <param name="numberOfDigitalInputs">
+        /// The number of digital inputs.
         /// </param>
-        /// <param name="numbeOfDigitalOutputs">
-        /// The numbe of digital outputs.
+        /// <param name="numberOfDigitalOutputs">
+        /// The number of digital outputs.
         /// </param>
         /// <param name="deviceImage">
         /// The device image.
@@ -443,7 +441,7 @@ namespace ProjectExplorer.LANRELIA
         /// <param name="deviceEnabled">
         /// The device Enabled.
         /// </param>
-        public Device(int nodeId, string name, string description, bool isActive, bool isScanned, string hwVersion,string dsaVersion, string canVersion, string specialInfo, int numbeOfAnalogInputs, int numbeOfDigitalInputs, int numbeOfDigitalOutputs, Image deviceImage, DeviceInformation deviceInfo,bool deviceConnected, bool deviceEnabled)
+        public Device(int nodeId, string name, string description, bool isActive, bool isScanned, string hwVersion,string dsaVersion, string canVersion, string specialInfo, int numberOfAnalogInputs, int numberOfDigitalInputs, int numberOfDigitalOutputs, Image deviceImage, DeviceInformation deviceInfo,bool deviceConnected, bool deviceEnabled)
         {
             // Each assignment goes through the property setter rather than the field, so the same
             // change check and notification apply during construction. A value equal to the
@@ -459,9 +457,9 @@ namespace ProjectExplorer.LANRELIA
             this.DeviceDsaVersion = dsaVersion;
             this.DeviceCanVersion = canVersion;
             this.DeviceSpecialInfo = specialInfo;
-            this.DeviceNumberAnalogInput = numbeOfAnalogInputs;
-            this.DeviceNumverDigitalInputs = numbeOfDigitalInputs;
-            this.DeviceNumberDigitalOutputs = numbeOfDigitalOutputs;
+            this.DeviceNumberAnalogInput = numberOfAnalogInputs;
+            this.DeviceNumberDigitalInputs = numberOfDigitalInputs;
+            this.DeviceNumberDigitalOutputs = numberOfDigitalOutputs;
             // The constructor stores the caller's image object itself rather than a copy. Later
             // changes or disposal of that image by the caller affect this device's picture.
             this.DeviceImage = deviceImage;
