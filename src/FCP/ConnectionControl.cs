@@ -282,7 +282,7 @@ namespace ProjectExplorer.FCP
                                     WriteTimeout = 100,
                                 };
 
-                                sp.ErrorReceived += w_ErrorReceived;
+                                sp.ErrorReceived += SerialPort_ErrorReceived;
 
                                 try
                                 {
@@ -400,9 +400,9 @@ namespace ProjectExplorer.FCP
             }
         }
 
-        void w_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
+        void SerialPort_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
         {
-            Debug.WriteLine(String.Format("   --- DEBUG w_ErrorReceived(): SerialErrorReceivedEventArgs: {0}", e.ToString()));
+            Debug.WriteLine(String.Format("   --- DEBUG SerialPort_ErrorReceived(): SerialErrorReceivedEventArgs: {0}", e.ToString()));
         }
 
         /// <summary>
