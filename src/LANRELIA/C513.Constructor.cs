@@ -668,7 +668,6 @@ namespace ProjectExplorer.LANRELIA
             {
                 ExecuteHandler = x =>
                 {
-                    #region TEST04 neu
                     // An empty monitor collection stops here, before the start/stop toggle, so no
                     // trace state changes.
                     if (SelPjObj.CanModeObj.CanModeMonVars.ColModeVarsC509.Count < 1)
@@ -719,7 +718,6 @@ namespace ProjectExplorer.LANRELIA
                         }
                     }
 
-                    #endregion TEST04 neu
                 },
                 CanExecuteHandler = x =>
                 {
@@ -735,7 +733,6 @@ namespace ProjectExplorer.LANRELIA
             {
                 ExecuteHandler = x =>
                 {
-                    #region TEST04 neu
 
                     TestChart1.Series.Clear();
                     TestChart1.Invalidate();
@@ -743,7 +740,6 @@ namespace ProjectExplorer.LANRELIA
                     // numbering at 1.
                     TracePersistentCounter = 1;
 
-                    #endregion TEST04 neu
                 },
                 CanExecuteHandler = x =>
                 {
@@ -864,7 +860,6 @@ namespace ProjectExplorer.LANRELIA
             {
                 ExecuteHandler = x =>
                 {
-                    #region NEU
 
                     DevVarGroupNameOld = x.ToString();
                     DevVarGroupNameNew = x.ToString();
@@ -878,7 +873,6 @@ namespace ProjectExplorer.LANRELIA
                         ReplaceAppVarGroupNameInCollection(x.ToString(), DevVarGroupNameNew);
                     }
 
-                    #endregion
 
                 },
                 CanExecuteHandler = x =>
@@ -890,7 +884,6 @@ namespace ProjectExplorer.LANRELIA
             {
                 ExecuteHandler = x =>
                 {
-                    #region NEU
 
                     DevVarGroupNameOld = x.ToString();
                     DevVarGroupNameNew = x.ToString();
@@ -906,7 +899,6 @@ namespace ProjectExplorer.LANRELIA
 
                     ReplaceDevVarGroupNameInCollection(x.ToString().Trim(), DevVarGroupNameNew.Trim());
 
-                    #endregion
 
                 },
                 CanExecuteHandler = x =>
@@ -918,14 +910,12 @@ namespace ProjectExplorer.LANRELIA
             {
                 ExecuteHandler = x =>
                 {
-                    #region TEST03
 
                     // New variables start at index 0x3150, subindex 0, mask 65535, with the full
                     // int range as limits, grouped under the parameter text.
                     C509 _newObjectWithInit = new C509(true, string.Empty, string.Empty, 0x3150, 0, 0, 0, 65535, int.MinValue, int.MaxValue, x.ToString(), true, string.Empty, 0);
                     SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509.Add(_newObjectWithInit);
 
-                    #endregion
                 },
                 CanExecuteHandler = x =>
                 {
@@ -936,7 +926,6 @@ namespace ProjectExplorer.LANRELIA
             {
                 ExecuteHandler = x =>
                 {
-                    #region NEU
 
                     int _index = SelectedIndexDevVars;
                     C509 _temp;
@@ -945,7 +934,6 @@ namespace ProjectExplorer.LANRELIA
                     // (index -1), as in an empty list, it goes first.
                     SelPjObj.ProgModeObj.ProgModeDevVars.ColModeVarsC509.Insert(Math.Max(_index, 0), _temp);
 
-                    #endregion
                 },
                 CanExecuteHandler = x =>
                 {
@@ -1016,7 +1004,6 @@ namespace ProjectExplorer.LANRELIA
                 // create new pex project
                 ExecuteHandler = x =>
                 {
-                    #region ALT
 
                     #region FRAGE SAVE PROJEKT
 
@@ -1064,7 +1051,6 @@ namespace ProjectExplorer.LANRELIA
                     }
                     #endregion
 
-                    #endregion
 
                 },
                 CanExecuteHandler = x =>
@@ -1374,7 +1360,6 @@ namespace ProjectExplorer.LANRELIA
                 // create script file from variables
                 ExecuteHandler = x =>
                 {
-                    #region TEST01
 
                     try
                     {
@@ -1405,7 +1390,6 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
 
-                    #endregion
                 },
                 CanExecuteHandler = x =>
                 {
@@ -1417,7 +1401,6 @@ namespace ProjectExplorer.LANRELIA
                 // convert script to drive (xml) file
                 ExecuteHandler = x =>
                 {
-                    #region Test10
 
                     try
                     {
@@ -1621,7 +1604,6 @@ namespace ProjectExplorer.LANRELIA
                         MessageBox.Show(Message, Caption, MessageBoxButton.OK, MessageBoxImage.Error);
                     }
 
-                    #endregion
                 },
                 CanExecuteHandler = x =>
                 {
