@@ -5,7 +5,8 @@ namespace ProjectExplorer.LANRELIA
 {
     /// <summary>
     /// Same pattern as C558: always executable, and calls the handler with new empty args of type
-    /// T, whatever the parameter is. CommandConnectionStop, CommandRefreshProjects-C557, CommandDebug and CommandLogin are commands of this kind.
+    /// T, whatever the parameter is. CommandConnectionStop, CommandRefreshProjects, C554-C557,
+    /// CommandDebug and CommandLogin are commands of this kind.
     /// </summary>
     public class CommandEmpty<T> : ICommand where T : EventArgs, new()
     {
